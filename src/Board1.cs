@@ -1,0 +1,815 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Sytle;
+using UnityEngine;
+
+public partial class Board : MonoBehaviour
+{
+    private void destroy_Pieces(int x, int y, bool Effect_bool = true)
+    {
+        OnTouchPiece.isMoveIng = false;
+        OnTouchPiece.mouseState = 0;
+        if (this.PlayingPieces[x, y] != null)
+        {
+            if (!this.PlayingPieces[x, y].pieceScript.isChangeEffectColor)
+            {
+                if (Effect_bool)
+                {
+                    this.Destroy_PiecesEffect(x, y);
+                }
+                UnityEngine.Object.Destroy(this.PlayingPieces[x, y].Piece);
+                this.PlayingPieces[x, y].Piece = null;
+                this.PlayingPieces[x, y].Selected = false;
+                this.PlayingPieces[x, y] = null;
+            }
+        }
+    }
+
+    private void Destroy_PiecesEffect(int x, int y)
+    {
+        UnityEngine.GameObject effect;
+        if (this.whiteEffectPool.Count <= 0)
+        {
+            effect = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.Destroy_Pieces_xin2);
+        }
+        else
+        {
+            effect = this.whiteEffectPool.Dequeue();
+        }
+        effect.SetActive(true);
+        effect.transform.parent = this.GameTransform;
+        UnityEngine.Vector3 localPosition = this.PlayingPieces[x, y].pieceScript.gameObject.transform.localPosition;
+        effect.transform.localPosition = new UnityEngine.Vector3(localPosition.x, localPosition.y, -0.2f);
+        effect.transform.localScale = UnityEngine.Vector3.one;
+        iTween.ScaleTo(effect, iTween.Hash(new object[]
+        {
+            "scale",
+            this.candyScale * 1.1f,
+            "time",
+            0.35f,
+            "EaseType",
+            iTween.EaseType.linear,
+            "oncomplete",
+            "des_Save_Pieces_xin2",
+            "oncompleteparams",
+            effect,
+            "oncompletetarget",
+            base.gameObject
+        }));
+    }
+
+    private void des_Save_Pieces_xin2(UnityEngine.GameObject go)
+    {
+        go.SetActive(false);
+        this.whiteEffectPool.Enqueue(go);
+    }
+
+    public void PieceDestroyEffect(UnityEngine.Vector3 pos)
+    {
+        UnityEngine.GameObject gameObject;
+        if (this.PieceDestroyEffectPool.Count <= 0)
+        {
+            gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.pieceDestroyedEffect, pos, UnityEngine.Quaternion.identity);
+        }
+        else
+        {
+            gameObject = this.PieceDestroyEffectPool.Dequeue();
+            gameObject.transform.localPosition = pos;
+        }
+        gameObject.SetActive(true);
+        gameObject.transform.localScale = this.generalScale;
+        gameObject.layer = 8;
+        base.StartCoroutine(this.des_Save_Pieces_xin(gameObject));
+    }
+
+    private IEnumerator des_Save_Pieces_xin(UnityEngine.GameObject go)
+    {
+        yield return new UnityEngine.WaitForSeconds(1f);
+        go.SetActive(false);
+        this.PieceDestroyEffectPool.Enqueue(go);
+        yield break;
+    }
+
+    public void checkScore(int x, int y, bool _addScore, bool effect = true, bool isPopcorn = false)
+    {
+        this._CurrentPosition = GridPositions.GetVector(x, y);
+        bool flag = false;
+        if (this.PlayingPieces[x, y] != null)
+        {
+            if (!this.PlayingPieces[x, y].pieceScript.isWrapped)
+            {
+                if (!this.PlayingPieces[x, y].pieceScript.isColor)
+                {
+                    switch (this.PlayingPieces[x, y].pieceScript.currentStrenght)
+                    {
+                        case TileType.Stone:
+                            {
+                                if (_addScore)
+                                {
+                                    int num = 0;
+                                    if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                    {
+                                        num = this.PointChange;
+                                    }
+                                    ScoresManager.AddPoints(this.PointsNormal + num);
+                                }
+                                if (this.PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
+                                {
+                                    this.gameTimer -= 5f;
+                                    this.addTimeLabel(x, y, this.PlayingPieces[x, y].Type);
+                                }
+                                if (this.PlayingPieces[x, y].pieceScript.isKing)
+                                {
+                                    this.KingEffect = true;
+                                }
+                                if (this.PlayingPieces[x, y].pieceScript.isWenhao)
+                                {
+                                    int num2 = UnityEngine.Random.Range(1, 11);
+                                    if (num2 < 5)
+                                    {
+                                        flag = true;
+                                        int type = (int)this.PlayingPieces[x, y].Type;
+                                        this.destroy_Pieces(x, y, true);
+                                        int type2 = UnityEngine.Random.Range(1, 5);
+                                        this.NewSpecialPieces(x, y, (spclSta)type2, type);
+                                    }
+                                }
+                                if (!flag)
+                                {
+                                    if (this.PlayingPieces[x, y].pieceScript.isCage)
+                                    {
+                                        if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                        {
+                                            int bombMove = this.PlayingPieces[x, y].pieceScript.BombMove;
+                                            int num4 = (int)this.PlayingPieces[x, y].pieceScript._color;
+                                            this.destroy_Pieces(x, y, effect);
+                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num4], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num4);
+                                            this.PlayingPieces[x, y].pieceScript.isBombPiece = true;
+                                            this.PlayingPieces[x, y].pieceScript.BombMove = bombMove;
+                                        }
+                                        else
+                                        {
+                                            int num5 = (int)this.PlayingPieces[x, y].Type;
+                                            this.destroy_Pieces(x, y, effect);
+                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num5], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num5);
+                                        }
+                                        this.PlayingPieces[x, y].Selected = false;
+                                        this.PlayingPieces[x, y].Piece.transform.localScale = this.candyScale;
+                                        this.PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
+                                    }
+                                    else
+                                    {
+                                        this.destroy_Pieces(x, y, effect);
+                                    }
+                                }
+                                ScoreLabelShake._Shake();
+                                break;
+                            }
+                        case TileType.Ice2:
+                            {
+                                if (_addScore)
+                                {
+                                    int num6 = 0;
+                                    if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                    {
+                                        num6 = this.PointChange;
+                                    }
+                                    ScoresManager.AddPoints(this.PointsNormal + num6);
+                                }
+                                if (this.PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
+                                {
+                                    this.gameTimer -= 5f;
+                                    this.addTimeLabel(x, y, this.PlayingPieces[x, y].Type);
+                                }
+                                if (this.PlayingPieces[x, y].pieceScript.isKing)
+                                {
+                                    this.KingEffect = true;
+                                }
+                                if (this.PlayingPieces[x, y].pieceScript.isWenhao)
+                                {
+                                    int num7 = UnityEngine.Random.Range(1, 11);
+                                    if (num7 < 5)
+                                    {
+                                        flag = true;
+                                        int type3 = (int)this.PlayingPieces[x, y].Type;
+                                        this.destroy_Pieces(x, y, effect);
+                                        int type4 = UnityEngine.Random.Range(1, 5);
+                                        this.NewSpecialPieces(x, y, (spclSta)type4, type3);
+                                    }
+                                }
+                                if (!flag)
+                                {
+                                    if (this.PlayingPieces[x, y].pieceScript.isCage)
+                                    {
+                                        if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                        {
+                                            int bombMove2 = this.PlayingPieces[x, y].pieceScript.BombMove;
+                                            int num8 = (int)this.PlayingPieces[x, y].pieceScript._color;
+                                            this.destroy_Pieces(x, y, effect);
+                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num8], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num8);
+                                            this.PlayingPieces[x, y].pieceScript.isBombPiece = true;
+                                            this.PlayingPieces[x, y].pieceScript.BombMove = bombMove2;
+                                        }
+                                        else
+                                        {
+                                            int num9 = (int)this.PlayingPieces[x, y].Type;
+                                            this.destroy_Pieces(x, y, effect);
+                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num9], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num9);
+                                        }
+                                        this.PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
+                                        this.PlayingPieces[x, y].Selected = false;
+                                        this.PlayingPieces[x, y].Piece.transform.localScale = this.candyScale;
+                                    }
+                                    else if (this.IsCreamPiece(this.PlayingPieces[x, y].Type))
+                                    {
+                                        this.NewElement_Destroy(x, y, this.PlayingPieces[x, y].Type);
+                                    }
+                                    else
+                                    {
+                                        this.destroy_Pieces(x, y, effect);
+                                    }
+                                }
+                                ScoreLabelShake._Shake();
+                                break;
+                            }
+                        case TileType.Ice:
+                            {
+                                if (_addScore)
+                                {
+                                    int num10 = 0;
+                                    if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                    {
+                                        num10 = this.PointChange;
+                                    }
+                                    ScoresManager.AddPoints(this.PointsNormal + num10);
+                                }
+                                if (this.PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
+                                {
+                                    this.gameTimer -= 5f;
+                                    this.addTimeLabel(x, y, this.PlayingPieces[x, y].Type);
+                                }
+                                if (this.PlayingPieces[x, y].pieceScript.isKing)
+                                {
+                                    this.KingEffect = true;
+                                }
+                                if (this.PlayingPieces[x, y].pieceScript.isWenhao)
+                                {
+                                    int num11 = UnityEngine.Random.Range(1, 11);
+                                    if (num11 < 5)
+                                    {
+                                        flag = true;
+                                        int type5 = (int)this.PlayingPieces[x, y].Type;
+                                        this.destroy_Pieces(x, y, true);
+                                        int type6 = UnityEngine.Random.Range(1, 5);
+                                        this.NewSpecialPieces(x, y, (spclSta)type6, type5);
+                                    }
+                                }
+                                if (!flag)
+                                {
+                                    if (this.PlayingPieces[x, y].pieceScript.isCage)
+                                    {
+                                        if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                        {
+                                            int bombMove3 = this.PlayingPieces[x, y].pieceScript.BombMove;
+                                            int num12 = (int)this.PlayingPieces[x, y].pieceScript._color;
+                                            this.destroy_Pieces(x, y, effect);
+                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num12], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num12);
+                                            this.PlayingPieces[x, y].pieceScript.isBombPiece = true;
+                                            this.PlayingPieces[x, y].pieceScript.BombMove = bombMove3;
+                                        }
+                                        else
+                                        {
+                                            int num13 = (int)this.PlayingPieces[x, y].Type;
+                                            this.destroy_Pieces(x, y, effect);
+                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num13], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num13);
+                                        }
+                                        this.PlayingPieces[x, y].Selected = false;
+                                        this.PlayingPieces[x, y].Piece.transform.localScale = this.candyScale;
+                                        this.PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
+                                    }
+                                    else if (this.IsCreamPiece(this.PlayingPieces[x, y].Type))
+                                    {
+                                        this.NewElement_Destroy(x, y, this.PlayingPieces[x, y].Type);
+                                    }
+                                    else
+                                    {
+                                        this.destroy_Pieces(x, y, effect);
+                                    }
+                                }
+                                ScoreLabelShake._Shake();
+                                break;
+                            }
+                        case TileType.TodoNormal:
+                            {
+                                if (isPopcorn)
+                                {
+                                    break;
+                                }
+                                if (_addScore)
+                                {
+                                    int num14 = 0;
+                                    if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                    {
+                                        num14 = this.PointChange;
+                                    }
+                                    ScoresManager.AddPoints(this.PointsNormal + num14);
+                                }
+                                if (this.PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
+                                {
+                                    this.gameTimer -= 5f;
+                                    this.addTimeLabel(x, y, this.PlayingPieces[x, y].Type);
+                                }
+                                if (this.PlayingPieces[x, y].pieceScript.isKing)
+                                {
+                                    this.KingEffect = true;
+                                }
+                                if (this.PlayingPieces[x, y].pieceScript.isWenhao)
+                                {
+                                    int num15 = UnityEngine.Random.Range(1, 11);
+                                    if (num15 < 5)
+                                    {
+                                        flag = true;
+                                        int type7 = (int)this.PlayingPieces[x, y].Type;
+                                        this.destroy_Pieces(x, y, true);
+                                        int type8 = UnityEngine.Random.Range(1, 5);
+                                        this.NewSpecialPieces(x, y, (spclSta)type8, type7);
+                                    }
+                                }
+                                if (!flag)
+                                {
+                                    if (this.PlayingPieces[x, y].pieceScript.isCage)
+                                    {
+                                        if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                        {
+                                            int bombMove4 = this.PlayingPieces[x, y].pieceScript.BombMove;
+                                            int num16 = (int)this.PlayingPieces[x, y].pieceScript._color;
+                                            this.destroy_Pieces(x, y, effect);
+                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num16], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num16);
+                                            this.PlayingPieces[x, y].pieceScript.isBombPiece = true;
+                                            this.PlayingPieces[x, y].pieceScript.BombMove = bombMove4;
+                                        }
+                                        else
+                                        {
+                                            int num17 = (int)this.PlayingPieces[x, y].Type;
+                                            this.destroy_Pieces(x, y, effect);
+                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num17], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num17);
+                                        }
+                                        this.PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
+                                        this.PlayingPieces[x, y].Selected = false;
+                                        this.PlayingPieces[x, y].Piece.transform.localScale = this.candyScale;
+                                    }
+                                    else if (this.IsCreamPiece(this.PlayingPieces[x, y].Type))
+                                    {
+                                        this.NewElement_Destroy(x, y, this.PlayingPieces[x, y].Type);
+                                    }
+                                    else
+                                    {
+                                        this.destroy_Pieces(x, y, effect);
+                                    }
+                                }
+                                ScoreLabelShake._Shake();
+                                break;
+                            }
+                        case TileType.TodoStrong:
+                            {
+                                int type9 = (int)this.PlayingPieces[x, y].Type;
+                                this.destroy_Pieces(x, y, effect);
+                                this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[type9], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)type9);
+                                this.PlayingPieces[x, y].pieceScript.currentStrenght = TileType.TodoNormal;
+                                this.PlayingPieces[x, y].Selected = false;
+                                this.PlayingPieces[x, y].Piece.transform.localScale = this.candyScale;
+                                ScoreLabelShake._Shake();
+                                this.gdesc[x, y] = 1;
+                                this.grid[x, y].Type = TileType.TodoNormal;
+                                if (_addScore)
+                                {
+                                    ScoresManager.AddPoints(this.PointsStrong);
+                                    break;
+                                }
+                                break;
+                            }
+                        case TileType.TodoExtraStrong:
+                            {
+                                int type10 = (int)this.PlayingPieces[x, y].Type;
+                                this.destroy_Pieces(x, y, effect);
+                                this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[type10], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)type10);
+                                this.PlayingPieces[x, y].pieceScript.currentStrenght = TileType.TodoStrong;
+                                this.PlayingPieces[x, y].Selected = false;
+                                this.PlayingPieces[x, y].Piece.transform.localScale = this.candyScale;
+                                ScoreLabelShake._Shake();
+                                this.gdesc[x, y] = 2;
+                                this.grid[x, y].Type = TileType.TodoStrong;
+                                if (_addScore)
+                                {
+                                    ScoresManager.AddPoints(this.PointsExtraStrong);
+                                    break;
+                                }
+                                break;
+                            }
+                        case TileType.TodoSuperStrong:
+                            {
+                                int type11 = (int)this.PlayingPieces[x, y].Type;
+                                this.destroy_Pieces(x, y, effect);
+                                this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[type11], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)type11);
+                                this.PlayingPieces[x, y].pieceScript.currentStrenght = TileType.TodoExtraStrong;
+                                this.PlayingPieces[x, y].Selected = false;
+                                this.PlayingPieces[x, y].Piece.transform.localScale = this.candyScale;
+                                ScoreLabelShake._Shake();
+                                this.gdesc[x, y] = 3;
+                                this.grid[x, y].Type = TileType.TodoExtraStrong;
+                                if (_addScore)
+                                {
+                                    ScoresManager.AddPoints(this.PointsSuperStrong);
+                                    break;
+                                }
+                                break;
+                            }
+                    }
+                }
+            }
+        }
+    }
+
+    private void Addcoin(int x, int y, int _num)
+    {
+        UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.coinPanel2);
+        gameObject.transform.parent = this.GameTransform;
+        gameObject.transform.localPosition = new UnityEngine.Vector3(this.PlayingPieces[x, y].pieceScript.gameObject.transform.localPosition.x, this.PlayingPieces[x, y].pieceScript.gameObject.transform.localPosition.y, -10f);
+        gameObject.transform.localScale = new UnityEngine.Vector3(this.candyScale.x * 0.25f, this.candyScale.y * 0.25f, this.candyScale.z);
+        gameObject.GetComponent<coinPanel>()._y = gameObject.transform.localScale.y / 8f * 10f;
+        gameObject.GetComponent<coinPanel>().up_y = 3f;
+        UnityEngine.GameObject gameObject2 = UnityEngine.GameObject.Find("coinLabel");
+        gameObject2.GetComponent<UILabel>().text = "+" + _num;
+        gameObject2.GetComponent<UILabel>().color = new UnityEngine.Color(0.9764706f, 0.3882353f, 0.5294118f);
+        UnityEngine.PlayerPrefs.SetInt("coinNum", UnityEngine.PlayerPrefs.GetInt("coinNum") + _num);
+    }
+
+    private int checkgdesc(int x, int y, bool isAddScore)
+    {
+        int num = 0;
+        switch (this.gdesc[x, y])
+        {
+            case 6:
+                this.gdesc[x, y] = 1;
+                this.grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileTodoNormalMaterial;
+                {
+                    UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.IceDestroyedEffect, new UnityEngine.Vector3(this.grid[x, y].Tile.transform.position.x, this.grid[x, y].Tile.transform.position.y, -10f), UnityEngine.Quaternion.identity);
+                    UnityEngine.Transform transform = gameObject.transform.Find("spark 08");
+                    transform.GetComponent<UnityEngine.Renderer>().material = this.Mat_Ice;
+                    gameObject.transform.localScale = this.generalScale;
+                    gameObject.layer = 8;
+                }
+                if (isAddScore)
+                {
+                    num += this.PointIce;
+                }
+                if (this.levelStyle == LevelType.getworm)
+                {
+                    this.CheckWorm(x, y);
+                }
+                break;
+            case 7:
+                this.gdesc[x, y] = 6;
+                this.grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileDoneMaterial;
+                {
+                    UnityEngine.GameObject gameObject2 = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.IceDestroyedEffect, new UnityEngine.Vector3(this.grid[x, y].Tile.transform.position.x, this.grid[x, y].Tile.transform.position.y, -10f), UnityEngine.Quaternion.identity);
+                    UnityEngine.Transform transform2 = gameObject2.transform.Find("spark 08");
+                    transform2.GetComponent<UnityEngine.Renderer>().material = this.Mat_Ice2;
+                    gameObject2.transform.localScale = this.generalScale;
+                    gameObject2.layer = 8;
+                }
+                if (isAddScore)
+                {
+                    num += this.PointIce;
+                }
+                break;
+            case 8:
+                this.gdesc[x, y] = 7;
+                this.grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileDoneMaterial2;
+                if (isAddScore)
+                {
+                    num += this.PointIce;
+                }
+                break;
+        }
+        return num;
+    }
+
+    private void checkHexapod()
+    {
+        this.next_ishex = false;
+        bool flag = false;
+        for (int i = 0; i < this.columns; i++)
+        {
+            for (int j = 0; j < this.rows; j++)
+            {
+                if (this.PlayingPieces[i, j] != null)
+                {
+                    if (this.PlayingPieces[i, j].Type == PieceColour.hexapodPiece && this.PlayingPieces[i, j].pieceScript.hascollect)
+                    {
+                        flag = true;
+                    }
+                    if (this.grid[i, j] != null)
+                    {
+                        if (this.mapParam[i, j] == 1)
+                        {
+                            if (this.PlayingPieces[i, j] != null && this.PlayingPieces[i, j].Type == PieceColour.hexapodPiece)
+                            {
+                                if (!this.PlayingPieces[i, j].pieceScript.hascollect)
+                                {
+                                    if (this.PlayingPieces[i, j].pieceScript.movepath.Count == 0)
+                                    {
+                                        if (this.PlayingPieces[i, j].pieceScript.backflag != BackFlag.back)
+                                        {
+                                            this.PlayingPieces[i, j].pieceScript.hascollect = true;
+                                            int[] _arr = new int[]
+                                            {
+                                                i,
+                                                j
+                                            };
+                                            this.ischeckHex = true;
+                                            GSTweenExtends.MoveTo(this.PlayingPieces[i, j].pieceScript.gameObject, new object[]
+                                            {
+                                                "position",
+                                                new UnityEngine.Vector3(8.5f, 20f, -0.05f),
+                                                "time",
+                                                0.5f,
+                                                "EaseType",
+                                                iTween.EaseType.linear,
+                                                "oncomplete",
+                                                "killHexapod",
+                                                "oncompleteparams",
+                                                _arr,
+                                                "oncompletetarget",
+                                                base.gameObject
+                                            });
+                                            this.PlayingPieces[i, j].pieceScript.isCollect = true;
+                                            if (this.PlayingPieces[i, j].pieceScript.gameObject.name == "hexapod_one(Clone)")
+                                            {
+                                                this.hexapod_oneNum--;
+                                                this.hexapod_oneLabel.GetComponent<UILabel>().text = string.Format(this.hex_oneStr, this.hexapod_one_start - this.hexapod_oneNum);
+                                            }
+                                            else if (this.PlayingPieces[i, j].pieceScript.gameObject.name == "hexapod_two(Clone)")
+                                            {
+                                                this.hexapod_twoNum--;
+                                                this.hexapod_twoLabel.GetComponent<UILabel>().text = string.Format(this.hex_twoStr, this.hexapod_two_start - this.hexapod_twoNum);
+                                            }
+                                            this.hexapodNum--;
+                                            if (!this.PlayingPieces[i, j].pieceScript.addScore && this.PlayingPieces[i, j].pieceScript.gameObject.name == "hexapod_two(Clone)")
+                                            {
+                                                UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.ScoreLabel2);
+                                                gameObject.transform.parent = this.GameTransform;
+                                                gameObject.transform.localPosition = new UnityEngine.Vector3(this.PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.x, this.PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.y, this.PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.z - 5f);
+                                                gameObject.GetComponent<UILabel>().text = "10000";
+                                                gameObject.GetComponent<UILabel>().color = new UnityEngine.Color(0.9764706f, 0.3882353f, 0.5294118f);
+                                                ScoresManager.AddPoints(10000);
+                                                this.PlayingPieces[i, j].pieceScript.addScore = true;
+                                            }
+                                            else if (!this.PlayingPieces[i, j].pieceScript.addScore && this.PlayingPieces[i, j].pieceScript.gameObject.name == "hexapod_one(Clone)")
+                                            {
+                                                UnityEngine.GameObject gameObject2 = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.ScoreLabel2);
+                                                gameObject2.transform.parent = this.GameTransform;
+                                                gameObject2.transform.localPosition = new UnityEngine.Vector3(this.PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.x, this.PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.y, this.PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.z - 5f);
+                                                gameObject2.GetComponent<UILabel>().text = "10000";
+                                                gameObject2.GetComponent<UILabel>().color = new UnityEngine.Color(0.9764706f, 0.3882353f, 0.5294118f);
+                                                ScoresManager.AddPoints(10000);
+                                                this.PlayingPieces[i, j].pieceScript.addScore = true;
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+                if (i == this.columns - 1 && j == this.rows - 1)
+                {
+                    if (!this.ischeckHex && !flag)
+                    {
+                        this.canCheckGameOver = true;
+                    }
+                }
+            }
+        }
+    }
+
+    private void killHexapod(int[] _arr)
+    {
+        int num = _arr[0];
+        int num2 = _arr[1];
+        this.PlayingPieces[num, num2].Selected = true;
+        if ((num2 - 1 >= 0 && this.grid[num, num2 - 1] != null && this.PlayingPieces[num, num2 - 1] != null && this.PlayingPieces[num, num2 - 1].Type == PieceColour.hexapodPiece && !this.PlayingPieces[num, num2 - 1].pieceScript.hascollect) || (this.hexapodNum == 0 || this.MoveNum == 0))
+        {
+            this.next_ishex = true;
+        }
+        this.hexmoveNum = this.MoveNum;
+        this.CanSetclear_Bool = true;
+    }
+
+    public void ShowTimeInReWard()
+    {
+        UnityEngine.GameObject gameObject = UnityEngine.GameObject.Find("addMoveButton(Clone)");
+        if (gameObject != null)
+        {
+            gameObject.GetComponent<UnityEngine.Collider>().enabled = false;
+        }
+        base.Invoke("showTime", 0.25f);
+    }
+
+    public void CheckGameOver()
+    {
+        if (this.Ap == null && this.MoveNum < 6)
+        {
+            if (this.Ap == null && this.levelStyle != LevelType.timepass)
+            {
+                this.Ap = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.Aperture2);
+                this.Ap.transform.parent = UnityEngine.GameObject.Find("ScorePanel").transform;
+                this.Ap.transform.localPosition = new UnityEngine.Vector3(this.MoveNumLabel.transform.localPosition.x, this.MoveNumLabel.transform.localPosition.y, this.MoveNumLabel.transform.localPosition.z);
+                this.Ap.GetComponent<Aperture_Scripts>().MoveNum();
+            }
+            if (!this.addMoveNumOver && this.reward.state == RewardState.NoReWard && myglobal.loadBoardNum != 1)
+            {
+                UnityEngine.GameObject gameObject = UnityEngine.GameObject.Find("ScorePanel");
+                UnityEngine.GameObject gameObject2 = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.addMoveButton2);
+                gameObject2.transform.parent = this.MainPanel;
+                gameObject2.transform.localPosition = new UnityEngine.Vector3(gameObject.transform.localPosition.x - 284.6853f * myglobal.mUIFactor, -656.7543f, 0f);
+                gameObject2.transform.localScale = new UnityEngine.Vector3(0.53f * myglobal.mUIFactor, 0.53f * myglobal.mUIFactor, 0.53f);
+                GSTweenExtends.MoveTo(gameObject2, new object[]
+                {
+                    "position",
+                    new UnityEngine.Vector3(gameObject.transform.localPosition.x - 284.6853f * myglobal.mUIFactor, gameObject.transform.localPosition.y + 87.2029f * myglobal.mUIFactor, 0f),
+                    "time",
+                    0.8f
+                });
+                UnityEngine.Transform transform = gameObject2.transform.Find("ring 24");
+                GSExtends.SetActive(transform, false);
+                UnityEngine.GameObject gameObject3 = new UnityEngine.GameObject();
+                UnityEngine.GameObject gameObject4 = new UnityEngine.GameObject();
+                UnityEngine.Transform[] componentsInChildren = gameObject2.GetComponentsInChildren<UnityEngine.Transform>();
+                foreach (UnityEngine.Transform transform2 in componentsInChildren)
+                {
+                    if (transform2.gameObject.name == "addMoveNum")
+                    {
+                        gameObject3 = transform2.gameObject;
+                    }
+                    else if (transform2.gameObject.name == "addMoveLabel")
+                    {
+                        gameObject4 = transform2.gameObject;
+                    }
+                }
+                if (UnityEngine.PlayerPrefs.GetInt("addMove_num") > 0)
+                {
+                    gameObject4.GetComponent<UILabel>().text = UnityEngine.PlayerPrefs.GetInt("addMove_num").ToString();
+                    gameObject3.GetComponent<UISprite>().spriteName = "shuzi0";
+                }
+                this.addMoveNumOver = true;
+                if (!this.gameController1.SetClick)
+                {
+                    this.gameController1.Set_Click();
+                }
+            }
+        }
+        else if (this.Ap != null && this.MoveNum >= 10)
+        {
+            UnityEngine.Object.Destroy(this.Ap);
+            this.Ap = null;
+        }
+        if (this.openEffectNum == 0)
+        {
+            if (this.IsLevelClear())
+            {
+                this.win = true;
+                if (this.levelStyle == LevelType.moveOrder && this.openBombPieces)
+                {
+                    this.win2 = false;
+                }
+                this.CheckOver();
+            }
+            else if (this.MoveNum <= 0)
+            {
+                if (this.levelStyle == LevelType.collectpass || this.levelStyle == LevelType.deletepass)
+                {
+                    this.win2 = false;
+                }
+                this.CheckOver();
+            }
+        }
+    }
+
+    private void destroyaddMoveButton(UnityEngine.GameObject obj)
+    {
+        UnityEngine.Object.Destroy(obj);
+        obj = null;
+    }
+
+    public void CheckOver()
+    {
+        if (this.Ap != null)
+        {
+            UnityEngine.Object.Destroy(this.Ap);
+            this.Ap = null;
+        }
+        this.addMoveNumOver = true;
+        this.addMoveNumOver2 = true;
+        if (this.reward.getCanReWard(this.columns, this.rows) && this.win2)
+        {
+            this.reward.MoveNumber = this.MoveNum;
+            this.King_des_num = this.MoveNum * 3;
+            this.reward.ShowReward();
+        }
+        else
+        {
+            if (this.MoveNum <= 0)
+            {
+                if (!this.ForCheck_SpclType() || !this.win2)
+                {
+                    this.noSptyNormalState = 1;
+                }
+                else
+                {
+                    this.noSptyNormalState = 0;
+                }
+            }
+            if (this.slideDownFlag == 0 && this.MoveNum <= 0 && this.noSptyNormalState >= 1 && this._OverNum <= 0)
+            {
+                if (!this.destroyed && !this.showTimeOverBo)
+                {
+                    this.ShowBrushButton();
+                    return;
+                }
+            }
+        }
+    }
+
+    public void showTime()
+    {
+        this.isShowTime = true;
+        UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.ShowTime2);
+        gameObject.transform.parent = this.MainPanel;
+        gameObject.transform.localPosition = new UnityEngine.Vector3(68f, 1f, 0f);
+        gameObject.transform.localScale = new UnityEngine.Vector3(382.80002f, 74.4f, 1f);
+    }
+
+    public void check_over_candy()
+    {
+        int num = 0;
+        this.board_true();
+        for (int i = 0; i < this.columns; i++)
+        {
+            for (int j = 0; j < this.rows; j++)
+            {
+                if (this.PlayingPieces[i, j] != null)
+                {
+                    if (this.PlayingPieces[i, j].pieceScript != null)
+                    {
+                        if (this.PlayingPieces[i, j].pieceScript.isWrapped)
+                        {
+                            this.CanSetclear_Bool = true;
+                            return;
+                        }
+                        if (this.PlayingPieces[i, j].pieceScript.spcl_type != spclSta.null_)
+                        {
+                            if (this._OverNum <= 0)
+                            {
+                                this.check_SpclType(i, j);
+                            }
+                            i = this.columns;
+                            j = this.rows;
+                            num++;
+                        }
+                    }
+                }
+                if (i == this.columns - 1 && j == this.rows - 1)
+                {
+                    if (this.MoveNum > 0 || num != 0)
+                    {
+                        if (this.reward.state == RewardState.ReWarding && this.slideDownFlag == 0 && this.openEffectNum == 0 && !this.destroyed)
+                        {
+                            this.overChangePieces();
+                        }
+                    }
+                    else
+                    {
+                        if (this._OverNum > 0)
+                        {
+                            return;
+                        }
+                        this.noSptyNormalState++;
+                        if (this.noSptyNormalState >= 1 && !this.ForCheck_SpclType() && this.openEffectNum == 0)
+                        {
+                            this.ShowBrushButton();
+                        }
+                    }
+                }
+            }
+        }
+        this.noSptyNormalState = 0;
+    }
+
+    private void true_ShowOverPanel()
+    {
+        int currentPoints = ScoresManager.CurrentPoints;
+        UIController_Game.ShowOverPanel(this.boardNumber, currentPoints, true);
+    }
+}
