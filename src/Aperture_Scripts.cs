@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameStudio;
 
 public class Aperture_Scripts:MonoBehaviour{
 

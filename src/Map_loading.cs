@@ -27,6 +27,7 @@ public class Map_loading : MonoBehaviour {
         Resources.UnloadUnusedAssets();
         System.GC.Collect();
 
+        StartCoroutine(wait());
         waitSecond = 1;
     }
 

@@ -1,0 +1,92 @@
+// Stand-in for the game server (not the server): answers each request the game sends, as JSON
+// text, from a small account state (gold, props, the last sign-in day, level scores) kept in a
+// file under Application.persistentDataPath. It refuses with code 0 where the account lacks what
+// is asked.
+using System;
+using System.IO;
+using LitJson;
+using UnityEngine;
+
+public static class GameServer
+{
+	public const int StartGold = 1000;
+	public const int SignReward = 100;
+
+	static string FilePath { get { return Path.Combine(Application.persistentDataPath, "server.json"); } }
+
+	static JsonData Load()
+	{
+		return File.Exists(FilePath) ? JsonMapper.ToObject(File.ReadAllText(FilePath)) : NewObject();
+	}
+
+	static JsonData NewObject() { JsonData d = new JsonData(); d.SetJsonType(JsonType.Object); return d; }
+
+	/// The account's state, made when it is first seen.
+	public static JsonData Account(JsonData all, string name)
+	{
+		if (!all.ContainsKey(name))
+		{
+			JsonData a = NewObject();
+			a["gold"] = StartGold;
+			a["props"] = NewObject();
+			a["props"]["2101701"] = 1;
+			a["props"]["2101702"] = 5;
+			a["lastSign"] = "";
+			a["scores"] = NewObject();
+			all[name] = a;
+		}
+		return all[name];
+	}
+
+	public static string Request(string json)
+	{
+		JsonData req = JsonMapper.ToObject(json);
+		JsonData all = Load();
+		JsonData acc = Account(all, (string)req["account"]);
+		JsonData reply = Handle((string)req["type"], req, acc);
+		Directory.CreateDirectory(Application.persistentDataPath);
+		File.WriteAllText(FilePath, all.ToJson());
+		return reply.ToJson();
+	}
+
+	static JsonData Ok(JsonData data)
+	{
+		JsonData r = NewObject();
+		r["code"] = 1;
+		r["msg"] = "";
+		r["data"] = data;
+		return r;
+	}
+
+	static JsonData Refuse(string msg)
+	{
+		JsonData r = NewObject();
+		r["code"] = 0;
+		r["msg"] = msg;
+		return r;
+	}
+
+	static JsonData Handle(string type, JsonData req, JsonData acc)
+	{
+		JsonData data = NewObject();
+		switch (type)
+		{
+			case "INIT_DATA":
+				data["gold"] = acc["gold"];
+				data["props"] = acc["props"];
+				data["time"] = (int)DateTimeOffset.Now.ToUnixTimeSeconds();
+				return Ok(data);
+			case "READ_LEVEL":
+				return Ok(acc["scores"]);
+			case "EVERYDAY_SIGN":
+				string today = DateTime.Now.ToString("yyyy-MM-dd");
+				if ((string)acc["lastSign"] == today) return Refuse("今天已经签到过了");
+				acc["lastSign"] = today;
+				acc["gold"] = (int)acc["gold"] + SignReward;
+				data["reward"] = SignReward;
+				data["total_gold"] = acc["gold"];
+				return Ok(data);
+		}
+		return Refuse("unknown request " + type);
+	}
+}

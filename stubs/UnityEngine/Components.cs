@@ -1,0 +1,177 @@
+// Stand-in for the Unity engine (not the real engine): camera, audio, colliders, renderers,
+// materials, textures and particles, blank but for the state the game reads back.
+using System;
+using System.Linq;
+
+namespace UnityEngine
+{
+	/// Maps the screen to the world linearly: the screen's centre is the camera's position, and
+	/// the screen's height spans twice orthographicSize.
+	public class Camera : Behaviour
+	{
+		public float orthographicSize = 1f;
+		public bool orthographic = true;
+		public float depth;
+		public float fieldOfView = 60f;
+		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
+		public int cullingMask = -1;
+		public Color backgroundColor;
+
+		public static Camera main
+		{
+			get
+			{
+				Camera[] all = FindObjectsOfType<Camera>();
+				return all.FirstOrDefault(c => c.tag == "MainCamera" && c.enabled) ?? all.FirstOrDefault(c => c.enabled);
+			}
+		}
+		float Unit { get { return 2f * orthographicSize / Screen.height; } }
+		public Vector3 ScreenToWorldPoint(Vector3 s)
+		{
+			Vector3 p = transform.position;
+			return new Vector3(p.x + (s.x - Screen.width / 2f) * Unit, p.y + (s.y - Screen.height / 2f) * Unit, p.z + s.z);
+		}
+		public Vector3 WorldToScreenPoint(Vector3 w)
+		{
+			Vector3 p = transform.position;
+			return new Vector3((w.x - p.x) / Unit + Screen.width / 2f, (w.y - p.y) / Unit + Screen.height / 2f, w.z - p.z);
+		}
+	}
+
+	public class AudioClip : Object
+	{
+		public float length = 1f;
+	}
+
+	/// Records only play, stop and volume.
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool loop, mute, playOnAwake;
+		public bool isPlaying { get; private set; }
+		public float time;
+		public void Play() { isPlaying = true; }
+		public void Play(ulong delay) { Play(); }
+		public void Stop() { isPlaying = false; }
+		public void Pause() { isPlaying = false; }
+		public void PlayOneShot(AudioClip c) { }
+		public void PlayOneShot(AudioClip c, float v) { }
+	}
+
+	public class AudioListener : Behaviour
+	{
+		public static float volume = 1f;
+		public static bool pause;
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 size = Vector3.one;
+		public Vector3 center;
+	}
+
+	public class SphereCollider : Collider
+	{
+		public float radius = 0.5f;
+	}
+
+	public class Texture : Object
+	{
+		public int width, height;
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D() { }
+		public Texture2D(int w, int h) { width = w; height = h; }
+	}
+
+	public class Shader : Object
+	{
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+
+	public class Material : Object
+	{
+		public Texture mainTexture;
+		public Color color = Color.white;
+		public Shader shader;
+		public int renderQueue;
+		public Material() { }
+		public Material(Material m) { mainTexture = m.mainTexture; color = m.color; shader = m.shader; }
+		public Material(Shader s) { shader = s; }
+		public void SetColor(string n, Color c) { color = c; }
+		public Color GetColor(string n) { return color; }
+		public void SetFloat(string n, float v) { }
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public int sortingOrder;
+		public string sortingLayerName = "Default";
+		Material mat;
+		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
+		public Material sharedMaterial { get { return material; } set { material = value; } }
+		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
+	}
+
+	public class MeshRenderer : Renderer { }
+	public class ParticleRenderer : Renderer { }
+	public class LineRenderer : Renderer
+	{
+		public int positionCount;
+		public void SetVertexCount(int n) { positionCount = n; }
+		public void SetPosition(int i, Vector3 p) { }
+		public void SetWidth(float a, float b) { }
+		public void SetColors(Color a, Color b) { }
+	}
+
+	/// Counts what it is asked to emit.
+	public class ParticleEmitter : Component
+	{
+		public bool emit;
+		public bool enabled = true;
+		public int particleCount;
+		public void Emit() { particleCount++; }
+		public void Emit(int n) { particleCount += n; }
+		public void ClearParticles() { particleCount = 0; }
+	}
+
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; }
+		public bool loop;
+		public bool playOnAwake = true;
+		public void Play() { isPlaying = true; }
+		public void Play(bool withChildren) { Play(); }
+		public void Stop() { isPlaying = false; }
+		public void Clear() { }
+		public void Emit(int n) { }
+	}
+
+	public class Animation : Behaviour
+	{
+		public bool isPlaying { get; private set; }
+		public bool Play() { isPlaying = true; return true; }
+		public bool Play(string n) { isPlaying = true; return true; }
+		public void Stop() { isPlaying = false; }
+	}
+
+	public class Animator : Behaviour
+	{
+		public float speed = 1f;
+		public void SetTrigger(string n) { }
+		public void SetBool(string n, bool v) { }
+		public void SetInteger(string n, int v) { }
+		public void Play(string n) { }
+	}
+}
