@@ -6,7 +6,6 @@ using System;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using AFEngine;
-using UnityEngine.UI;
 
 public class UIController : MonoBehaviour
 {
@@ -239,6 +238,7 @@ public class UIController : MonoBehaviour
         {
             curLevelBtn = levelPool[0];
         }
+        levelCurNum = curLevel - 5;
         MoveSetLevelButton();
     }
 

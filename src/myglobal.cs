@@ -21,6 +21,8 @@ public class myglobal
     public static bool isSwitchAccount;
     public static bool isInitSuccess;
     public static float debugTime;
+    public static Dictionary<int, int[]> targetScore = new Dictionary<int, int[]>(); // 每关三颗星的分数
+    public static int[] Tool_arr = new int[3];   // 进入关卡时选择的道具：调色球、组合球、炸弹糖
 
     private static DateTime severTime = DateTime.Now;
     private static float severTimeAt;
@@ -37,12 +39,12 @@ public class myglobal
         severTimeAt = Time.realtimeSinceStartup;
     }
 
-    public static void GLlog(string str)
+    public static void GLlog(object str)
     {
         Debug.Log(str);
     }
 
-    public static void GLlogError(string str)
+    public static void GLlogError(object str)
     {
         Debug.LogError(str);
     }

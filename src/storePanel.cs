@@ -17,6 +17,10 @@ public class storePanel : MonoBehaviour {
 	}
 
 	private void des(){
+		GameController controller = GameObject.Find ("GameController").GetComponent<GameController> ();
+		controller.Store_open = false;
+		controller.UIController.databg_str = "out";
+		controller.set_button_true ();
 		Destroy (gameObject);
 	}
 

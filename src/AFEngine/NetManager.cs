@@ -79,6 +79,7 @@ namespace AFEngine
             json["customs"] = data.customs;
             json["score"] = data.score;
             json["msg"] = data.msg == null ? string.Empty : data.msg.ToString();
+            json["life"] = lifeCtrl.getlife();
             string reply = myglobal.isNetworkReachable() ? GameServer.Request(json.ToJson()) : null;
             if (reply == null)
             {

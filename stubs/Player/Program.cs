@@ -61,6 +61,7 @@ public static class Player
 					GameObject g = GameObject.Find(a[1]);
 					if (g == null) return "no active object " + a[1] + "\n";
 					string method = a.Length > 2 ? a[2] : "OnClick";
+					if (method == "OnClick" && g.GetComponents<Collider>().Any(c => !c.enabled)) return a[1] + " does not respond: its collider is off\n";
 					if (a.Length > 3) g.SendMessage(method, string.Join(" ", a.Skip(3)), SendMessageOptions.RequireReceiver);
 					else g.SendMessage(method, SendMessageOptions.RequireReceiver);
 					Engine.Frame();
@@ -110,8 +111,8 @@ public static class Player
 	{
 		if (!g.activeSelf) return;
 		sb.Append(new string(' ', depth * 2)).Append(g.name);
-		foreach (UILabel l in g.GetComponents<UILabel>()) sb.Append(" \"" + l.text + "\"");
-		foreach (UISprite s in g.GetComponents<UISprite>()) if (s.spriteName != "") sb.Append(" [" + s.spriteName + "]");
+		foreach (UILabel l in g.GetComponents<UILabel>()) if (l.enabled) sb.Append(" \"" + l.text + "\"");
+		foreach (UISprite s in g.GetComponents<UISprite>()) if (s.enabled && s.spriteName != "") sb.Append(" [" + s.spriteName + "]");
 		foreach (UISlider s in g.GetComponents<UISlider>()) sb.Append(" <" + s.sliderValue.ToString("0.00", CultureInfo.InvariantCulture) + ">");
 		foreach (UIInput i in g.GetComponents<UIInput>()) sb.Append(" {" + i.text + "}");
 		sb.Append('\n');

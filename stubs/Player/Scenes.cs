@@ -9,6 +9,10 @@ public static partial class Scenes
 	{
 		Engine.SceneBuilder = Build;
 		Engine.Prefabs["explainPanel"] = ExplainPanel;
+		Engine.Prefabs["Level_button"] = LevelButton;
+		Engine.Prefabs["overTimePanel"] = OverTimePanel;
+		Engine.Prefabs["_storePanel"] = StorePanel;
+		Engine.Prefabs["Store"] = Store;
 	}
 
 	static void Build(int index)
@@ -150,10 +154,4 @@ public static partial class Scenes
 		Label("loadingLabel", panel, "Loading...");
 	}
 
-	// ---------- scene 1: the map ----------
-
-	static void MapScene()
-	{
-		MainCamera();
-	}
 }

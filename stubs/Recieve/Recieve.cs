@@ -45,7 +45,7 @@ public class Recieve : MonoBehaviour
 		if (Instance != null) Instance.StartInit();
 	}
 
-	public static void BackToLogin() { SwitchAccount(); }
+	public void BackToLogin() { SwitchAccount(); }
 
 	public static void WatchAdvert(string name)
 	{

@@ -11,6 +11,13 @@ public static class GameServer
 {
 	public const int StartGold = 1000;
 	public const int SignReward = 100;
+	/// The lives the game reports with each request.
+	const string Life = "2101702";
+
+	/// Gold for three of a prop.
+	public static int Price(int propsId) { return propsId == 2101702 || propsId == 2101706 ? 200 : 300; }
+
+	static int Count(JsonData acc, string id) { return acc["props"].ContainsKey(id) ? (int)acc["props"][id] : 0; }
 
 	static string FilePath { get { return Path.Combine(Application.persistentDataPath, "server.json"); } }
 
@@ -43,6 +50,7 @@ public static class GameServer
 		JsonData req = JsonMapper.ToObject(json);
 		JsonData all = Load();
 		JsonData acc = Account(all, (string)req["account"]);
+		acc["props"][Life] = req["life"];
 		JsonData reply = Handle((string)req["type"], req, acc);
 		Directory.CreateDirectory(Application.persistentDataPath);
 		File.WriteAllText(FilePath, all.ToJson());
@@ -86,6 +94,32 @@ public static class GameServer
 				data["reward"] = SignReward;
 				data["total_gold"] = acc["gold"];
 				return Ok(data);
+			case "PROPS_SHOWPROP":
+				data["props_id"] = req["props_id"];
+				data["num"] = Count(acc, req["props_id"].ToString());
+				return Ok(data);
+			case "PROPS_CONVERT":
+				{
+					string id = req["props_id"].ToString();
+					int price = Price((int)req["props_id"]);
+					if ((int)acc["gold"] < price) return Refuse("金币不足，需要" + price + "金币");
+					acc["gold"] = (int)acc["gold"] - price;
+					acc["props"][id] = Count(acc, id) + 3;
+					data["props_id"] = req["props_id"];
+					data["num"] = acc["props"][id];
+					data["total_gold"] = acc["gold"];
+					return Ok(data);
+				}
+			case "PROPS_DEDUCT":
+				{
+					string id = req["props_id"].ToString();
+					int num = (int)req["num"];
+					if (Count(acc, id) < num) return Refuse("道具不足");
+					acc["props"][id] = Count(acc, id) - num;
+					data["props_id"] = req["props_id"];
+					data["num"] = acc["props"][id];
+					return Ok(data);
+				}
 		}
 		return Refuse("unknown request " + type);
 	}

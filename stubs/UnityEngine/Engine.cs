@@ -292,7 +292,7 @@ namespace UnityEngine
 			{
 				var list = new List<MethodInfo>();
 				for (Type x = t; x != null && x != typeof(MonoBehaviour); x = x.BaseType)
-					list.AddRange(x.GetMethods(All | BindingFlags.DeclaredOnly).Where(m => m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethod));
+					list.AddRange(x.GetMethods(All | BindingFlags.Static | BindingFlags.DeclaredOnly).Where(m => m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethod));
 				methodCache[key] = ms = list.ToArray();
 			}
 			return ms;
@@ -317,7 +317,7 @@ namespace UnityEngine
 			catch (Exception e) { Fail(e); return null; }
 		}
 
-		internal static void Send(GameObject g, string method, object value, bool hasValue, bool require)
+		internal static bool Send(GameObject g, string method, object value, bool hasValue, bool require)
 		{
 			bool found = false;
 			foreach (Component c in g.components.ToArray())
@@ -328,6 +328,7 @@ namespace UnityEngine
 				if (r is IEnumerator) StartCoroutine((MonoBehaviour)c, (IEnumerator)r);
 			}
 			if (!found && require) Output("SendMessage " + method + " has no receiver on " + g.name + "!");
+			return found;
 		}
 
 		// ---------- types ----------

@@ -47,6 +47,13 @@ namespace UnityEngine
 		{
 			return Engine.Clone(original, position, rotation);
 		}
+		public static Object Instantiate(Object original, Transform parent)
+		{
+			Object o = Engine.Clone(original, null, null);
+			(o as GameObject ?? ((Component)o).gameObject).transform.SetParent(parent, false);
+			return o;
+		}
+		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
@@ -170,6 +177,12 @@ namespace UnityEngine
 			Engine.Send(this, method, value, true, options == SendMessageOptions.RequireReceiver);
 		}
 		public void SendMessage(string method, SendMessageOptions options) { Engine.Send(this, method, null, false, options == SendMessageOptions.RequireReceiver); }
+		public void SendMessageUpwards(string method, object value, SendMessageOptions options)
+		{
+			bool found = false;
+			for (Transform t = transform; t != null; t = t.parent) found |= Engine.Send(t.gameObject, method, value, true, false);
+			if (!found && options == SendMessageOptions.RequireReceiver) Engine.Output("SendMessage " + method + " has no receiver on " + name + "!");
+		}
 		public void BroadcastMessage(string method) { BroadcastMessage(method, null, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string method, object value) { BroadcastMessage(method, value, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string method, object value, SendMessageOptions options)

@@ -25,9 +25,12 @@ public static class Play
 		Player.Start(scene, level, 1, data);
 	}
 
+	/// Runs the player's commands; a tap that does not land fails the test.
 	public static string Run(params string[] commands)
 	{
-		return string.Concat(commands.Select(Player.Run));
+		string output = string.Concat(commands.Select(Player.Run));
+		Assert.DoesNotMatch("does not respond|no active object|unknown command", output);
+		return output;
 	}
 
 	public static bool Logged(string text) { return Log.Any(l => l.Contains(text)); }
