@@ -31,6 +31,16 @@ public class AdvertismentCtrl : MonoBehaviour
 
     bool isInitAD = false;
 
+    void Awake()
+    {
+        AFEngine.MsgDispatch.AddListener(show_admob, Request_Interstitial);
+    }
+
+    void OnDestroy()
+    {
+        AFEngine.MsgDispatch.RemoveListener(show_admob, Request_Interstitial);
+    }
+
 
     /// <summary>
     /// Wraps str in a SeverInfo.MsgData tagged SHOW_ADMOB and hands it to

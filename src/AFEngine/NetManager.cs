@@ -66,10 +66,10 @@ namespace AFEngine
             {
                 return;
             }
-            bool loading = MsgDispatch.showLoading;
+            bool loading = MsgDispatch.showLoading && Recieve.Instance != null;
             if (loading)
             {
-                Recieve.ShowLoading();
+                Recieve.Instance.ShowLoading();
             }
             JsonData json = new JsonData();
             json["type"] = data.type.ToString();
@@ -100,7 +100,7 @@ namespace AFEngine
             }
             if (loading)
             {
-                Recieve.DestroyLoading();
+                Recieve.Instance.DestroyLoading();
             }
         }
 
@@ -140,6 +140,11 @@ namespace AFEngine
                 }
                 myglobal.isInitSuccess = true;
                 myglobal.GLlogError("init data ok, " + (Time.realtimeSinceStartup - myglobal.debugTime) + "s");
+            }
+            else if (data.type == SeverInfo.MsgType.SHOW_ADMOB)
+            {
+                // 服务器同意展示广告：按请求带的名字转发（show_admob）
+                MsgDispatch.SendMsg(data.msg.ToString(), data);
             }
             else if (data.type == SeverInfo.MsgType.READ_LEVEL)
             {

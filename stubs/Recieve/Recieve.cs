@@ -61,6 +61,6 @@ public class Recieve : MonoBehaviour
 		MsgDispatch.SendMsg(name + "Callback", name);
 	}
 
-	public static void ShowLoading() { Debug.Log("[SDK] loading..."); }
-	public static void DestroyLoading() { }
+	public void ShowLoading() { Debug.Log("[SDK] loading..."); }
+	public void DestroyLoading() { }
 }

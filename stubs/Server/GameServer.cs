@@ -94,6 +94,9 @@ public static class GameServer
 				data["reward"] = SignReward;
 				data["total_gold"] = acc["gold"];
 				return Ok(data);
+			case "SHOW_ADMOB":
+				data["msg"] = req["msg"];
+				return Ok(data);
 			case "PROPS_SHOWPROP":
 				data["props_id"] = req["props_id"];
 				data["num"] = Count(acc, req["props_id"].ToString());
