@@ -18,14 +18,14 @@ public class InitPlayerPrefsData : MonoBehaviour
 
 	private void CheckData ()
 	{
-		for (int i=0; i<myglobal.maxLevel; ++i) {
+		for (int i=1; i<=myglobal.maxLevel; ++i) {
 			myglobal.GLlogError ("关卡：" + i + "  分数：" + PlayerPrefs.GetInt (i.ToString ()));
 		}
 	}
 
 	private void ClearData ()
 	{
-		for (int i=0; i<myglobal.maxLevel; ++i) {
+		for (int i=1; i<=myglobal.maxLevel; ++i) {
 			PlayerPrefs.DeleteKey (i.ToString ());
 		}
 		myglobal.GLlogError ("清除数据完成！！！");

@@ -128,6 +128,7 @@ public static partial class Scenes
 		s.loading = Obj("loading", main, false);
 		s.shareObj = Obj("shareObj", main, false);
 
+		Obj("InitPlayerPrefsData").AddComponent<InitPlayerPrefsData>();
 		s.mRecieve = Prefab("AF_Recieve", g => { g.AddComponent<Recieve>(); g.AddComponent<AdvertismentCtrl>(); });
 		s.notification = Prefab("notification");
 	}

@@ -15,3 +15,21 @@ public class AdvertTests
 		Assert.True(Play.Logged("HandleInterstitialClosed"));
 	}
 }
+
+public class DebugToolTests
+{
+	[Fact]
+	public void PrefsDataToolLogsAndClearsEveryLevelsScore()
+	{
+		Play.Start(0);
+		Play.Run("wait 3");
+		PlayerPrefs.SetInt("1", 700);
+		PlayerPrefs.SetInt("10", 900);
+		Play.Run("click InitPlayerPrefsData CheckData");
+		Assert.True(Play.Logged("关卡：1  分数：700"));
+		Assert.True(Play.Logged("关卡：10  分数：900"));
+		Play.Run("click InitPlayerPrefsData ClearData");
+		Assert.False(PlayerPrefs.HasKey("1"));
+		Assert.False(PlayerPrefs.HasKey("10"));
+	}
+}

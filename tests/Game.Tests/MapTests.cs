@@ -155,4 +155,14 @@ public class MapTests
 		Assert.Equal(0, Engine.loadedLevel);
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void LevelToolWritesTheLevelPositions()
+	{
+		ToMap();
+		string file = System.IO.Path.Combine(Application.dataPath, "Resources/Data/level_pos.txt");
+		System.IO.File.Delete(file);
+		Play.Run("click LevelTool");
+		Assert.Contains("<level_pos data=", System.IO.File.ReadAllText(file));
+	}
 }
