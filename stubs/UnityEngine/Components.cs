@@ -122,6 +122,14 @@ namespace UnityEngine
 		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
 		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
+		/// A unit quad under the object's scale.
+		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+	}
+
+	public struct Bounds
+	{
+		public Vector3 center, size;
+		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 	}
 
 	public class MeshRenderer : Renderer { }

@@ -182,6 +182,7 @@ namespace UnityEngine
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum Space { World, Self }
 
 	public class Component : Object
 	{
@@ -280,6 +281,16 @@ namespace UnityEngine
 		}
 		public void Translate(Vector3 v) { localPosition += v; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+		public void Translate(Vector3 v, Space space) { if (space == Space.World) position += v; else localPosition += localRotation * v; }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+		/// Turns forward towards the target (yaw about y, then pitch about x).
+		public void LookAt(Vector3 target)
+		{
+			Vector3 d = (target - position).normalized;
+			if (d == Vector3.zero) return;
+			rotation = Quaternion.Euler(-(float)Math.Asin(d.y) * Mathf.Rad2Deg, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg, 0);
+		}
 		public void Rotate(Vector3 e) { localRotation = localRotation * Quaternion.Euler(e); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 

@@ -142,6 +142,7 @@ namespace UnityEngine
 		public static Object Load(string path, Type type)
 		{
 			if (type == typeof(GameObject) || type == typeof(Object) || type == typeof(TextAsset)) return Load(path);
+			if (typeof(Component).IsAssignableFrom(type)) return ((GameObject)Load(path)).GetComponent(type);
 			Object o = (Object)Activator.CreateInstance(type, true);
 			o.name = path.Substring(path.LastIndexOf('/') + 1);
 			return o;
