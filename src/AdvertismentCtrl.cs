@@ -83,7 +83,7 @@ public class AdvertismentCtrl : MonoBehaviour
     /// </summary>
     public void Request_Interstitial(object param = null)
     {
-        Recieve.Instance.ShowLoading();
+        Recieve.ShowLoading();
         RequestInterstitial();
     }
     #region Interstitial
@@ -128,7 +128,7 @@ public class AdvertismentCtrl : MonoBehaviour
     {
         MonoBehaviour.print("HandleInterstitialLoaded event received");
         // Hides the indicator before showing, so it does not sit over the ad.
-        Recieve.Instance.DestroyLoading();
+        Recieve.DestroyLoading();
       
         ShowInterstitial();
     }
@@ -141,7 +141,7 @@ public class AdvertismentCtrl : MonoBehaviour
        
         // Failure also hides the indicator, so both load outcomes close what Request_Interstitial
         // opened; no retry is made.
-        Recieve.Instance.DestroyLoading();
+        Recieve.DestroyLoading();
        
     }
     //广告显示出来接收回调

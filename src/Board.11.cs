@@ -419,7 +419,6 @@ public partial class Board : MonoBehaviour
 		}
 		gameController1._returnBar ();
 	}
-	int exchangeNum=0;
 	public void ExchangeTool (int _x,int _y) {
 		if (PlayingPieces [_x, _y] == null) {
 			myglobal.GLlogError("ExchangeTool "+_x+","+_y+" = null");

@@ -286,7 +286,7 @@ public partial class Board : MonoBehaviour {
         AddWormScore();
     }
     private void AddWormScore() {
-        hexapod_oneNum = this.wormList.Count;
+        hexapod_oneNum = wormList.Count;
         hexapod_oneLabel.GetComponent<UILabel>().text = string.Format(hex_oneStr, hexapod_one_start - hexapod_oneNum);
     }
     //延时1.3秒后显示数据

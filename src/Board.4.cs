@@ -1,7 +1,4 @@
 using System;
-using AF;
-using AF.MiniGame1096;
-using MiniJSON;
 using UnityEngine;
 
 public partial class Board : MonoBehaviour

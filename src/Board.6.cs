@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using AFEngine;
 using UnityEngine;
-using AudioSwitch;
 
 public partial class Board : MonoBehaviour
 {

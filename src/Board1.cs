@@ -10,18 +10,18 @@ public partial class Board : MonoBehaviour
     {
         OnTouchPiece.isMoveIng = false;
         OnTouchPiece.mouseState = 0;
-        if (this.PlayingPieces[x, y] != null)
+        if (PlayingPieces[x, y] != null)
         {
-            if (!this.PlayingPieces[x, y].pieceScript.isChangeEffectColor)
+            if (!PlayingPieces[x, y].pieceScript.isChangeEffectColor)
             {
                 if (Effect_bool)
                 {
                     this.Destroy_PiecesEffect(x, y);
                 }
-                UnityEngine.Object.Destroy(this.PlayingPieces[x, y].Piece);
-                this.PlayingPieces[x, y].Piece = null;
-                this.PlayingPieces[x, y].Selected = false;
-                this.PlayingPieces[x, y] = null;
+                UnityEngine.Object.Destroy(PlayingPieces[x, y].Piece);
+                PlayingPieces[x, y].Piece = null;
+                PlayingPieces[x, y].Selected = false;
+                PlayingPieces[x, y] = null;
             }
         }
     }
@@ -39,13 +39,13 @@ public partial class Board : MonoBehaviour
         }
         effect.SetActive(true);
         effect.transform.parent = this.GameTransform;
-        UnityEngine.Vector3 localPosition = this.PlayingPieces[x, y].pieceScript.gameObject.transform.localPosition;
+        UnityEngine.Vector3 localPosition = PlayingPieces[x, y].pieceScript.gameObject.transform.localPosition;
         effect.transform.localPosition = new UnityEngine.Vector3(localPosition.x, localPosition.y, -0.2f);
         effect.transform.localScale = UnityEngine.Vector3.one;
         iTween.ScaleTo(effect, iTween.Hash(new object[]
         {
             "scale",
-            this.candyScale * 1.1f,
+            candyScale * 1.1f,
             "time",
             0.35f,
             "EaseType",
@@ -78,7 +78,7 @@ public partial class Board : MonoBehaviour
             gameObject.transform.localPosition = pos;
         }
         gameObject.SetActive(true);
-        gameObject.transform.localScale = this.generalScale;
+        gameObject.transform.localScale = generalScale;
         gameObject.layer = 8;
         base.StartCoroutine(this.des_Save_Pieces_xin(gameObject));
     }
@@ -95,41 +95,41 @@ public partial class Board : MonoBehaviour
     {
         this._CurrentPosition = GridPositions.GetVector(x, y);
         bool flag = false;
-        if (this.PlayingPieces[x, y] != null)
+        if (PlayingPieces[x, y] != null)
         {
-            if (!this.PlayingPieces[x, y].pieceScript.isWrapped)
+            if (!PlayingPieces[x, y].pieceScript.isWrapped)
             {
-                if (!this.PlayingPieces[x, y].pieceScript.isColor)
+                if (!PlayingPieces[x, y].pieceScript.isColor)
                 {
-                    switch (this.PlayingPieces[x, y].pieceScript.currentStrenght)
+                    switch (PlayingPieces[x, y].pieceScript.currentStrenght)
                     {
                         case TileType.Stone:
                             {
                                 if (_addScore)
                                 {
                                     int num = 0;
-                                    if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                    if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                     {
                                         num = this.PointChange;
                                     }
                                     ScoresManager.AddPoints(this.PointsNormal + num);
                                 }
-                                if (this.PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
+                                if (PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
                                 {
                                     this.gameTimer -= 5f;
-                                    this.addTimeLabel(x, y, this.PlayingPieces[x, y].Type);
+                                    this.addTimeLabel(x, y, PlayingPieces[x, y].Type);
                                 }
-                                if (this.PlayingPieces[x, y].pieceScript.isKing)
+                                if (PlayingPieces[x, y].pieceScript.isKing)
                                 {
                                     this.KingEffect = true;
                                 }
-                                if (this.PlayingPieces[x, y].pieceScript.isWenhao)
+                                if (PlayingPieces[x, y].pieceScript.isWenhao)
                                 {
                                     int num2 = UnityEngine.Random.Range(1, 11);
                                     if (num2 < 5)
                                     {
                                         flag = true;
-                                        int type = (int)this.PlayingPieces[x, y].Type;
+                                        int type = (int)PlayingPieces[x, y].Type;
                                         this.destroy_Pieces(x, y, true);
                                         int type2 = UnityEngine.Random.Range(1, 5);
                                         this.NewSpecialPieces(x, y, (spclSta)type2, type);
@@ -137,26 +137,26 @@ public partial class Board : MonoBehaviour
                                 }
                                 if (!flag)
                                 {
-                                    if (this.PlayingPieces[x, y].pieceScript.isCage)
+                                    if (PlayingPieces[x, y].pieceScript.isCage)
                                     {
-                                        if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                        if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                         {
-                                            int bombMove = this.PlayingPieces[x, y].pieceScript.BombMove;
-                                            int num4 = (int)this.PlayingPieces[x, y].pieceScript._color;
+                                            int bombMove = PlayingPieces[x, y].pieceScript.BombMove;
+                                            int num4 = (int)PlayingPieces[x, y].pieceScript._color;
                                             this.destroy_Pieces(x, y, effect);
-                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num4], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num4);
-                                            this.PlayingPieces[x, y].pieceScript.isBombPiece = true;
-                                            this.PlayingPieces[x, y].pieceScript.BombMove = bombMove;
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num4], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num4);
+                                            PlayingPieces[x, y].pieceScript.isBombPiece = true;
+                                            PlayingPieces[x, y].pieceScript.BombMove = bombMove;
                                         }
                                         else
                                         {
-                                            int num5 = (int)this.PlayingPieces[x, y].Type;
+                                            int num5 = (int)PlayingPieces[x, y].Type;
                                             this.destroy_Pieces(x, y, effect);
-                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num5], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num5);
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num5], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num5);
                                         }
-                                        this.PlayingPieces[x, y].Selected = false;
-                                        this.PlayingPieces[x, y].Piece.transform.localScale = this.candyScale;
-                                        this.PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
+                                        PlayingPieces[x, y].Selected = false;
+                                        PlayingPieces[x, y].Piece.transform.localScale = candyScale;
+                                        PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
                                     }
                                     else
                                     {
@@ -171,28 +171,28 @@ public partial class Board : MonoBehaviour
                                 if (_addScore)
                                 {
                                     int num6 = 0;
-                                    if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                    if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                     {
                                         num6 = this.PointChange;
                                     }
                                     ScoresManager.AddPoints(this.PointsNormal + num6);
                                 }
-                                if (this.PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
+                                if (PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
                                 {
                                     this.gameTimer -= 5f;
-                                    this.addTimeLabel(x, y, this.PlayingPieces[x, y].Type);
+                                    this.addTimeLabel(x, y, PlayingPieces[x, y].Type);
                                 }
-                                if (this.PlayingPieces[x, y].pieceScript.isKing)
+                                if (PlayingPieces[x, y].pieceScript.isKing)
                                 {
                                     this.KingEffect = true;
                                 }
-                                if (this.PlayingPieces[x, y].pieceScript.isWenhao)
+                                if (PlayingPieces[x, y].pieceScript.isWenhao)
                                 {
                                     int num7 = UnityEngine.Random.Range(1, 11);
                                     if (num7 < 5)
                                     {
                                         flag = true;
-                                        int type3 = (int)this.PlayingPieces[x, y].Type;
+                                        int type3 = (int)PlayingPieces[x, y].Type;
                                         this.destroy_Pieces(x, y, effect);
                                         int type4 = UnityEngine.Random.Range(1, 5);
                                         this.NewSpecialPieces(x, y, (spclSta)type4, type3);
@@ -200,30 +200,30 @@ public partial class Board : MonoBehaviour
                                 }
                                 if (!flag)
                                 {
-                                    if (this.PlayingPieces[x, y].pieceScript.isCage)
+                                    if (PlayingPieces[x, y].pieceScript.isCage)
                                     {
-                                        if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                        if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                         {
-                                            int bombMove2 = this.PlayingPieces[x, y].pieceScript.BombMove;
-                                            int num8 = (int)this.PlayingPieces[x, y].pieceScript._color;
+                                            int bombMove2 = PlayingPieces[x, y].pieceScript.BombMove;
+                                            int num8 = (int)PlayingPieces[x, y].pieceScript._color;
                                             this.destroy_Pieces(x, y, effect);
-                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num8], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num8);
-                                            this.PlayingPieces[x, y].pieceScript.isBombPiece = true;
-                                            this.PlayingPieces[x, y].pieceScript.BombMove = bombMove2;
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num8], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num8);
+                                            PlayingPieces[x, y].pieceScript.isBombPiece = true;
+                                            PlayingPieces[x, y].pieceScript.BombMove = bombMove2;
                                         }
                                         else
                                         {
-                                            int num9 = (int)this.PlayingPieces[x, y].Type;
+                                            int num9 = (int)PlayingPieces[x, y].Type;
                                             this.destroy_Pieces(x, y, effect);
-                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num9], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num9);
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num9], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num9);
                                         }
-                                        this.PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
-                                        this.PlayingPieces[x, y].Selected = false;
-                                        this.PlayingPieces[x, y].Piece.transform.localScale = this.candyScale;
+                                        PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
+                                        PlayingPieces[x, y].Selected = false;
+                                        PlayingPieces[x, y].Piece.transform.localScale = candyScale;
                                     }
-                                    else if (this.IsCreamPiece(this.PlayingPieces[x, y].Type))
+                                    else if (this.IsCreamPiece(PlayingPieces[x, y].Type))
                                     {
-                                        this.NewElement_Destroy(x, y, this.PlayingPieces[x, y].Type);
+                                        this.NewElement_Destroy(x, y, PlayingPieces[x, y].Type);
                                     }
                                     else
                                     {
@@ -238,28 +238,28 @@ public partial class Board : MonoBehaviour
                                 if (_addScore)
                                 {
                                     int num10 = 0;
-                                    if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                    if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                     {
                                         num10 = this.PointChange;
                                     }
                                     ScoresManager.AddPoints(this.PointsNormal + num10);
                                 }
-                                if (this.PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
+                                if (PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
                                 {
                                     this.gameTimer -= 5f;
-                                    this.addTimeLabel(x, y, this.PlayingPieces[x, y].Type);
+                                    this.addTimeLabel(x, y, PlayingPieces[x, y].Type);
                                 }
-                                if (this.PlayingPieces[x, y].pieceScript.isKing)
+                                if (PlayingPieces[x, y].pieceScript.isKing)
                                 {
                                     this.KingEffect = true;
                                 }
-                                if (this.PlayingPieces[x, y].pieceScript.isWenhao)
+                                if (PlayingPieces[x, y].pieceScript.isWenhao)
                                 {
                                     int num11 = UnityEngine.Random.Range(1, 11);
                                     if (num11 < 5)
                                     {
                                         flag = true;
-                                        int type5 = (int)this.PlayingPieces[x, y].Type;
+                                        int type5 = (int)PlayingPieces[x, y].Type;
                                         this.destroy_Pieces(x, y, true);
                                         int type6 = UnityEngine.Random.Range(1, 5);
                                         this.NewSpecialPieces(x, y, (spclSta)type6, type5);
@@ -267,30 +267,30 @@ public partial class Board : MonoBehaviour
                                 }
                                 if (!flag)
                                 {
-                                    if (this.PlayingPieces[x, y].pieceScript.isCage)
+                                    if (PlayingPieces[x, y].pieceScript.isCage)
                                     {
-                                        if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                        if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                         {
-                                            int bombMove3 = this.PlayingPieces[x, y].pieceScript.BombMove;
-                                            int num12 = (int)this.PlayingPieces[x, y].pieceScript._color;
+                                            int bombMove3 = PlayingPieces[x, y].pieceScript.BombMove;
+                                            int num12 = (int)PlayingPieces[x, y].pieceScript._color;
                                             this.destroy_Pieces(x, y, effect);
-                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num12], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num12);
-                                            this.PlayingPieces[x, y].pieceScript.isBombPiece = true;
-                                            this.PlayingPieces[x, y].pieceScript.BombMove = bombMove3;
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num12], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num12);
+                                            PlayingPieces[x, y].pieceScript.isBombPiece = true;
+                                            PlayingPieces[x, y].pieceScript.BombMove = bombMove3;
                                         }
                                         else
                                         {
-                                            int num13 = (int)this.PlayingPieces[x, y].Type;
+                                            int num13 = (int)PlayingPieces[x, y].Type;
                                             this.destroy_Pieces(x, y, effect);
-                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num13], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num13);
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num13], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num13);
                                         }
-                                        this.PlayingPieces[x, y].Selected = false;
-                                        this.PlayingPieces[x, y].Piece.transform.localScale = this.candyScale;
-                                        this.PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
+                                        PlayingPieces[x, y].Selected = false;
+                                        PlayingPieces[x, y].Piece.transform.localScale = candyScale;
+                                        PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
                                     }
-                                    else if (this.IsCreamPiece(this.PlayingPieces[x, y].Type))
+                                    else if (this.IsCreamPiece(PlayingPieces[x, y].Type))
                                     {
-                                        this.NewElement_Destroy(x, y, this.PlayingPieces[x, y].Type);
+                                        this.NewElement_Destroy(x, y, PlayingPieces[x, y].Type);
                                     }
                                     else
                                     {
@@ -309,28 +309,28 @@ public partial class Board : MonoBehaviour
                                 if (_addScore)
                                 {
                                     int num14 = 0;
-                                    if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                    if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                     {
                                         num14 = this.PointChange;
                                     }
                                     ScoresManager.AddPoints(this.PointsNormal + num14);
                                 }
-                                if (this.PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
+                                if (PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
                                 {
                                     this.gameTimer -= 5f;
-                                    this.addTimeLabel(x, y, this.PlayingPieces[x, y].Type);
+                                    this.addTimeLabel(x, y, PlayingPieces[x, y].Type);
                                 }
-                                if (this.PlayingPieces[x, y].pieceScript.isKing)
+                                if (PlayingPieces[x, y].pieceScript.isKing)
                                 {
                                     this.KingEffect = true;
                                 }
-                                if (this.PlayingPieces[x, y].pieceScript.isWenhao)
+                                if (PlayingPieces[x, y].pieceScript.isWenhao)
                                 {
                                     int num15 = UnityEngine.Random.Range(1, 11);
                                     if (num15 < 5)
                                     {
                                         flag = true;
-                                        int type7 = (int)this.PlayingPieces[x, y].Type;
+                                        int type7 = (int)PlayingPieces[x, y].Type;
                                         this.destroy_Pieces(x, y, true);
                                         int type8 = UnityEngine.Random.Range(1, 5);
                                         this.NewSpecialPieces(x, y, (spclSta)type8, type7);
@@ -338,30 +338,30 @@ public partial class Board : MonoBehaviour
                                 }
                                 if (!flag)
                                 {
-                                    if (this.PlayingPieces[x, y].pieceScript.isCage)
+                                    if (PlayingPieces[x, y].pieceScript.isCage)
                                     {
-                                        if (this.PlayingPieces[x, y].pieceScript.isBombPiece)
+                                        if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                         {
-                                            int bombMove4 = this.PlayingPieces[x, y].pieceScript.BombMove;
-                                            int num16 = (int)this.PlayingPieces[x, y].pieceScript._color;
+                                            int bombMove4 = PlayingPieces[x, y].pieceScript.BombMove;
+                                            int num16 = (int)PlayingPieces[x, y].pieceScript._color;
                                             this.destroy_Pieces(x, y, effect);
-                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num16], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num16);
-                                            this.PlayingPieces[x, y].pieceScript.isBombPiece = true;
-                                            this.PlayingPieces[x, y].pieceScript.BombMove = bombMove4;
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num16], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num16);
+                                            PlayingPieces[x, y].pieceScript.isBombPiece = true;
+                                            PlayingPieces[x, y].pieceScript.BombMove = bombMove4;
                                         }
                                         else
                                         {
-                                            int num17 = (int)this.PlayingPieces[x, y].Type;
+                                            int num17 = (int)PlayingPieces[x, y].Type;
                                             this.destroy_Pieces(x, y, effect);
-                                            this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num17], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num17);
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num17], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num17);
                                         }
-                                        this.PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
-                                        this.PlayingPieces[x, y].Selected = false;
-                                        this.PlayingPieces[x, y].Piece.transform.localScale = this.candyScale;
+                                        PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
+                                        PlayingPieces[x, y].Selected = false;
+                                        PlayingPieces[x, y].Piece.transform.localScale = candyScale;
                                     }
-                                    else if (this.IsCreamPiece(this.PlayingPieces[x, y].Type))
+                                    else if (this.IsCreamPiece(PlayingPieces[x, y].Type))
                                     {
-                                        this.NewElement_Destroy(x, y, this.PlayingPieces[x, y].Type);
+                                        this.NewElement_Destroy(x, y, PlayingPieces[x, y].Type);
                                     }
                                     else
                                     {
@@ -373,15 +373,15 @@ public partial class Board : MonoBehaviour
                             }
                         case TileType.TodoStrong:
                             {
-                                int type9 = (int)this.PlayingPieces[x, y].Type;
+                                int type9 = (int)PlayingPieces[x, y].Type;
                                 this.destroy_Pieces(x, y, effect);
-                                this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[type9], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)type9);
-                                this.PlayingPieces[x, y].pieceScript.currentStrenght = TileType.TodoNormal;
-                                this.PlayingPieces[x, y].Selected = false;
-                                this.PlayingPieces[x, y].Piece.transform.localScale = this.candyScale;
+                                PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[type9], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)type9);
+                                PlayingPieces[x, y].pieceScript.currentStrenght = TileType.TodoNormal;
+                                PlayingPieces[x, y].Selected = false;
+                                PlayingPieces[x, y].Piece.transform.localScale = candyScale;
                                 ScoreLabelShake._Shake();
-                                this.gdesc[x, y] = 1;
-                                this.grid[x, y].Type = TileType.TodoNormal;
+                                gdesc[x, y] = 1;
+                                grid[x, y].Type = TileType.TodoNormal;
                                 if (_addScore)
                                 {
                                     ScoresManager.AddPoints(this.PointsStrong);
@@ -391,15 +391,15 @@ public partial class Board : MonoBehaviour
                             }
                         case TileType.TodoExtraStrong:
                             {
-                                int type10 = (int)this.PlayingPieces[x, y].Type;
+                                int type10 = (int)PlayingPieces[x, y].Type;
                                 this.destroy_Pieces(x, y, effect);
-                                this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[type10], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)type10);
-                                this.PlayingPieces[x, y].pieceScript.currentStrenght = TileType.TodoStrong;
-                                this.PlayingPieces[x, y].Selected = false;
-                                this.PlayingPieces[x, y].Piece.transform.localScale = this.candyScale;
+                                PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[type10], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)type10);
+                                PlayingPieces[x, y].pieceScript.currentStrenght = TileType.TodoStrong;
+                                PlayingPieces[x, y].Selected = false;
+                                PlayingPieces[x, y].Piece.transform.localScale = candyScale;
                                 ScoreLabelShake._Shake();
-                                this.gdesc[x, y] = 2;
-                                this.grid[x, y].Type = TileType.TodoStrong;
+                                gdesc[x, y] = 2;
+                                grid[x, y].Type = TileType.TodoStrong;
                                 if (_addScore)
                                 {
                                     ScoresManager.AddPoints(this.PointsExtraStrong);
@@ -409,15 +409,15 @@ public partial class Board : MonoBehaviour
                             }
                         case TileType.TodoSuperStrong:
                             {
-                                int type11 = (int)this.PlayingPieces[x, y].Type;
+                                int type11 = (int)PlayingPieces[x, y].Type;
                                 this.destroy_Pieces(x, y, effect);
-                                this.PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[type11], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)type11);
-                                this.PlayingPieces[x, y].pieceScript.currentStrenght = TileType.TodoExtraStrong;
-                                this.PlayingPieces[x, y].Selected = false;
-                                this.PlayingPieces[x, y].Piece.transform.localScale = this.candyScale;
+                                PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[type11], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)type11);
+                                PlayingPieces[x, y].pieceScript.currentStrenght = TileType.TodoExtraStrong;
+                                PlayingPieces[x, y].Selected = false;
+                                PlayingPieces[x, y].Piece.transform.localScale = candyScale;
                                 ScoreLabelShake._Shake();
-                                this.gdesc[x, y] = 3;
-                                this.grid[x, y].Type = TileType.TodoExtraStrong;
+                                gdesc[x, y] = 3;
+                                grid[x, y].Type = TileType.TodoExtraStrong;
                                 if (_addScore)
                                 {
                                     ScoresManager.AddPoints(this.PointsSuperStrong);
@@ -435,8 +435,8 @@ public partial class Board : MonoBehaviour
     {
         UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.coinPanel2);
         gameObject.transform.parent = this.GameTransform;
-        gameObject.transform.localPosition = new UnityEngine.Vector3(this.PlayingPieces[x, y].pieceScript.gameObject.transform.localPosition.x, this.PlayingPieces[x, y].pieceScript.gameObject.transform.localPosition.y, -10f);
-        gameObject.transform.localScale = new UnityEngine.Vector3(this.candyScale.x * 0.25f, this.candyScale.y * 0.25f, this.candyScale.z);
+        gameObject.transform.localPosition = new UnityEngine.Vector3(PlayingPieces[x, y].pieceScript.gameObject.transform.localPosition.x, PlayingPieces[x, y].pieceScript.gameObject.transform.localPosition.y, -10f);
+        gameObject.transform.localScale = new UnityEngine.Vector3(candyScale.x * 0.25f, candyScale.y * 0.25f, candyScale.z);
         gameObject.GetComponent<coinPanel>()._y = gameObject.transform.localScale.y / 8f * 10f;
         gameObject.GetComponent<coinPanel>().up_y = 3f;
         UnityEngine.GameObject gameObject2 = UnityEngine.GameObject.Find("coinLabel");
@@ -448,35 +448,35 @@ public partial class Board : MonoBehaviour
     private int checkgdesc(int x, int y, bool isAddScore)
     {
         int num = 0;
-        switch (this.gdesc[x, y])
+        switch (gdesc[x, y])
         {
             case 6:
-                this.gdesc[x, y] = 1;
-                this.grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileTodoNormalMaterial;
+                gdesc[x, y] = 1;
+                grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileTodoNormalMaterial;
                 {
-                    UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.IceDestroyedEffect, new UnityEngine.Vector3(this.grid[x, y].Tile.transform.position.x, this.grid[x, y].Tile.transform.position.y, -10f), UnityEngine.Quaternion.identity);
+                    UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.IceDestroyedEffect, new UnityEngine.Vector3(grid[x, y].Tile.transform.position.x, grid[x, y].Tile.transform.position.y, -10f), UnityEngine.Quaternion.identity);
                     UnityEngine.Transform transform = gameObject.transform.Find("spark 08");
                     transform.GetComponent<UnityEngine.Renderer>().material = this.Mat_Ice;
-                    gameObject.transform.localScale = this.generalScale;
+                    gameObject.transform.localScale = generalScale;
                     gameObject.layer = 8;
                 }
                 if (isAddScore)
                 {
                     num += this.PointIce;
                 }
-                if (this.levelStyle == LevelType.getworm)
+                if (levelStyle == LevelType.getworm)
                 {
                     this.CheckWorm(x, y);
                 }
                 break;
             case 7:
-                this.gdesc[x, y] = 6;
-                this.grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileDoneMaterial;
+                gdesc[x, y] = 6;
+                grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileDoneMaterial;
                 {
-                    UnityEngine.GameObject gameObject2 = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.IceDestroyedEffect, new UnityEngine.Vector3(this.grid[x, y].Tile.transform.position.x, this.grid[x, y].Tile.transform.position.y, -10f), UnityEngine.Quaternion.identity);
+                    UnityEngine.GameObject gameObject2 = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.IceDestroyedEffect, new UnityEngine.Vector3(grid[x, y].Tile.transform.position.x, grid[x, y].Tile.transform.position.y, -10f), UnityEngine.Quaternion.identity);
                     UnityEngine.Transform transform2 = gameObject2.transform.Find("spark 08");
                     transform2.GetComponent<UnityEngine.Renderer>().material = this.Mat_Ice2;
-                    gameObject2.transform.localScale = this.generalScale;
+                    gameObject2.transform.localScale = generalScale;
                     gameObject2.layer = 8;
                 }
                 if (isAddScore)
@@ -485,8 +485,8 @@ public partial class Board : MonoBehaviour
                 }
                 break;
             case 8:
-                this.gdesc[x, y] = 7;
-                this.grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileDoneMaterial2;
+                gdesc[x, y] = 7;
+                grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileDoneMaterial2;
                 if (isAddScore)
                 {
                     num += this.PointIce;
@@ -500,36 +500,36 @@ public partial class Board : MonoBehaviour
     {
         this.next_ishex = false;
         bool flag = false;
-        for (int i = 0; i < this.columns; i++)
+        for (int i = 0; i < columns; i++)
         {
-            for (int j = 0; j < this.rows; j++)
+            for (int j = 0; j < rows; j++)
             {
-                if (this.PlayingPieces[i, j] != null)
+                if (PlayingPieces[i, j] != null)
                 {
-                    if (this.PlayingPieces[i, j].Type == PieceColour.hexapodPiece && this.PlayingPieces[i, j].pieceScript.hascollect)
+                    if (PlayingPieces[i, j].Type == PieceColour.hexapodPiece && PlayingPieces[i, j].pieceScript.hascollect)
                     {
                         flag = true;
                     }
-                    if (this.grid[i, j] != null)
+                    if (grid[i, j] != null)
                     {
                         if (this.mapParam[i, j] == 1)
                         {
-                            if (this.PlayingPieces[i, j] != null && this.PlayingPieces[i, j].Type == PieceColour.hexapodPiece)
+                            if (PlayingPieces[i, j] != null && PlayingPieces[i, j].Type == PieceColour.hexapodPiece)
                             {
-                                if (!this.PlayingPieces[i, j].pieceScript.hascollect)
+                                if (!PlayingPieces[i, j].pieceScript.hascollect)
                                 {
-                                    if (this.PlayingPieces[i, j].pieceScript.movepath.Count == 0)
+                                    if (PlayingPieces[i, j].pieceScript.movepath.Count == 0)
                                     {
-                                        if (this.PlayingPieces[i, j].pieceScript.backflag != BackFlag.back)
+                                        if (PlayingPieces[i, j].pieceScript.backflag != BackFlag.back)
                                         {
-                                            this.PlayingPieces[i, j].pieceScript.hascollect = true;
+                                            PlayingPieces[i, j].pieceScript.hascollect = true;
                                             int[] _arr = new int[]
                                             {
                                                 i,
                                                 j
                                             };
                                             this.ischeckHex = true;
-                                            GSTweenExtends.MoveTo(this.PlayingPieces[i, j].pieceScript.gameObject, new object[]
+                                            GSTweenExtends.MoveTo(PlayingPieces[i, j].pieceScript.gameObject, new object[]
                                             {
                                                 "position",
                                                 new UnityEngine.Vector3(8.5f, 20f, -0.05f),
@@ -544,37 +544,37 @@ public partial class Board : MonoBehaviour
                                                 "oncompletetarget",
                                                 base.gameObject
                                             });
-                                            this.PlayingPieces[i, j].pieceScript.isCollect = true;
-                                            if (this.PlayingPieces[i, j].pieceScript.gameObject.name == "hexapod_one(Clone)")
+                                            PlayingPieces[i, j].pieceScript.isCollect = true;
+                                            if (PlayingPieces[i, j].pieceScript.gameObject.name == "hexapod_one(Clone)")
                                             {
                                                 this.hexapod_oneNum--;
                                                 this.hexapod_oneLabel.GetComponent<UILabel>().text = string.Format(this.hex_oneStr, this.hexapod_one_start - this.hexapod_oneNum);
                                             }
-                                            else if (this.PlayingPieces[i, j].pieceScript.gameObject.name == "hexapod_two(Clone)")
+                                            else if (PlayingPieces[i, j].pieceScript.gameObject.name == "hexapod_two(Clone)")
                                             {
                                                 this.hexapod_twoNum--;
                                                 this.hexapod_twoLabel.GetComponent<UILabel>().text = string.Format(this.hex_twoStr, this.hexapod_two_start - this.hexapod_twoNum);
                                             }
                                             this.hexapodNum--;
-                                            if (!this.PlayingPieces[i, j].pieceScript.addScore && this.PlayingPieces[i, j].pieceScript.gameObject.name == "hexapod_two(Clone)")
+                                            if (!PlayingPieces[i, j].pieceScript.addScore && PlayingPieces[i, j].pieceScript.gameObject.name == "hexapod_two(Clone)")
                                             {
                                                 UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.ScoreLabel2);
                                                 gameObject.transform.parent = this.GameTransform;
-                                                gameObject.transform.localPosition = new UnityEngine.Vector3(this.PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.x, this.PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.y, this.PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.z - 5f);
+                                                gameObject.transform.localPosition = new UnityEngine.Vector3(PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.x, PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.y, PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.z - 5f);
                                                 gameObject.GetComponent<UILabel>().text = "10000";
                                                 gameObject.GetComponent<UILabel>().color = new UnityEngine.Color(0.9764706f, 0.3882353f, 0.5294118f);
                                                 ScoresManager.AddPoints(10000);
-                                                this.PlayingPieces[i, j].pieceScript.addScore = true;
+                                                PlayingPieces[i, j].pieceScript.addScore = true;
                                             }
-                                            else if (!this.PlayingPieces[i, j].pieceScript.addScore && this.PlayingPieces[i, j].pieceScript.gameObject.name == "hexapod_one(Clone)")
+                                            else if (!PlayingPieces[i, j].pieceScript.addScore && PlayingPieces[i, j].pieceScript.gameObject.name == "hexapod_one(Clone)")
                                             {
                                                 UnityEngine.GameObject gameObject2 = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.ScoreLabel2);
                                                 gameObject2.transform.parent = this.GameTransform;
-                                                gameObject2.transform.localPosition = new UnityEngine.Vector3(this.PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.x, this.PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.y, this.PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.z - 5f);
+                                                gameObject2.transform.localPosition = new UnityEngine.Vector3(PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.x, PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.y, PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.z - 5f);
                                                 gameObject2.GetComponent<UILabel>().text = "10000";
                                                 gameObject2.GetComponent<UILabel>().color = new UnityEngine.Color(0.9764706f, 0.3882353f, 0.5294118f);
                                                 ScoresManager.AddPoints(10000);
-                                                this.PlayingPieces[i, j].pieceScript.addScore = true;
+                                                PlayingPieces[i, j].pieceScript.addScore = true;
                                             }
                                         }
                                     }
@@ -583,7 +583,7 @@ public partial class Board : MonoBehaviour
                         }
                     }
                 }
-                if (i == this.columns - 1 && j == this.rows - 1)
+                if (i == columns - 1 && j == rows - 1)
                 {
                     if (!this.ischeckHex && !flag)
                     {
@@ -598,12 +598,12 @@ public partial class Board : MonoBehaviour
     {
         int num = _arr[0];
         int num2 = _arr[1];
-        this.PlayingPieces[num, num2].Selected = true;
-        if ((num2 - 1 >= 0 && this.grid[num, num2 - 1] != null && this.PlayingPieces[num, num2 - 1] != null && this.PlayingPieces[num, num2 - 1].Type == PieceColour.hexapodPiece && !this.PlayingPieces[num, num2 - 1].pieceScript.hascollect) || (this.hexapodNum == 0 || this.MoveNum == 0))
+        PlayingPieces[num, num2].Selected = true;
+        if ((num2 - 1 >= 0 && grid[num, num2 - 1] != null && PlayingPieces[num, num2 - 1] != null && PlayingPieces[num, num2 - 1].Type == PieceColour.hexapodPiece && !PlayingPieces[num, num2 - 1].pieceScript.hascollect) || (this.hexapodNum == 0 || MoveNum == 0))
         {
             this.next_ishex = true;
         }
-        this.hexmoveNum = this.MoveNum;
+        this.hexmoveNum = MoveNum;
         this.CanSetclear_Bool = true;
     }
 
@@ -619,9 +619,9 @@ public partial class Board : MonoBehaviour
 
     public void CheckGameOver()
     {
-        if (this.Ap == null && this.MoveNum < 6)
+        if (this.Ap == null && MoveNum < 6)
         {
-            if (this.Ap == null && this.levelStyle != LevelType.timepass)
+            if (this.Ap == null && levelStyle != LevelType.timepass)
             {
                 this.Ap = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.Aperture2);
                 this.Ap.transform.parent = UnityEngine.GameObject.Find("ScorePanel").transform;
@@ -670,7 +670,7 @@ public partial class Board : MonoBehaviour
                 }
             }
         }
-        else if (this.Ap != null && this.MoveNum >= 10)
+        else if (this.Ap != null && MoveNum >= 10)
         {
             UnityEngine.Object.Destroy(this.Ap);
             this.Ap = null;
@@ -680,15 +680,15 @@ public partial class Board : MonoBehaviour
             if (this.IsLevelClear())
             {
                 this.win = true;
-                if (this.levelStyle == LevelType.moveOrder && this.openBombPieces)
+                if (levelStyle == LevelType.moveOrder && this.openBombPieces)
                 {
                     this.win2 = false;
                 }
                 this.CheckOver();
             }
-            else if (this.MoveNum <= 0)
+            else if (MoveNum <= 0)
             {
-                if (this.levelStyle == LevelType.collectpass || this.levelStyle == LevelType.deletepass)
+                if (levelStyle == LevelType.collectpass || levelStyle == LevelType.deletepass)
                 {
                     this.win2 = false;
                 }
@@ -712,15 +712,15 @@ public partial class Board : MonoBehaviour
         }
         this.addMoveNumOver = true;
         this.addMoveNumOver2 = true;
-        if (this.reward.getCanReWard(this.columns, this.rows) && this.win2)
+        if (this.reward.getCanReWard(columns, rows) && this.win2)
         {
-            this.reward.MoveNumber = this.MoveNum;
-            this.King_des_num = this.MoveNum * 3;
+            this.reward.MoveNumber = MoveNum;
+            this.King_des_num = MoveNum * 3;
             this.reward.ShowReward();
         }
         else
         {
-            if (this.MoveNum <= 0)
+            if (MoveNum <= 0)
             {
                 if (!this.ForCheck_SpclType() || !this.win2)
                 {
@@ -731,7 +731,7 @@ public partial class Board : MonoBehaviour
                     this.noSptyNormalState = 0;
                 }
             }
-            if (this.slideDownFlag == 0 && this.MoveNum <= 0 && this.noSptyNormalState >= 1 && this._OverNum <= 0)
+            if (this.slideDownFlag == 0 && MoveNum <= 0 && this.noSptyNormalState >= 1 && this._OverNum <= 0)
             {
                 if (!this.destroyed && !this.showTimeOverBo)
                 {
@@ -755,34 +755,34 @@ public partial class Board : MonoBehaviour
     {
         int num = 0;
         this.board_true();
-        for (int i = 0; i < this.columns; i++)
+        for (int i = 0; i < columns; i++)
         {
-            for (int j = 0; j < this.rows; j++)
+            for (int j = 0; j < rows; j++)
             {
-                if (this.PlayingPieces[i, j] != null)
+                if (PlayingPieces[i, j] != null)
                 {
-                    if (this.PlayingPieces[i, j].pieceScript != null)
+                    if (PlayingPieces[i, j].pieceScript != null)
                     {
-                        if (this.PlayingPieces[i, j].pieceScript.isWrapped)
+                        if (PlayingPieces[i, j].pieceScript.isWrapped)
                         {
                             this.CanSetclear_Bool = true;
                             return;
                         }
-                        if (this.PlayingPieces[i, j].pieceScript.spcl_type != spclSta.null_)
+                        if (PlayingPieces[i, j].pieceScript.spcl_type != spclSta.null_)
                         {
                             if (this._OverNum <= 0)
                             {
                                 this.check_SpclType(i, j);
                             }
-                            i = this.columns;
-                            j = this.rows;
+                            i = columns;
+                            j = rows;
                             num++;
                         }
                     }
                 }
-                if (i == this.columns - 1 && j == this.rows - 1)
+                if (i == columns - 1 && j == rows - 1)
                 {
-                    if (this.MoveNum > 0 || num != 0)
+                    if (MoveNum > 0 || num != 0)
                     {
                         if (this.reward.state == RewardState.ReWarding && this.slideDownFlag == 0 && this.openEffectNum == 0 && !this.destroyed)
                         {

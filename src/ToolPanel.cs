@@ -1,4 +1,3 @@
-using New;
 using System;
 using UnityEngine;
 

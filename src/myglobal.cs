@@ -47,6 +47,11 @@ public class myglobal
         Debug.LogError(str);
     }
 
+    public static void GLlogError(object obj)
+    {
+        GLlogError(obj.ToString());
+    }
+
     public static bool isNetworkReachable()
     {
         return Application.internetReachability != NetworkReachability.NotReachable;
@@ -93,5 +98,15 @@ public class myglobal
         GSTweenExtends.MoveTo(alert, "position", alert.transform.position + new Vector3(0, 60f, 0), "time", 1.5f, "EaseType", iTween.EaseType.linear);
         UnityEngine.Object.Destroy(alert, 2f);
         GLlog("Alert: " + text);
+    }
+
+    public static int[] Tool_arr = new int[3];   // 进关卡前选的道具：调色球、瓶子、国王
+    public static int OpenAdmobNum;              // 为 2 时结算面板弹出插屏广告
+    public static int AdButton;                  // 结算面板是否有看广告按钮
+
+    /// <summary>iPhone X 刘海屏的界面偏移，其他机型为 0。</summary>
+    public static float GetIphoneXOffect(int type)
+    {
+        return 0f;
     }
 }
