@@ -70,7 +70,7 @@ public partial class Board
 		#endregion
 
 		#region deletepass
-		else if (levelStyle == LevelType.deletepass || levelStyle == LevelType.occupationpass)
+		else if (levelStyle != LevelType.collectpass && levelStyle != LevelType.getworm)
 		{
 			PromptAddMove = false;
 			timeBarMesh = (GameObject)Instantiate(Resources.Load("Move_Bar"));

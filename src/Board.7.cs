@@ -83,9 +83,9 @@ public partial class Board : MonoBehaviour {
 				tap = (touch.tapCount > 0) ? true : false;
 				if (tap) {
 					tapPosition = touch.position;
-					// The world point is multiplied by -1 before the grid lookup, so GridPositions
-					// works on the negated coordinates. The z passed in is the camera's own z.
-					Vector3 v3 = Camera.main.ScreenToWorldPoint (new Vector3 (tapPosition.x, tapPosition.y, Camera.main.transform.position.z)) * (-1);		
+					// The grid lookup takes the world point under the finger. The z passed in is the
+					// camera's own z.
+					Vector3 v3 = Camera.main.ScreenToWorldPoint (new Vector3 (tapPosition.x, tapPosition.y, Camera.main.transform.position.z));		
 					GridPoint gridPosition = GridPositions.GetGridPosition (new Vector2 (v3.x, v3.y));
 					// An x of -1 means the tap fell outside the grid. Empty cells are also
 					// skipped.
@@ -98,9 +98,9 @@ public partial class Board : MonoBehaviour {
 
 			// The tutorial runs only on board 1 until teach_Over is set. Each step keys on the
 			// remaining move count, from 6 down to 3, and repeats on every idle frame while
-			// MoveNum holds that value. The cells it touches are used without null checks, so they
-			// must hold pieces.
-			if(teach_Over == false && myglobal.loadBoardNum == 1){
+			// MoveNum holds that value. It waits for every slide to end, so the cells it touches
+			// hold pieces.
+			if(teach_Over == false && myglobal.loadBoardNum == 1 && slideDownFlag == 0){
 				// With 6 moves left, every piece gets dragflag true, and only (4,4) and (5,4) are
 				// left with dragflag false.
 				if(MoveNum == 6){
