@@ -81,6 +81,20 @@ public static class Player
 					g.GetComponent<UIInput>().text = string.Join(" ", a.Skip(2));
 					break;
 				}
+			case "swap":
+				{
+					if (Board.Instance == null) return "no board\n";
+					Vector2 from = CellOnScreen(int.Parse(a[1]), int.Parse(a[2])), to = CellOnScreen(int.Parse(a[3]), int.Parse(a[4]));
+					Finger(from, TouchPhase.Began);
+					Finger(to, TouchPhase.Moved);
+					Finger(to, TouchPhase.Ended);
+					Input.Touches.Clear();
+					Engine.Frame();
+					break;
+				}
+			case "board":
+				if (Board.Instance == null) return "no board\n";
+				return BoardText();
 			case "network":
 				Application.internetReachability = a[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 				break;
@@ -105,6 +119,55 @@ public static class Player
 	}
 
 	static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	static Vector2 CellOnScreen(int c, int r)
+	{
+		Vector2 w = GridPositions.GetVector(c, r);
+		return Camera.main.WorldToScreenPoint(new Vector3(w.x, w.y, 0));
+	}
+
+	/// One frame with a finger at POS.
+	static void Finger(Vector2 pos, TouchPhase phase)
+	{
+		Input.Touches.Clear();
+		Input.Touches.Add(new Touch { position = pos, phase = phase, tapCount = 1 });
+		Engine.Frame();
+	}
+
+	/// Each cell as three characters: the piece (colour letter B G O P R Y, * colour ball, V vines,
+	/// S shale, C chomper, H hexapod, Q cream, M marmalade, K popcorn, blank when empty), its mark
+	/// (- | striped, @ wrapped, b bomb, c cage, t time, ! hint) and the tile (. plain, s strong,
+	/// 1 2 ice, 3 stone); a hole is blank.
+	public static string BoardText()
+	{
+		var sb = new StringBuilder();
+		sb.Append("level " + myglobal.loadBoardNum + " " + Board.levelStyle + " score " + ScoresManager.CurrentPoints + " moves " + Board.MoveNum);
+		GameObject time = GameObject.Find("TimeLabel");
+		if (time != null) sb.Append(" time " + time.GetComponent<UILabel>().text);
+		sb.Append(" target " + string.Join("/", Board.targetScore) + "\n");
+		for (int r = 0; r < Board.rows; r++)
+		{
+			for (int c = 0; c < Board.columns; c++)
+			{
+				int g = Board.gdesc[c, r];
+				if (g == -1) { sb.Append("    "); continue; }
+				PlayingPiece p = Board.PlayingPieces[c, r];
+				char piece = ' ', mark = ' ';
+				if (p != null)
+				{
+					PieceScript s = p.pieceScript;
+					piece = (int)p.Type < 6 ? "BGOPRY"[(int)p.Type] : p.Type == PieceColour.Special ? '*' : p.Type == PieceColour.Marmalade ? 'M'
+						: p.Type == PieceColour.Popcorn ? 'K' : p.Type.ToString().StartsWith("Cream") ? 'Q' : char.ToUpper(p.Type.ToString()[0]);
+					mark = s.spcl_type == spclSta.spStaXstriped ? '-' : s.spcl_type == spclSta.spStaYstriped ? '|' : s.spcl_type == spclSta.spStawrapped ? '@'
+						: s.isCage ? 'c' : s.isBombPiece ? 'b' : s.isAddTime ? 't' : s.Hinted ? '!' : ' ';
+				}
+				char tile = g == 6 ? '1' : g == 7 ? '2' : g == 8 ? '3' : g > 1 ? 's' : '.';
+				sb.Append(piece).Append(mark).Append(tile).Append(' ');
+			}
+			sb.Append('\n');
+		}
+		return sb.ToString();
+	}
 
 	static void Show(GameObject g, int depth, StringBuilder sb)
 	{

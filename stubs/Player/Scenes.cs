@@ -17,6 +17,7 @@ public static partial class Scenes
 		{
 			case 0: StartScene(); break;
 			case 1: MapScene(); break;
+			case 2: GameScene(); break;
 			case 3: LoadingScene(); break;
 		}
 	}
