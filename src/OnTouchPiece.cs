@@ -47,7 +47,9 @@ public class OnTouchPiece : MonoBehaviour
 
     public static void Touch(GridPoint p)
     {
-        if (instance == null || p.x == -1 || isMoveIng || chomperTime || mouseState == 2 || Board.Instance.slideDownFlag > 0)
+        Board board = Board.Instance;
+        if (instance == null || p.x == -1 || isMoveIng || chomperTime || mouseState == 2 || board.slideDownFlag > 0
+            || board.reward.MoveNumber != -1 || (Board.MoveNum <= 0 && Board.levelStyle != LevelType.timepass))
         {
             return;
         }
@@ -65,11 +67,11 @@ public class OnTouchPiece : MonoBehaviour
         }
     }
 
-    // 能被手指拖动的棋子
+    // 能被手指拖动的棋子：笼子、石头、大嘴怪和奶油不能动（和 CheckTileMatchX/Y 找可走的步时一样）
     static bool Movable(PlayingPiece p)
     {
         return p != null && !p.pieceScript.dragflag && !p.pieceScript.isCage && !Board.Instance.IsCreamPiece(p.Type)
-            && p.Type != PieceColour.Vines && p.Type != PieceColour.Shale && p.Type != PieceColour.Chomper && p.Type != PieceColour.Null;
+            && p.Type != PieceColour.Shale && p.Type != PieceColour.Chomper;
     }
 
     // 两个特殊球交换时的组合效果（specialEffect.type），不是特殊组合为 0

@@ -335,7 +335,7 @@ public class UIControllerGame : MonoBehaviour {
 		}
 		result_Panel.SetActive(true);
 		this.over_Score.GetComponent<UILabel>().text = scores.ToString();
-		if (levelStyle == LevelType.timepass || levelStyle == LevelType.number) {
+		if (levelStyle == LevelType.timepass || levelStyle == LevelType.number || levelStyle == LevelType.steppass || levelStyle == LevelType.moveOrder) {
 			GameObject threeSprite = GameObject.Find("threeSprite");
 			GameObject three_sp = GameObject.Find("three_sp");
 			GameObject three_Label = GameObject.Find("three_Label");
@@ -348,7 +348,7 @@ public class UIControllerGame : MonoBehaviour {
 			twoSprite.SetActive(false);
 			two_sp.SetActive(false);
 			two_Label.SetActive(false);
-		} else if (levelStyle == LevelType.deletepass) {
+		} else if (levelStyle == LevelType.deletepass || levelStyle == LevelType.occupationpass) {
 			for (int y=0; y<Board.rows; y++) {
 				for (int x=0;x<Board.columns;x++) {
 					if(Board.gdesc[x,y]==6 || Board.gdesc[x,y]==7 || Board.gdesc[x,y]==8){

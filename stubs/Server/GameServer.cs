@@ -3,6 +3,7 @@
 // file under Application.persistentDataPath. It refuses with code 0 where the account lacks what
 // is asked.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using LitJson;
 using UnityEngine;
@@ -66,6 +67,26 @@ public static class GameServer
 		return r;
 	}
 
+	/// The best scores of every account on LEVEL, highest first.
+	static JsonData Rank(string level)
+	{
+		JsonData all = Load(), list = new JsonData();
+		list.SetJsonType(JsonType.Array);
+		var best = new List<KeyValuePair<string, int>>();
+		foreach (string name in all.Keys)
+			if (all[name]["scores"].ContainsKey(level)) best.Add(new KeyValuePair<string, int>(name, (int)all[name]["scores"][level]));
+		best.Sort((a, b) => b.Value.CompareTo(a.Value));
+		for (int i = 0; i < best.Count; i++)
+		{
+			JsonData item = NewObject();
+			item["rank"] = i + 1;
+			item["nickname"] = best[i].Key;
+			item["score"] = best[i].Value;
+			list.Add(item);
+		}
+		return list;
+	}
+
 	static JsonData Handle(string type, JsonData req, JsonData acc)
 	{
 		JsonData data = NewObject();
@@ -86,6 +107,12 @@ public static class GameServer
 				data["reward"] = SignReward;
 				data["total_gold"] = acc["gold"];
 				return Ok(data);
+			case "PASS_LEVEL":
+				string level = req["customs"].ToString();
+				if (!acc["scores"].ContainsKey(level) || (int)acc["scores"][level] < (int)req["score"]) acc["scores"][level] = req["score"];
+				return Ok(data);
+			case "LEVEL_RANK":
+				return Ok(Rank(req["customs"].ToString()));
 		}
 		return Refuse("unknown request " + type);
 	}
