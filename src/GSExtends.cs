@@ -1,12 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// Transform 的简写。
+/// 组件的简写：SetActive 开关组件所在的物体（组件为空时不做）。
 /// </summary>
 public static class GSExtends
 {
-    public static void SetActive(this Transform t, bool value)
+    public static void SetActive(this Component c, bool active)
     {
-        t.gameObject.SetActive(value);
+        if (c != null)
+        {
+            c.gameObject.SetActive(active);
+        }
     }
 }

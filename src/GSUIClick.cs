@@ -1,20 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// 按钮点击：把 MethodName 发给 Target（没有设置时发给自己），再逐级发给上层物体。
+/// 按钮：点击时把 MethodName 发给 target（没有就发给自己），再逐级发给上层物体，参数是按钮本身。
 /// </summary>
 public class GSUIClick : MonoBehaviour
 {
-    public string MethodName = string.Empty;
-    public GameObject Target;
+    public GameObject target;
+    public string MethodName;
 
     void OnClick()
     {
-        if (string.IsNullOrEmpty(MethodName))
+        if (!string.IsNullOrEmpty(MethodName))
         {
-            return;
+            (target != null ? target : gameObject).SendMessageUpwards(MethodName, gameObject, SendMessageOptions.DontRequireReceiver);
         }
-        GameObject target = Target != null ? Target : gameObject;
-        target.SendMessageUpwards(MethodName, gameObject, SendMessageOptions.DontRequireReceiver);
     }
 }

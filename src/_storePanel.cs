@@ -34,10 +34,10 @@ public class _storePanel : MonoBehaviour
     {
         GameObject controller = GameObject.Find("GameController");
         GSUIClick buy = buyButton.GetComponent<GSUIClick>();
-        buy.Target = controller;
+        buy.target = controller;
         buy.MethodName = "store_" + item;
         GSUIClick close = closeButton.GetComponent<GSUIClick>();
-        close.Target = controller;
+        close.target = controller;
         close.MethodName = "out_storePanel";
         itemSprite.spriteName = item;
         priceLabel.text = Price(item).ToString();

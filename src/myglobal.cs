@@ -96,4 +96,13 @@ public class myglobal
         UnityEngine.Object.Destroy(alert, 2f);
         GLlog("Alert: " + text);
     }
+
+    public static int OpenAdmobNum;              // 为 2 时结算面板弹出插屏广告
+    public static int AdButton;                  // 结算面板是否有看广告按钮
+
+    /// <summary>iPhone X 刘海屏的界面偏移，其他机型为 0。</summary>
+    public static float GetIphoneXOffect(int type)
+    {
+        return 0f;
+    }
 }

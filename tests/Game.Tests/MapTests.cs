@@ -53,9 +53,9 @@ public class MapTests
 	[Fact]
 	public void TappingAnOpenLevelShowsItsPanelWithGoalAndScore()
 	{
-		ToMap(() => { PlayerPrefs.SetInt("LevelOK", 4); PlayerPrefs.SetInt("player_now", 4); PlayerPrefs.SetInt("player_cur", 4); PlayerPrefs.SetInt("4", 7000); });
-		Play.Run("click " + ButtonOf(4), "wait 2");
-		Assert.Equal("4", Play.Text("LevelNumLabel"));
+		ToMap(() => { PlayerPrefs.SetInt("LevelOK", 5); PlayerPrefs.SetInt("player_now", 5); PlayerPrefs.SetInt("player_cur", 5); PlayerPrefs.SetInt("5", 7000); });
+		Play.Run("click " + ButtonOf(5), "wait 2");
+		Assert.Equal("5", Play.Text("LevelNumLabel"));
 		Assert.Equal("7000", Play.Text("Score_Label"));
 		Assert.Equal("teshu3", Play.Find<UISprite>("_one_Sprite").spriteName);
 		Assert.Equal("0/3", Play.Text("oneLabel"));
