@@ -48,6 +48,13 @@ public class GameController1 : MonoBehaviour
         BombOpen = openBrush = openExchange = false;
     }
 
+    /// <summary>步数用完的面板上选择结束：关掉面板，显示失败的结算。</summary>
+    public void stopGame()
+    {
+        Destroy(GameObject.Find("MoveOverPanel"));
+        UIController_Game.ShowOverPanel(myglobal.loadBoardNum, ScoresManager.CurrentPoints, false);
+    }
+
     /// <summary>看完广告，加 5 步继续。</summary>
     public void addMoveToAdvert()
     {

@@ -2,6 +2,7 @@
 // piece, tile and effect prefabs, the HUD and panels the board and UIControllerGame look up, the
 // game controller and the sounds. Art is a blank placeholder: a named object.
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 public static partial class Scenes
@@ -99,6 +100,9 @@ public static partial class Scenes
 	static void GameScene()
 	{
 		GamePrefabs();
+		// Started straight at this scene, nothing has read the level count yet (the start scene does).
+		if (myglobal.maxLevel == 0)
+			myglobal.maxLevel = int.Parse(Regex.Match(((TextAsset)Resources.Load("Data/planePos")).text, "maxLevel=\"(\\d+)\"").Groups[1].Value);
 		GameObject camera = Obj("Main Camera");
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(0, 0, -10);
