@@ -83,9 +83,9 @@ public partial class Board : MonoBehaviour {
 				tap = (touch.tapCount > 0) ? true : false;
 				if (tap) {
 					tapPosition = touch.position;
-					// The grid lookup takes the world point under the finger. The z passed in is the
-					// camera's own z.
-					Vector3 v3 = Camera.main.ScreenToWorldPoint (new Vector3 (tapPosition.x, tapPosition.y, Camera.main.transform.position.z));		
+					// The world point is multiplied by -1 before the grid lookup, so GridPositions
+					// works on the negated coordinates. The z passed in is the camera's own z.
+					Vector3 v3 = Camera.main.ScreenToWorldPoint (new Vector3 (tapPosition.x, tapPosition.y, Camera.main.transform.position.z)) * (-1);		
 					GridPoint gridPosition = GridPositions.GetGridPosition (new Vector2 (v3.x, v3.y));
 					// An x of -1 means the tap fell outside the grid. Empty cells are also
 					// skipped.

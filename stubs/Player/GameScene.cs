@@ -106,7 +106,7 @@ public static partial class Scenes
 		GameObject camera = Obj("Main Camera");
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(0, 0, -10);
-		camera.AddComponent<Camera>().orthographicSize = 10f;
+		camera.AddComponent<Camera>().orthographic = false;
 		camera.AddComponent<AudioSource>();
 		camera.AddComponent<CameraContrillers>();
 		GameObject gameTransform = Obj("GameObject");
@@ -217,6 +217,7 @@ public static partial class Scenes
 		b.UIController_Game = ui;
 		b.gameController1 = gc;
 		b.maincamera = camera.GetComponent<Camera>();
+		b.zTilePosition = 10f;
 		b.GameTransform = gameTransform.transform;
 		b.ScoreLabel = score.gameObject;
 		b.teach_bg = teach;

@@ -5,8 +5,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	/// Maps the screen to the world linearly: the screen's centre is the camera's position, and
-	/// the screen's height spans twice orthographicSize.
+	/// Maps the screen to the world linearly. An orthographic camera spans twice orthographicSize
+	/// over the screen's height; a perspective one (looking along +z) spans 2 d tan(fov/2) at the
+	/// distance d given as the point's z, so a negative distance mirrors the point through the
+	/// camera's axis, as in the engine.
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 1f;
@@ -25,16 +27,22 @@ namespace UnityEngine
 				return all.FirstOrDefault(c => c.tag == "MainCamera" && c.enabled) ?? all.FirstOrDefault(c => c.enabled);
 			}
 		}
-		float Unit { get { return 2f * orthographicSize / Screen.height; } }
+		float Unit(float distance)
+		{
+			float half = orthographic ? orthographicSize : distance * Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) / Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2);
+			return 2f * half / Screen.height;
+		}
 		public Vector3 ScreenToWorldPoint(Vector3 s)
 		{
 			Vector3 p = transform.position;
-			return new Vector3(p.x + (s.x - Screen.width / 2f) * Unit, p.y + (s.y - Screen.height / 2f) * Unit, p.z + s.z);
+			float u = Unit(s.z);
+			return new Vector3(p.x + (s.x - Screen.width / 2f) * u, p.y + (s.y - Screen.height / 2f) * u, p.z + s.z);
 		}
 		public Vector3 WorldToScreenPoint(Vector3 w)
 		{
 			Vector3 p = transform.position;
-			return new Vector3((w.x - p.x) / Unit + Screen.width / 2f, (w.y - p.y) / Unit + Screen.height / 2f, w.z - p.z);
+			float u = Unit(w.z - p.z);
+			return new Vector3((w.x - p.x) / u + Screen.width / 2f, (w.y - p.y) / u + Screen.height / 2f, w.z - p.z);
 		}
 	}
 
