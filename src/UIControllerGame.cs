@@ -235,7 +235,7 @@ public class UIControllerGame : MonoBehaviour {
 		}
 		
 		if (!iswin) {
-				
+			board.dellife ();
 			GameObject HexLosePanel_ =(GameObject)GameObject.Instantiate(Resources.Load("HexLosePanel"));
 				HexLosePanel_.transform.parent = GameObject.Find("MainPanel").transform;
 				HexLosePanel_.transform.localPosition = new Vector3(83f,-5976.182f,-10);

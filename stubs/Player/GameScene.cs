@@ -79,7 +79,22 @@ public static partial class Scenes
 		GameObject g = new GameObject(name);
 		g.AddComponent<UISlider>();
 		foreach (string c in children) Label(c, g);
+		if (name.StartsWith("Score"))
+		{
+			score_Star stars = g.AddComponent<score_Star>();
+			stars.copper = Star("copperStar", g);
+			stars.silver = Star("silverStar", g);
+			stars.gold = Star("goldStar", g);
+		}
 		return g;
+	}
+
+	// A star on the score bar: hidden until the score reaches it, then it pops.
+	static GameObject Star(string name, GameObject bar)
+	{
+		GameObject star = Sprite(name, bar, "xing", false).gameObject;
+		star.AddComponent<LabelShake>();
+		return star;
 	}
 
 	// A piece prefab: a named object holding a PieceScript.
@@ -193,6 +208,11 @@ public static partial class Scenes
 		gc.soundButton = Button("soundButton", game, null, "");
 		gc.buy_label = Obj("buy_label", game, false);
 		ui.setButton = Button("setButton", main, game, "Set_Click");
+		foreach (GameObject button in new[] { ui.NextButton, ui.levelButton })
+		{
+			button.GetComponent<UIButtonMessage>().target = game;
+			button.GetComponent<UIButtonMessage>().functionName = button == ui.NextButton ? "Next_Click" : "level_Click";
+		}
 		ui.gameController1 = gc;
 
 		foreach (string s in new[] { "Bomb", "Four", "Move_am", "Time", "blizzard3", "changeColor", "changebottled", "color", "destroyBottled",

@@ -5,7 +5,7 @@ using Xunit;
 public class BoardTests
 {
 	// Starts level N at the game scene, dismisses the goal banner and lets the board settle.
-	static void Start(int level)
+	internal static void Start(int level)
 	{
 		Play.Start(2, level);
 		Play.Run("wait 3", "click BarPanel", "wait 2");
@@ -19,7 +19,7 @@ public class BoardTests
 	}
 
 	// A swap of two neighbours that makes a line, as the game's own match check sees it.
-	static int[] FindSwap()
+	internal static int[] FindSwap()
 	{
 		Board b = Board.Instance;
 		for (int x = 0; x < Board.columns; x++)

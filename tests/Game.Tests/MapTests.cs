@@ -5,7 +5,7 @@ using Xunit;
 public class MapTests
 {
 	/// From the start screen to the map, as a player who signed in today; PREPARE sets the save.
-	static void ToMap(Action prepare = null)
+	internal static void ToMap(Action prepare = null)
 	{
 		Play.Start(0);
 		PlayerPrefs.SetString("LastSignDate", SignLogicController.Today());
@@ -15,7 +15,7 @@ public class MapTests
 	}
 
 	/// The pooled button that shows level N.
-	static string ButtonOf(int level)
+	internal static string ButtonOf(int level)
 	{
 		foreach (Level_button b in UnityEngine.Object.FindObjectsOfType<Level_button>())
 			if (b.transform.Find("Numlabel").GetComponent<UILabel>().text == level.ToString()) return b.name;
