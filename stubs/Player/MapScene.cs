@@ -4,13 +4,8 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	static GameObject Ui(string name, GameObject parent, GameObject target, string fn, bool active = true)
-	{
-		return Button(name, parent, target, fn, active);
-	}
-
 	/// A booster button on the level panel: its picture, its tick and its count.
-	static GameObject Booster(string name, GameObject parent, GameObject target, UIController ui, out UISprite numBg, out UILabel num)
+	static GameObject Booster(string name, GameObject parent, GameObject target, out UISprite numBg, out UILabel num)
 	{
 		GameObject b = Button(name + "Button", parent, target, name + "_Click");
 		Sprite(name + "bg", b, name);
@@ -36,22 +31,22 @@ public static partial class Scenes
 		Obj("Bottom_Left", main);
 		ui.ButtonPanel = Obj("ButtonPanel", main);
 		ui.setButtonPanel = Obj("setButtonPanel", main);
-		ui.setButton = Ui("SetButton", ui.setButtonPanel, gcObj, "Set_Click");
+		ui.setButton = Button("SetButton", ui.setButtonPanel, gcObj, "Set_Click");
 		gc.SetPanel = Obj("SetPanel", ui.setButtonPanel);
 		gc.SetPanel.transform.localScale = new Vector3(193, 193, 17.22f);
 		gc.SetSprite = Obj("SetSprite", gc.SetPanel, false);
-		gc.soundButton = Ui("soundButton", gc.SetPanel, gcObj, "sound_effect", false);
+		gc.soundButton = Button("soundButton", gc.SetPanel, gcObj, "sound_effect", false);
 		ui.soundButton = Sprite("soundButton_bg", gc.soundButton, "soundOn");
-		gc.explainButton = Ui("explainButton", gc.SetPanel, gcObj, "explain_Click", false);
-		gc.pingfen = Ui("pingfen", gc.SetPanel, gcObj, "like_Click", false);
-		gc.ExitButton = Ui("ExitButton", gc.SetPanel, gcObj, "start_screen", false);
+		gc.explainButton = Button("explainButton", gc.SetPanel, gcObj, "explain_Click", false);
+		gc.pingfen = Button("pingfen", gc.SetPanel, gcObj, "like_Click", false);
+		gc.ExitButton = Button("ExitButton", gc.SetPanel, gcObj, "start_screen", false);
 
-		GameObject life = Ui("lifePanel", main, gcObj, "time_Panel_Click");
+		GameObject life = Button("lifePanel", main, gcObj, "time_Panel_Click");
 		lifeShow ls = life.AddComponent<lifeShow>();
 		Sprite("Lifebg", life, "life");
 		ls.lifeLabel = Label("lifeNum", life);
 		ls.timeLabel = Label("leftTime", life);
-		Ui("StoreButton", main, gcObj, "Store_Click");
+		Button("StoreButton", main, gcObj, "Store_Click");
 
 		ui.databg = Sprite("Databg", main, "databg", false).gameObject;
 		ui.databg.GetComponent<UISprite>().alpha = 0f;
@@ -72,27 +67,27 @@ public static partial class Scenes
 		gc.Star_Gold = Sprite("Star_Gold", data, "xing").gameObject;
 		gc.Star_Silver = Sprite("Star_Silver", data, "xing").gameObject;
 		gc.Star_Copper = Sprite("Star_Copper", data, "xing").gameObject;
-		ui.ColorButton = Booster("Color", data, gcObj, ui, out ui.Color_num_bg_spr, out ui.Color_num_La);
-		ui.KingButton = Booster("King", data, gcObj, ui, out ui.King_num_bg_spr, out ui.King_num_La);
-		ui.BottledButton = Booster("Bottled", data, gcObj, ui, out ui.Bottled_num_bg_spr, out ui.Bottled_num_La);
-		ui.Continue = Ui("Continue", data, gcObj, "playerGame");
+		ui.ColorButton = Booster("Color", data, gcObj, out ui.Color_num_bg_spr, out ui.Color_num_La);
+		ui.KingButton = Booster("King", data, gcObj, out ui.King_num_bg_spr, out ui.King_num_La);
+		ui.BottledButton = Booster("Bottled", data, gcObj, out ui.Bottled_num_bg_spr, out ui.Bottled_num_La);
+		ui.Continue = Button("Continue", data, gcObj, "playerGame");
 		gc.playGameBtn = Sprite("playGameBtn", ui.Continue, "play").gameObject;
 		gc.playGameLoadingIcon = Sprite("playGameLoadingIcon", ui.Continue, "loading", false).gameObject;
-		ui.OutLevel = Ui("OutLevel", data, gcObj, "level_Click");
+		ui.OutLevel = Button("OutLevel", data, gcObj, "level_Click");
 
 		gc.tipsPanel = Obj("tipsPanel", main, false);
 		gc.tipsText = Label("tipsText", gc.tipsPanel, "网络异常");
-		Ui("tipsBack", gc.tipsPanel, gcObj, "NetWork_back");
-		Ui("tipsSure", gc.tipsPanel, gcObj, "NetWork_sure");
+		Button("tipsBack", gc.tipsPanel, gcObj, "NetWork_back");
+		Button("tipsSure", gc.tipsPanel, gcObj, "NetWork_sure");
 		gc.quitPanel = Obj("quitPanel", main, false);
-		Ui("BackStartButton", gc.quitPanel, gcObj, "BackStartUI");
-		Ui("SelectAccountButton", gc.quitPanel, gcObj, "SelectAccount");
-		Ui("BackButton", gc.quitPanel, gcObj, "BackBtn");
+		Button("BackStartButton", gc.quitPanel, gcObj, "BackStartUI");
+		Button("SelectAccountButton", gc.quitPanel, gcObj, "SelectAccount");
+		Button("BackButton", gc.quitPanel, gcObj, "BackBtn");
 		ui.Sound_in = Obj("sound_in", main);
 		ui.sound_Move = Obj("sound_Move", main);
 		gc.storeloading = Obj("storeloading", main, false);
 		gc.box = Obj("box", main);
-		Ui("LevelTool", main, null, "").AddComponent<Level_tool>()._UIco = main;
+		Button("LevelTool", main, null, "").AddComponent<Level_tool>()._UIco = main;
 
 		// The map: a draggable panel holding the looping background and the level map.
 		GameObject panel = Obj("Level1Panel");
