@@ -472,6 +472,7 @@ public partial class Board : MonoBehaviour
 	}
 	public void start_Exchange(){
 		if(Exchange_Ready){
+			Exchange_Ready = false;
 			clearCnt = 0;
 			useExchange = true;
 			GameObject sound=GameObject.Find("sound_tool");

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using AFEngine;
+using LitJson;
 using UnityEngine;
 
 /// <summary>
@@ -41,11 +44,142 @@ public class GameController1 : MonoBehaviour
         }
     }
 
-    /// <summary>道具用完，道具栏回到平时的样子。</summary>
+    /// <summary>道具用完，道具栏回到平时的样子（各道具的开关由用它的地方自己关）。</summary>
     public void _returnBar()
     {
         openTool = false;
-        BombOpen = openBrush = openExchange = false;
+    }
+
+    void Awake()
+    {
+        MsgDispatch.AddListener(MsgDispatch.EventType.EVT_SERVICEDATA, ParseMsg);
+    }
+
+    void OnDestroy()
+    {
+        MsgDispatch.RemoveListener(MsgDispatch.EventType.EVT_SERVICEDATA, ParseMsg);
+    }
+
+    /// <summary>道具栏的炸弹、刷子、交换：有就打开（再点收起），点一个棋子使用；没有就打开购买面板。</summary>
+    public void Bomb_Click()
+    {
+        if (PlayerPrefs.GetInt("Bomb_num") <= 0) { UIController_Game.Show_Buy("Bomb"); return; }
+        OpenTool(!BombOpen, false, false);
+    }
+
+    public void Brush_Click()
+    {
+        if (PlayerPrefs.GetInt("Brush_num") <= 0) { UIController_Game.Show_Buy("Brush"); return; }
+        OpenTool(false, !openBrush, false);
+        if (openBrush) Brush_spr = (GameObject)Instantiate(Resources.Load("Brush_spr"));
+    }
+
+    public void Exchange_Click()
+    {
+        if (PlayerPrefs.GetInt("Exchange_num") <= 0) { UIController_Game.Show_Buy("Exchange"); return; }
+        OpenTool(false, false, !openExchange);
+    }
+
+    void OpenTool(bool bomb, bool brush, bool exchange)
+    {
+        BombOpen = Board.BombOpen = bomb;
+        openBrush = brush;
+        openExchange = exchange;
+        openTool = bomb || brush || exchange;
+        if (openTool) UIController_Game.board.board_true(); else UIController_Game.board.board_false();
+    }
+
+    /// <summary>加步数：有就用一个加 5 步，没有就打开购买面板。</summary>
+    public void addMove_Click()
+    {
+        int num = PlayerPrefs.GetInt("addMove_num");
+        if (num <= 0) { UIController_Game.Show_Buy("addMove"); return; }
+        PlayerPrefs.SetInt("addMove_num", num - 1);
+        Board.MoveNum += 5;
+    }
+
+    /// <summary>刷子每关只能用一次。</summary>
+    public void Brush_exp()
+    {
+        UIController_Game.Show_Buy("Brush_exp");
+    }
+
+    // 购买面板：用金币兑换道具（PROPS_CONVERT），关掉面板
+    public void store_Bomb_buy() { Buy(2101703); }
+    public void store_Brush_buy() { Buy(2101708); }
+    public void store_Exchange_buy() { Buy(2101707); }
+    public void store_addMove_buy() { Buy(2101706); }
+    public void outBombPanel() { UIController_Game.out_BoyBomb(); }
+    public void outAddMove2() { UIController_Game.out_BoyBomb(); }
+
+    void Buy(int propsId)
+    {
+        if (isStoreClick) return;
+        isStoreClick = true;
+        buy_label.SetActive(true);
+        SeverInfo.MsgData msg = new SeverInfo.MsgData();
+        msg.type = SeverInfo.MsgType.PROPS_CONVERT;
+        msg.props_id = propsId;
+        MsgDispatch.SendMsg(MsgDispatch.EventType.EVT_NET_SEND_JSON, msg);
+    }
+
+    void ParseMsg(object param)
+    {
+        SeverInfo.SeverData a = param as SeverInfo.SeverData;
+        if (a == null || a.type != SeverInfo.MsgType.PROPS_CONVERT || !isStoreClick) return;
+        isStoreClick = false;
+        buy_label.SetActive(false);
+        if ((int)a.jd["code"] == 0)
+        {
+            UIController_Game.Alert((string)a.jd["msg"]);
+            return;
+        }
+        JsonData data = a.jd["data"];
+        PlayerPrefs.SetInt("coinNum", (int)data["total_gold"]);
+        string key = NetManager.PropKeys[(int)data["props_id"]];
+        int num = (int)data["num"];
+        PlayerPrefs.SetInt(key, num);
+        ShowNum(key.Replace("_num", ""), num);
+        UIController_Game.out_BoyBomb();
+    }
+
+    // 道具按钮上的数量：NAMELabel 写数量，NAMENum 是数字底图
+    static void ShowNum(string name, int num)
+    {
+        GameObject label = GameObject.Find(name + "Label"), bg = GameObject.Find(name + "Num");
+        if (label != null) label.GetComponent<UILabel>().text = num.ToString();
+        if (bg != null) bg.GetComponent<UISprite>().spriteName = "shuzi0";
+    }
+
+    /// <summary>声音开关。</summary>
+    public void sound_Click()
+    {
+        AudioListener.volume = AudioListener.volume != 0 ? 0 : 1;
+        soundButton.GetComponent<UISprite>().spriteName = AudioListener.volume != 0 ? "soundOn" : "soundOff";
+    }
+
+    /// <summary>退出：弹出确认面板，继续游戏收起面板，确定回到地图。</summary>
+    public void exit_Click()
+    {
+        UIController_Game.button_set_false();
+        GameObject panel = (GameObject)Instantiate(Resources.Load("OutPanel"));
+        panel.transform.parent = GameObject.Find("MainPanel").transform;
+        panel.transform.localPosition = new Vector3(68.54f, 795f, -48f);
+        panel.transform.localScale = Vector3.one;
+    }
+
+    public void back_Game()
+    {
+        OutPanel.Move_outPanel();
+        UIController_Game.button_set_true();
+    }
+
+    public void OKout()
+    {
+        Board.GamePaused = false;
+        myglobal.loadScenes = 1;
+        Map_loading.waitSecond = 0;
+        Application.LoadLevelAsync(3);
     }
 
     /// <summary>步数用完的面板上选择结束：关掉面板，显示失败的结算。</summary>

@@ -53,12 +53,26 @@ public class PieceScript : MonoBehaviour
         }
     }
 
-    /// <summary>手指按在这个棋子上：交给 OnTouchPiece 选中或交换。</summary>
+    /// <summary>手指按在这个棋子上：打开着道具就对它用道具，否则交给 OnTouchPiece 选中或交换。</summary>
     public void Clicked()
     {
-        if (!dragflag)
+        GridPoint p = OnTouchPiece.Find(this);
+        if (GameController1.BombOpen)
         {
-            OnTouchPiece.Touch(OnTouchPiece.Find(this));
+            Board.Instance.BombTool(p.x, p.y);
+        }
+        else if (GameController1.openBrush)
+        {
+            Board.Instance.brushTool(p.x, p.y);
+        }
+        else if (GameController1.openExchange)
+        {
+            Board.Instance.ExchangeTool(p.x, p.y);
+            Board.Instance.start_Exchange();
+        }
+        else if (!dragflag)
+        {
+            OnTouchPiece.Touch(p);
         }
     }
 }

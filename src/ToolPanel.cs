@@ -13,6 +13,11 @@ public class ToolPanel : MonoBehaviour
 
 	private int position_num;
 
+	private void Start()
+	{
+		this.init_Tool();
+	}
+
 	/// <summary>
 	/// Index i in the saved array stands for tool i + 1. The loop stops before the array's last
 	/// entry.

@@ -558,6 +558,10 @@ public class UIControllerGame : MonoBehaviour {
 	
 	private void starOver () {
 		LeaderBoardHelper.finishEffect = true;
+		if (Dialogue_arr.Contains (myglobal.loadBoardNum)) {
+			_Dialogue ();
+			return;
+		}
 		this.NextButton.GetComponent<Collider> ().enabled = true;
 		this.levelButton.GetComponent<Collider> ().enabled = true;
 	}

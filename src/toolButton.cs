@@ -24,6 +24,7 @@ public class toolButton : MonoBehaviour
         {
             openFalse();
         }
+        LevelDataPanel.setTool();
     }
 
     void openTrue()

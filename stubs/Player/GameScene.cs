@@ -38,6 +38,20 @@ public static partial class Scenes
 			string name = praise;
 			Engine.Prefabs[name] = () => { GameObject g = new GameObject(name); g.AddComponent<sweet>(); return g; };
 		}
+		Engine.Prefabs["BombSprite"] = () => { GameObject g = new GameObject("BombSprite"); g.AddComponent<Bomb_Sprite>(); return g; };
+		Engine.Prefabs["FX Comic Explosion 2 Medium KABOOM"] = () => { GameObject g = new GameObject("FX Comic Explosion 2 Medium KABOOM"); g.AddComponent<Bomb_effect>(); return g; };
+		Engine.Prefabs["BombButton"] = () => ToolButton("BombButton", "Bomb_Click", "BombLabel", "BombNum");
+		Engine.Prefabs["BrushButton"] = () => ToolButton("BrushButton", "Brush_Click", "BrushLabel", "BrushNum");
+		Engine.Prefabs["OutPanel"] = () =>
+		{
+			GameObject g = new GameObject("OutPanel"), game = GameObject.Find("Game");
+			OutPanel p = g.AddComponent<OutPanel>();
+			p.levelSprite = Sprite("levelSprite", g, "");
+			p.Level_num = Label("Level_num", g).gameObject;
+			p.back_Game = Button("back_Game", g, game, "back_Game");
+			p.OKout = Button("OKout", g, game, "OKout");
+			return g;
+		};
 		Engine.Prefabs["HexLosePanel"] = () =>
 		{
 			GameObject g = new GameObject("HexLosePanel");
@@ -72,6 +86,28 @@ public static partial class Scenes
 			p.notNetwork = Obj("notNetwork", g, false);
 			return g;
 		};
+	}
+
+	// A tool bar button: a GSUIClick sending FN to the game controller, its count label and count sprite.
+	static GameObject ToolButton(string name, string fn, string label, string num)
+	{
+		GameObject g = new GameObject(name);
+		g.AddComponent<BoxCollider>();
+		GSUIClick c = g.AddComponent<GSUIClick>();
+		c.target = GameObject.Find("Game");
+		c.MethodName = fn;
+		Label(label, g);
+		Sprite(num, g, "shuzi0");
+		return g;
+	}
+
+	// A button whose GSUIClick sends the method the game names at the time to TARGET.
+	static GameObject GsButton(string name, GameObject parent, GameObject target)
+	{
+		GameObject g = Obj(name, parent);
+		g.AddComponent<BoxCollider>();
+		g.AddComponent<GSUIClick>().target = target;
+		return g;
 	}
 
 	static GameObject Bar(string name, params string[] children)
@@ -122,14 +158,18 @@ public static partial class Scenes
 		Obj("Bottom_Left", main);
 		ui.setPanel = Obj("setPanel", main);
 		ui.ToolPanels = Obj("ToolPanel", main);
-		ui.BombButton = Button("BombButton", ui.ToolPanels, null, "");
+		ui.ToolPanels.AddComponent<ToolPanel>();
+		GameObject game = Obj("Game");
+		ui.BombButton = Button("BombButton", ui.ToolPanels, game, "Bomb_Click");
 		Sprite("BombNum", ui.BombButton, "shuzi0");
 		Label("BombLabel", ui.BombButton);
 		ui.BrushButton = Button("BrushButton", ui.ToolPanels, null, "");
-		ui.BrushButton.AddComponent<GSUIClick>();
+		GSUIClick brush = ui.BrushButton.AddComponent<GSUIClick>();
+		brush.target = game;
+		brush.MethodName = "Brush_Click";
 		Sprite("BrushNum", ui.BrushButton, "shuzi0");
 		Sprite("BrushBg", ui.BrushButton, "Brush");
-		ui.EcChangeButton = Button("ExchangeButton", ui.ToolPanels, null, "");
+		ui.EcChangeButton = Button("ExchangeButton", ui.ToolPanels, game, "Exchange_Click");
 		Sprite("ExchangeNum", ui.EcChangeButton, "shuzi0");
 		Label("ExchangeLabel", ui.EcChangeButton);
 		Obj("ToolPanel2", main);
@@ -149,6 +189,12 @@ public static partial class Scenes
 		ui.Dark_bg = Sprite("Dark_bg", main, "", false).gameObject;
 		ui.DialoguePanel = Obj("DialoguePanel", main, false);
 		ui.DialoguePanel.AddComponent<UIPanel>();
+		ui.DialoguePanel.AddComponent<BoxCollider>();
+		Dialogue dialogue = ui.DialoguePanel.AddComponent<Dialogue>();
+		dialogue.Dialogue_label = Label("Dialogue_label", ui.DialoguePanel).gameObject;
+		dialogue.King_sprite = Obj("King_sprite", ui.DialoguePanel);
+		dialogue.Monsters_sprite = Obj("Monsters_sprite", ui.DialoguePanel);
+		dialogue.bg = Obj("Dialogue_bg", ui.DialoguePanel);
 		ui.tipsBg = Sprite("tipsBg", main, "", false);
 		ui.tipsText = Label("tipsText", ui.tipsBg.gameObject);
 		GameObject teach = Obj("teach_bg", main, false);
@@ -156,6 +202,16 @@ public static partial class Scenes
 		GameObject buy = Obj("buyBomb_Panel", main);
 		ui.buyBomb_Panel = buy;
 		ui.buy_PanelLabel = Label("buy_PanelLabel", buy).gameObject;
+		ui.buy_PanelSpr = Sprite("buy_PanelSpr", buy, "").gameObject;
+		ui.Buy_sum_Label = Label("Buy_sum_Label", buy).gameObject;
+		ui.BuyButton = GsButton("BuyButton", buy, game);
+		ui.buyButtonLabel = Label("buyButtonLabel", ui.BuyButton).gameObject;
+		ui.outBuyBomb_Panel = GsButton("outBuyBomb_Panel", buy, game);
+		ui.UseAddMove = Button("UseAddMove", buy, game, "addMove_Click", false);
+		ui.returnBuyButton = Obj("returnBuyButton", buy, false);
+		ui.returnBuyLabel = Obj("returnBuyLabel", buy, false);
+		ui.returnBuyLabels = Obj("returnBuyLabels", buy, false);
+		ui.Buy_fruit_Sprite = Obj("Buy_fruit_Sprite", buy, false);
 
 		ui._resultPanel = Obj("resultPanel", main).transform;
 		ui.result_Panel = Obj("result_Panel", ui._resultPanel.gameObject, false);
@@ -183,14 +239,13 @@ public static partial class Scenes
 		ui.rankPerant.gameObject.AddComponent<UIGrid>();
 		ui.rankItem = Prefab("rankItem", g => { g.AddComponent<ItemHandler>(); Label("rank", g); Label("name", g); Label("score", g); });
 
-		GameObject game = Obj("Game");
 		GameController1 gc = game.AddComponent<GameController1>();
 		gc.UIController_Game = ui;
 		gc.stopButton = Button("stopButton", game, game, "stop_Click");
 		gc.stopPanel = Obj("stopPanel", game, false);
 		gc.explainButton = Button("explainButton", game, null, "");
-		gc.exitButton = Button("exitButton", game, null, "");
-		gc.soundButton = Button("soundButton", game, null, "");
+		gc.exitButton = Button("exitButton", game, game, "exit_Click");
+		gc.soundButton = Button("soundButton", game, game, "sound_Click");
 		gc.buy_label = Obj("buy_label", game, false);
 		ui.setButton = Button("setButton", main, game, "Set_Click");
 		ui.gameController1 = gc;

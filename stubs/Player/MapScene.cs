@@ -76,6 +76,17 @@ public static partial class Scenes
 		ui.KingButton = Booster("King", data, gcObj, ui, out ui.King_num_bg_spr, out ui.King_num_La);
 		ui.BottledButton = Booster("Bottled", data, gcObj, ui, out ui.Bottled_num_bg_spr, out ui.Bottled_num_La);
 		ui.Continue = Ui("Continue", data, gcObj, "playerGame");
+		Engine.Prefabs["toolButton"] = () =>
+		{
+			GameObject t = new GameObject("toolButton");
+			t.AddComponent<BoxCollider>();
+			t.AddComponent<toolButton>();
+			Sprite("Background", t, "");
+			Sprite("NumSprite", t, "shuzi0");
+			Label("Num", t);
+			return t;
+		};
+		Obj("DataPanel", data).AddComponent<LevelDataPanel>();
 		gc.playGameBtn = Sprite("playGameBtn", ui.Continue, "play").gameObject;
 		gc.playGameLoadingIcon = Sprite("playGameLoadingIcon", ui.Continue, "loading", false).gameObject;
 		ui.OutLevel = Ui("OutLevel", data, gcObj, "level_Click");

@@ -93,6 +93,14 @@ public static class Player
 					Engine.Frame();
 					break;
 				}
+			case "tap":
+				{
+					if (Board.Instance == null) return "no board\n";
+					Finger(CellOnScreen(int.Parse(a[1]), int.Parse(a[2])), TouchPhase.Began);
+					Input.Touches.Clear();
+					Engine.Frame();
+					break;
+				}
 			case "board":
 				if (Board.Instance == null) return "no board\n";
 				return BoardText();
