@@ -40,8 +40,8 @@ public static partial class Scenes
 		}
 		Engine.Prefabs["BombSprite"] = () => { GameObject g = new GameObject("BombSprite"); g.AddComponent<Bomb_Sprite>(); return g; };
 		Engine.Prefabs["FX Comic Explosion 2 Medium KABOOM"] = () => { GameObject g = new GameObject("FX Comic Explosion 2 Medium KABOOM"); g.AddComponent<Bomb_effect>(); return g; };
-		Engine.Prefabs["BombButton"] = () => ToolButton("BombButton", "Bomb_Click", "BombLabel", "BombNum");
-		Engine.Prefabs["BrushButton"] = () => ToolButton("BrushButton", "Brush_Click", "BrushLabel", "BrushNum");
+		Engine.Prefabs["BombButton"] = () => ToolButton("BombButton", "Bomb_Click");
+		Engine.Prefabs["BrushButton"] = () => ToolButton("BrushButton", "Brush_Click", "BrushLabel");
 		Engine.Prefabs["OutPanel"] = () =>
 		{
 			GameObject g = new GameObject("OutPanel"), game = GameObject.Find("Game");
@@ -88,16 +88,15 @@ public static partial class Scenes
 		};
 	}
 
-	// A tool bar button: a GSUIClick sending FN to the game controller, its count label and count sprite.
-	static GameObject ToolButton(string name, string fn, string label, string num)
+	// A tool bar button: a GSUIClick sending FN to the game controller, and its labels.
+	static GameObject ToolButton(string name, string fn, params string[] labels)
 	{
 		GameObject g = new GameObject(name);
 		g.AddComponent<BoxCollider>();
 		GSUIClick c = g.AddComponent<GSUIClick>();
 		c.target = GameObject.Find("Game");
 		c.MethodName = fn;
-		Label(label, g);
-		Sprite(num, g, "shuzi0");
+		foreach (string l in labels) Label(l, g);
 		return g;
 	}
 

@@ -1,0 +1,140 @@
+using UnityEngine;
+using Xunit;
+
+public class ToolTests
+{
+	static void StartLevel(int level)
+	{
+		Play.Start(2, level);
+		Play.Run("wait 3", "click BarPanel", "wait 2");
+	}
+
+	static void Buy(string tool)
+	{
+		Play.Run("click " + tool + "Button", "wait 1", "click BuyButton", "frames 3", "wait 1");
+	}
+
+	static int Prefs(string key) { return PlayerPrefs.GetInt(key); }
+
+	[Fact]
+	public void ToolChosenOnTheLevelPanelAppearsInTheGameWithItsCount()
+	{
+		Play.Start(0);
+		PlayerPrefs.SetString("LastSignDate", SignLogicController.Today());
+		Play.Run("wait 3", "click startButton", "wait 10");
+		PlayerPrefs.SetInt("Bomb_num", 2);
+		foreach (Level_button b in Object.FindObjectsOfType<Level_button>())
+			if (b.transform.Find("Numlabel").GetComponent<UILabel>().text == "1") Play.Run("click " + b.name, "wait 2");
+		Play.Run("click toolButton(Clone)");
+		Assert.Equal(new[] { 1, 0, 0, 0, 0 }, PlayerPrefsX.GetIntArray("toolBar"));
+		Play.Run("click Continue", "wait 15");
+		Assert.Equal(2, Engine.loadedLevel);
+		Assert.NotNull(GameObject.Find("BombButton(Clone)"));
+		Assert.Null(GameObject.Find("BrushButton(Clone)"));
+		Assert.Equal("2", Play.Text("BombLabel"));
+	}
+
+	[Fact]
+	public void WithNoBombTheBuyPanelSellsThreeForGoldAndABombBlastsTheTappedPiece()
+	{
+		StartLevel(2);
+		Play.Run("click BombButton", "wait 1");
+		Assert.Equal("爆炸球礼包", Play.Text("buy_PanelLabel"));
+		Assert.Equal("store_Bomb_buy", Play.Find<GSUIClick>("BuyButton").MethodName);
+		Play.Run("click BuyButton", "frames 3", "wait 1");
+		Assert.Equal(3, Prefs("Bomb_num"));
+		Assert.Equal(GameServer.StartGold - GameServer.Price(2101703), Prefs("coinNum"));
+		Play.Run("click BombButton", "tap 3 3", "wait 3");
+		Assert.Equal(2, Prefs("Bomb_num"));
+		Assert.Equal("2", Play.Text("BombLabel"));
+		Assert.True(ScoresManager.CurrentPoints >= 20);
+		Assert.False(GameController1.BombOpen);
+	}
+
+	[Fact]
+	public void BrushTurnsTheTappedPieceStripedOnceALevel()
+	{
+		StartLevel(2);
+		Buy("Brush");
+		Assert.True(Prefs("Brush_num") > 0);
+		Play.Run("click BrushButton", "tap 2 2", "wait 3");
+		Assert.NotEqual(spclSta.spTypeNormal, Board.PlayingPieces[2, 2].pieceScript.spcl_type);
+		Play.Run("click BrushButton", "wait 1");
+		Assert.Equal("彩色魔术刷每关游戏限定使用1次。", Play.Text("Buy_sum_Label"));
+		Play.Run("click outBuyBomb_Panel", "wait 1", "swap 0 2 1 2", "wait 2");
+		Assert.Equal(19, Board.MoveNum);
+	}
+
+	[Fact]
+	public void ExchangeSwapsTwoNeighboursEachTimeAndGivesTheBoardBack()
+	{
+		StartLevel(2);
+		Buy("Exchange");
+		PieceScript a = Board.PlayingPieces[0, 0].pieceScript, b = Board.PlayingPieces[1, 0].pieceScript;
+		Play.Run("click ExchangeButton", "tap 0 0", "tap 1 0", "wait 2");
+		Assert.Same(b, Board.PlayingPieces[0, 0].pieceScript);
+		Assert.Same(a, Board.PlayingPieces[1, 0].pieceScript);
+		Assert.Equal(2, Prefs("Exchange_num"));
+		Play.Run("swap 0 2 1 2", "wait 2");
+		Assert.Equal(19, Board.MoveNum);
+		PieceScript c = Board.PlayingPieces[7, 7].pieceScript;
+		Play.Run("click ExchangeButton", "tap 7 7", "wait 1");
+		Assert.Same(c, Board.PlayingPieces[7, 7].pieceScript);
+		Assert.Equal(2, Prefs("Exchange_num"));
+	}
+
+	[Fact]
+	public void ABuyTheGoldCannotPayIsRefusedWithTheServersMessage()
+	{
+		StartLevel(2);
+		Buy("Bomb");
+		Buy("Brush");
+		Buy("Exchange");
+		Play.Run("click Game addMove_Click", "wait 1", "click BuyButton", "frames 3");
+		Assert.Equal(0, Prefs("addMove_num"));
+		Assert.Contains("金币不足", Play.Text("tipsText"));
+	}
+
+	[Fact]
+	public void PauseStopsTheBoardSoundTogglesAndQuitGoesBackToTheMap()
+	{
+		StartLevel(2);
+		Play.Run("click stopButton", "swap 0 2 1 2", "wait 2");
+		Assert.Equal(20, Board.MoveNum);
+		Play.Run("click stopButton", "click setButton", "wait 1", "click soundButton");
+		Assert.Equal(0f, AudioListener.volume);
+		Play.Run("click soundButton", "click exitButton", "wait 1");
+		Assert.Equal("2", Play.Text("Level_num"));
+		Play.Run("click back_Game", "wait 1");
+		Assert.Null(GameObject.Find("OutPanel(Clone)"));
+		Play.Run("click exitButton", "wait 1", "click OKout", "wait 5");
+		Assert.Equal(1, Engine.loadedLevel);
+	}
+
+	[Fact]
+	public void StoryAfterLevelTenAdvancesOnATapAndByItselfThenFreesTheResultButtons()
+	{
+		StartLevel(10);
+		Collider next = Play.Find<UIControllerGame>("MainPanel").NextButton.GetComponent<Collider>();
+		next.enabled = false;
+		Play.Run("click MainPanel starOver", "frames 1");
+		Assert.Equal("勇士，前面的路有洞又有石头。", Play.Text("Dialogue_label"));
+		Assert.False(next.enabled);
+		Play.Run("click DialoguePanel");
+		Assert.Equal("哈哈，你过不去的！", Play.Text("Dialogue_label"));
+		Play.Run("wait 4.1");
+		Assert.Equal("小心那些奶油！", Play.Text("Dialogue_label"));
+		Play.Run("wait 4.1", "frames 20");
+		Assert.Null(GameObject.Find("DialoguePanel"));
+		Assert.True(next.enabled);
+	}
+
+	[Fact]
+	public void MapShowsTheBannerAdvert()
+	{
+		Play.Start(0);
+		PlayerPrefs.SetString("LastSignDate", SignLogicController.Today());
+		Play.Run("wait 3", "click startButton", "wait 10");
+		Assert.True(Play.Logged("[SDK] advert GC_banner finished"));
+	}
+}
