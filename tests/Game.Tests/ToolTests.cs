@@ -84,6 +84,20 @@ public class ToolTests
 	}
 
 	[Fact]
+	public void EveryBuyPanelButtonReachesAMethod()
+	{
+		StartLevel(2);
+		UIControllerGame ui = Play.Find<UIControllerGame>("MainPanel");
+		foreach (string kind in new[] { "Bomb", "Brush", "Exchange", "addMove", "addMove2" })
+		{
+			ui.Show_Buy(kind);
+			foreach (GameObject b in new[] { ui.BuyButton, ui.outBuyBomb_Panel })
+				Assert.NotNull(typeof(GameController1).GetMethod(b.GetComponent<GSUIClick>().MethodName));
+		}
+		Assert.NotNull(typeof(GameController1).GetMethod("Brush_exp"));
+	}
+
+	[Fact]
 	public void ABuyTheGoldCannotPayIsRefusedWithTheServersMessage()
 	{
 		StartLevel(2);
