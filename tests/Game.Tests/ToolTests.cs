@@ -129,9 +129,11 @@ public class ToolTests
 	public void StoryAfterLevelTenAdvancesOnATapAndByItselfThenFreesTheResultButtons()
 	{
 		StartLevel(10);
-		Collider next = Play.Find<UIControllerGame>("MainPanel").NextButton.GetComponent<Collider>();
-		next.enabled = false;
-		Play.Run("click MainPanel starOver", "frames 1");
+		UIControllerGame ui = Play.Find<UIControllerGame>("MainPanel");
+		Collider next = ui.NextButton.GetComponent<Collider>();
+		ScoresManager.AddPoints(Board.targetScore[2] + 1);
+		ui.ShowOverPanel(10, ScoresManager.CurrentPoints, true);
+		Play.Run("wait 5");
 		Assert.Equal("勇士，前面的路有洞又有石头。", Play.Text("Dialogue_label"));
 		Assert.False(next.enabled);
 		Play.Run("click DialoguePanel");
