@@ -53,11 +53,23 @@ public class GameController1 : MonoBehaviour
     void Awake()
     {
         MsgDispatch.AddListener(MsgDispatch.EventType.EVT_SERVICEDATA, ParseMsg);
+        MsgDispatch.AddListener(MsgDispatch.EventType.EVT_NETWORK_ANOMALY, NetAnomaly);
     }
 
     void OnDestroy()
     {
         MsgDispatch.RemoveListener(MsgDispatch.EventType.EVT_SERVICEDATA, ParseMsg);
+        MsgDispatch.RemoveListener(MsgDispatch.EventType.EVT_NETWORK_ANOMALY, NetAnomaly);
+    }
+
+    // 购买时连不上服务器：可以再买
+    void NetAnomaly(object param)
+    {
+        SeverInfo.NetWorkAnomalyData a = param as SeverInfo.NetWorkAnomalyData;
+        if (a == null || a.requestType != SeverInfo.MsgType.PROPS_CONVERT || !isStoreClick) return;
+        isStoreClick = false;
+        buy_label.SetActive(false);
+        UIController_Game.Alert(a.text);
     }
 
     /// <summary>道具栏的炸弹、刷子、交换：有就打开（再点收起），点一个棋子使用；没有就打开购买面板。</summary>

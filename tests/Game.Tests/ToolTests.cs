@@ -110,6 +110,16 @@ public class ToolTests
 	}
 
 	[Fact]
+	public void ABuyWithoutTheNetworkCanBeTriedAgain()
+	{
+		StartLevel(2);
+		Play.Run("network off", "click BombButton", "wait 1", "click BuyButton", "frames 3");
+		Assert.Equal("网络异常，请检查网络后重试", Play.Text("tipsText"));
+		Play.Run("network on", "click BuyButton", "frames 3");
+		Assert.Equal(3, Prefs("Bomb_num"));
+	}
+
+	[Fact]
 	public void PauseStopsTheBoardSoundTogglesAndQuitGoesBackToTheMap()
 	{
 		StartLevel(2);
