@@ -1,0 +1,130 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RulesTests
+{
+	// Starts level N, dismisses the goal banner and colours the board (x + 2y) % 4, which leaves no
+	// line and no red; a test draws its lines in red, so nothing else lines up by chance.
+	static void Start(int level, bool farTarget = true)
+	{
+		Play.Start(2, level);
+		Play.Run("wait 3", "click BarPanel", "wait 2");
+		for (int x = 0; x < Board.columns; x++)
+			for (int y = 0; y < Board.rows; y++)
+				if (At(x, y) != null && (int)At(x, y).Type < 6) At(x, y).Type = (PieceColour)((x + 2 * y) % 4);
+		if (farTarget) Board.targetScore = new[] { 900000, 950000, 1000000 };
+	}
+
+	static PlayingPiece At(int x, int y) { return Board.PlayingPieces[x, y]; }
+
+	static void Red(params int[] xy)
+	{
+		for (int i = 0; i < xy.Length; i += 2) At(xy[i], xy[i + 1]).Type = PieceColour.Red;
+	}
+
+	static void Special(int x, int y, spclSta s, PieceColour c = PieceColour.Red)
+	{
+		At(x, y).pieceScript.spcl_type = s;
+		At(x, y).Type = s == spclSta.spStacolor ? PieceColour.Special : c;
+	}
+
+	// A red line at (x,y), (x+1,y), (x+2,y) made by swapping (x+2,y+1) up into it.
+	static void Line(int x, int y)
+	{
+		Red(x, y, x + 1, y, x + 2, y + 1);
+		Play.Run("swap " + (x + 2) + " " + (y + 1) + " " + (x + 2) + " " + y, "wait 4");
+	}
+
+	static PieceScript[] Cells(params int[] xy)
+	{
+		return Enumerable.Range(0, xy.Length / 2).Select(i => At(xy[2 * i], xy[2 * i + 1]).pieceScript).ToArray();
+	}
+
+	static PieceScript[] All()
+	{
+		return Enumerable.Range(0, Board.columns * Board.rows).Select(i => At(i % Board.columns, i / Board.columns))
+			.Where(p => p != null).Select(p => p.pieceScript).ToArray();
+	}
+
+	static int Gone(PieceScript[] pieces) { return pieces.Count(p => p == null); }
+
+	static void Settled()
+	{
+		for (int x = 0; x < Board.columns; x++)
+			for (int y = 0; y < Board.rows; y++)
+				Assert.False(Board.gdesc[x, y] != -1 && At(x, y) == null, "hole at " + x + "," + y);
+		Assert.Equal(0, Board.Instance.slideDownFlag);
+		Assert.Equal(0, Board.Instance.openEffectNum);
+		Assert.Empty(Engine.Errors);
+	}
+
+	static T F<T>(string name)
+	{
+		return (T)typeof(Board).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static
+			| System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(Board.Instance);
+	}
+
+	// ---------- 1. special pieces ----------
+
+	[Theory]
+	// A special piece takes the place where the swap landed (a crossing's corner) and then falls
+	// into the cells the line left empty below it.
+	[InlineData("four", "0 3 1 3 3 3 2 4", "swap 2 4 2 3", 2, 3, spclSta.spStaYstriped)]
+	[InlineData("four down", "3 0 3 1 3 3 4 2", "swap 4 2 3 2", 3, 3, spclSta.spStaXstriped)]
+	[InlineData("five", "0 3 1 3 3 3 4 3 2 4", "swap 2 4 2 3", 2, 3, spclSta.spStacolor)]
+	[InlineData("L", "0 3 1 3 3 3 2 4 2 5", "swap 3 3 2 3", 2, 5, spclSta.spStawrapped)]
+	[InlineData("T", "2 2 1 3 3 3 2 4 2 5", "swap 2 2 2 3", 2, 5, spclSta.spStawrapped)]
+	public void LongerLinesAndCrossingLinesLeaveASpecialPiece(string shape, string cells, string swap, int x, int y, spclSta made)
+	{
+		Start(2);
+		Red(cells.Split(' ').Select(int.Parse).ToArray());
+		Play.Run(swap, "wait 4");
+		Assert.True(made == At(x, y).pieceScript.spcl_type, shape);
+		Assert.Equal(made == spclSta.spStacolor ? PieceColour.Special : PieceColour.Red, At(x, y).Type);
+		Settled();
+	}
+
+	[Theory]
+	[InlineData(spclSta.spStaXstriped, "0 3 1 3 2 3 3 3 5 3 6 3 7 3")]
+	[InlineData(spclSta.spStaYstriped, "4 0 4 1 4 2 4 4 4 5 4 6 4 7")]
+	[InlineData(spclSta.spStawrapped, "3 2 4 2 5 2 5 3 3 4 4 4 5 4")]
+	public void AMatchedSpecialPieceClearsItsRowColumnOrSquare(spclSta kind, string cleared)
+	{
+		Start(2);
+		Special(4, 4, kind);
+		PieceScript[] hit = Cells(cleared.Split(' ').Select(int.Parse).ToArray());
+		Red(2, 3, 3, 3);
+		Play.Run("swap 4 4 4 3", "wait 5");
+		Assert.Equal(hit.Length, Gone(hit));
+		Assert.NotEqual(kind, At(4, 3).pieceScript.spcl_type);
+		Settled();
+	}
+
+	// ---------- 2. combinations ----------
+
+	[Theory]
+	[InlineData(spclSta.spStacolor, spclSta.spStaNormal, 12)]      // 1: every piece of the other's colour
+	[InlineData(spclSta.spStacolor, spclSta.spStaXstriped, 20)]    // 2: that colour turns striped and fires
+	[InlineData(spclSta.spStacolor, spclSta.spStaYstriped, 20)]    // 3
+	[InlineData(spclSta.spStacolor, spclSta.spStawrapped, 12)]     // 4
+	[InlineData(spclSta.spStaXstriped, spclSta.spStaYstriped, 15)] // 5: enlarge, row and column
+	[InlineData(spclSta.spStawrapped, spclSta.spStawrapped, 25)]   // 6: a 5x5 square
+	[InlineData(spclSta.spStawrapped, spclSta.spStaXstriped, 15)]  // 7: a row and a column
+	[InlineData(spclSta.spStacolor, spclSta.spStacolor, 64)]       // 8: the tornado takes the board
+	public void SwappingTwoSpecialPiecesFiresTheirCombinationAndTheBoardGoesOn(spclSta a, spclSta b, int atLeast)
+	{
+		Start(2);
+		Special(3, 3, a, PieceColour.Green);
+		Special(3, 4, b, PieceColour.Green);
+		PieceScript[] board = All();
+		Play.Run("swap 3 3 3 4");
+		for (int i = 0; i < 20 && (Board.Instance.openEffectNum > 0 || Board.Instance.slideDownFlag > 0 || i < 4); i++) Play.Run("wait 1");
+		Assert.InRange(Gone(board), atLeast, 64);
+		Assert.Equal(19, Board.MoveNum);
+		Settled();
+		Assert.True(Board.PlayingPieces.Cast<PlayingPiece>().All(p => p == null || p.pieceScript.spcl_type == spclSta.spStaNormal || !p.pieceScript.isReDestroy));
+		Play.Run("swap 0 0 1 0", "wait 1");
+	}
+}
