@@ -82,10 +82,10 @@ public static partial class Scenes
 		return g;
 	}
 
-	// A piece prefab: a named object holding a PieceScript.
+	// A piece prefab: a named object holding a PieceScript (a bomb also its count label).
 	static GameObject Piece(string name)
 	{
-		return Prefab(name, g => g.AddComponent<PieceScript>());
+		return Prefab(name, g => { g.AddComponent<PieceScript>(); if (name.EndsWith("Bomb")) Label("BombMove", g); });
 	}
 
 	static List<GameObject> Pieces(string kind)

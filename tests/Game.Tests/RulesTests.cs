@@ -6,7 +6,8 @@ using Xunit;
 public class RulesTests
 {
 	// Starts level N, dismisses the goal banner and colours the board (x + 2y) % 4, which leaves no
-	// line and no red; a test draws its lines in red, so nothing else lines up by chance.
+	// line and no red; a test draws its lines in red, so nothing else lines up by chance. A spare red
+	// move, (7,2) up beside (5,1) and (6,1), keeps the board from shuffling.
 	static void Start(int level, bool farTarget = true)
 	{
 		Play.Start(2, level);
@@ -14,6 +15,7 @@ public class RulesTests
 		for (int x = 0; x < Board.columns; x++)
 			for (int y = 0; y < Board.rows; y++)
 				if (At(x, y) != null && (int)At(x, y).Type < 6) At(x, y).Type = (PieceColour)((x + 2 * y) % 4);
+		Red(5, 1, 6, 1, 7, 2);
 		if (farTarget) Board.targetScore = new[] { 900000, 950000, 1000000 };
 	}
 
@@ -126,5 +128,103 @@ public class RulesTests
 		Settled();
 		Assert.True(Board.PlayingPieces.Cast<PlayingPiece>().All(p => p == null || p.pieceScript.spcl_type == spclSta.spStaNormal || !p.pieceScript.isReDestroy));
 		Play.Run("swap 0 0 1 0", "wait 1");
+	}
+
+	// ---------- 3. tiles and obstacles ----------
+
+	static int Count(PieceColour c) { return Board.PlayingPieces.Cast<PlayingPiece>().Count(p => p != null && p.Type == c); }
+
+	[Fact]
+	public void IceDoubleIceAndStoneLoseALayerUnderAMatch()
+	{
+		Start(3);
+		Assert.Equal(new[] { 6, 6, 7 }, new[] { Board.gdesc[2, 2], Board.gdesc[3, 2], Board.gdesc[4, 2] });
+		Line(2, 2);
+		Assert.Equal(new[] { 1, 1, 6 }, new[] { Board.gdesc[2, 2], Board.gdesc[3, 2], Board.gdesc[4, 2] });
+		Settled();
+
+		Start(10);
+		Red(0, 8, 1, 8, 2, 7);
+		Play.Run("swap 2 7 2 8", "wait 4");
+		Assert.Equal(new[] { 7, 7, 7, 8 }, new[] { Board.gdesc[0, 8], Board.gdesc[1, 8], Board.gdesc[2, 8], Board.gdesc[3, 8] });
+		Settled();
+	}
+
+	[Fact]
+	public void AMatchBesideVinesShaleAndAChomperClearsThem()
+	{
+		Start(9);
+		PieceScript[] near = Cells(1, 4, 2, 4);   // vines, shale
+		Red(0, 3, 1, 3, 2, 2);
+		Play.Run("swap 2 2 2 3", "wait 4");
+		Assert.True(near[0] == null && near[1] == null);
+		Settled();
+
+		Start(9);
+		Red(2, 5, 3, 5, 4, 4);   // a line along the chomper's top
+		Play.Run("swap 4 4 4 5", "wait 4");
+		Assert.Equal(0, Count(PieceColour.Chomper));
+		Settled();
+	}
+
+	[Fact]
+	public void AChomperLeftAloneForAMoveSwallowsANeighbour()
+	{
+		Start(9);
+		Line(0, 1);
+		Assert.Equal(2, Count(PieceColour.Chomper));
+		Assert.Equal(19, Board.MoveNum);
+		Line(0, 1);
+		Assert.Equal(3, Count(PieceColour.Chomper));
+		Settled();
+	}
+
+	[Fact]
+	public void CreamLosesALayerAndAStripedRowFreesACageBombMarmaladeAndPopcorn()
+	{
+		Start(10);
+		Assert.Equal(PieceColour.CreamTwo, At(2, 2).Type);
+		Red(2, 3, 2, 4, 1, 5);
+		Play.Run("swap 1 5 2 5", "wait 4");
+		Assert.Equal(PieceColour.CreamOne, At(2, 2).Type);
+		Settled();
+
+		Start(10);
+		Assert.True(At(1, 7).pieceScript.isCage && At(1, 7).pieceScript.isBombPiece);
+		Assert.Equal(new[] { PieceColour.Popcorn, PieceColour.Marmalade }, new[] { At(4, 7).Type, At(6, 7).Type });
+		Special(3, 7, spclSta.spStaXstriped, PieceColour.Red);
+		Red(3, 6, 2, 5);
+		Play.Run("swap 2 5 3 5", "wait 5");
+		Assert.False(At(1, 7).pieceScript.isCage);
+		Assert.True(At(1, 7).pieceScript.isBombPiece);
+		Assert.Equal(7, At(1, 7).pieceScript.BombMove);   // a caged bomb counts down too
+		Assert.Equal(spclSta.spStacolor, At(4, 7).pieceScript.spcl_type);
+		Assert.NotEqual(PieceColour.Marmalade, At(6, 7).Type);
+		Assert.NotEqual(spclSta.spStaNormal, At(6, 7).pieceScript.spcl_type);
+		Settled();
+	}
+
+	[Fact]
+	public void ABombCountsDownEveryMoveClearsInALineAndBlowsUpAtZero()
+	{
+		Start(8);
+		PieceScript bomb = At(2, 3).pieceScript, other = At(5, 4).pieceScript;
+		Assert.Equal(new[] { 12, 12 }, new[] { bomb.BombMove, other.BombMove });
+		Line(0, 0);
+		Assert.Equal(new[] { 11, 11 }, new[] { bomb.BombMove, other.BombMove });
+		Assert.Equal("11", bomb.GetComponentInChildren<UILabel>().text);
+		At(5, 4).Type = At(6, 4).Type = PieceColour.Red;
+		Red(7, 5);
+		int score = ScoresManager.CurrentPoints;
+		Play.Run("swap 7 5 7 4", "wait 4");
+		Assert.True(other == null);
+		Settled();
+
+		bomb.BombMove = 1;
+		Line(0, 0);
+		for (int i = 0; i < 20 && !Board.GamePaused; i++) Play.Run("wait 1");
+		Assert.True(F<bool>("openBombPieces"));
+		Assert.True(Board.GamePaused);
+		Assert.NotNull(GameObject.Find("HexLosePanel(Clone)"));
 	}
 }
