@@ -151,6 +151,7 @@ public class OnTouchPiece : MonoBehaviour
             pa.pieceScript.state = pb.pieceScript.state = spclSta.spStaswapped;
         }
         Board.MoveNum--;
+        Board.addHexapodRound++;                   // 收集关：每走一步离下一只虫子出来近一步
         Board.FindBomb();
         Board.Instance.CanSetclear_Bool = true;   // 这一步的连消都结束后，棋盘做一次收尾检查
         isMoveIng = false;

@@ -227,4 +227,51 @@ public class RulesTests
 		Assert.True(Board.GamePaused);
 		Assert.NotNull(GameObject.Find("HexLosePanel(Clone)"));
 	}
+
+	// A red line on the bottom row, (2,7) to (4,7), by swapping (4,6) down into it.
+	static void BottomLine()
+	{
+		Red(2, 7, 3, 7, 4, 6);
+		Play.Run("swap 4 6 4 7", "wait 4");
+	}
+
+	[Fact]
+	public void ACritterThatReachesAnExitLeavesCountsAndScores()
+	{
+		Start(5);
+		Assert.Equal(PieceColour.hexapodPiece, At(3, 5).Type);
+		Assert.Equal("0/3", Play.Text("HexOneLabel"));
+		BottomLine();
+		Assert.Equal(PieceColour.hexapodPiece, At(3, 6).Type);
+		int before = ScoresManager.CurrentPoints;
+		BottomLine();
+		Assert.Equal(2, F<int>("hexapodNum"));
+		Assert.Equal("1/3", Play.Text("HexOneLabel"));
+		Assert.True(ScoresManager.CurrentPoints >= before + 10000);
+		Assert.Equal(0, Count(PieceColour.hexapodPiece) - Board.PlayingPieces.Cast<PlayingPiece>().Count(p => p != null && p.pieceScript.hascollect));
+		Settled();
+	}
+
+	[Fact]
+	public void NewCrittersComeOnAsTheMovesGoBy()
+	{
+		Start(5);
+		int cap = F<int>("addHexapodCap");
+		for (int i = 0; i < cap + 1; i++) Line(0, 1);
+		Assert.Equal(2, Count(PieceColour.hexapodPiece));
+		Settled();
+	}
+
+	[Fact]
+	public void AWormLeavesWhenTheIceOverItIsGoneAndCounts()
+	{
+		Start(7);
+		Assert.Equal(2, Board.wormList.Count);
+		Assert.Equal("0/2", Play.Text("HexOneLabel"));
+		Red(4, 2, 5, 2, 6, 3);
+		Play.Run("swap 6 3 6 2", "wait 4");
+		Assert.Equal(1, Board.wormList.Count);
+		Assert.Equal("1/2", Play.Text("HexOneLabel"));
+		Settled();
+	}
 }
