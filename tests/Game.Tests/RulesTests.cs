@@ -274,4 +274,112 @@ public class RulesTests
 		Assert.Equal("1/2", Play.Text("HexOneLabel"));
 		Settled();
 	}
+
+	// ---------- 4, 5. level goals and the hand-over to the end of the level ----------
+
+	static void Set(string field, object value)
+	{
+		typeof(Board).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic
+			| System.Reflection.BindingFlags.Public).SetValue(Board.Instance, value);
+	}
+
+	static bool HandedOver()
+	{
+		for (int i = 0; i < 60 && !Board.Instance.UIController_Game._isOverPanel && GameObject.Find("MoveOverPanel") == null; i++) Play.Run("wait 1");
+		return Board.Instance.UIController_Game._isOverPanel || GameObject.Find("MoveOverPanel") != null;
+	}
+
+	// Every ice cell but those of the given cells is melted, as if cleared earlier.
+	static void IceOnlyAt(params int[] xy)
+	{
+		for (int x = 0; x < Board.columns; x++)
+			for (int y = 0; y < Board.rows; y++)
+				if (Board.gdesc[x, y] >= 6) Board.gdesc[x, y] = 1;
+		for (int i = 0; i < xy.Length; i += 2) Board.gdesc[xy[i], xy[i + 1]] = 6;
+	}
+
+	[Theory]
+	[InlineData(2)] [InlineData(9)] [InlineData(3)] [InlineData(6)] [InlineData(5)] [InlineData(7)] [InlineData(8)]
+	public void EachLevelTypeHandsOverWonOnceItsGoalIsMet(int level)
+	{
+		Start(level, false);
+		ScoresManager.AddPoints(Board.targetScore[0]);
+		switch (Board.levelStyle)
+		{
+			case LevelType.number:
+			case LevelType.moveOrder:
+				Line(0, 1);
+				break;
+			case LevelType.steppass:
+				Line(0, 1);
+				Assert.False(Board.Instance.UIController_Game._isOverPanel);   // moves are left
+				Board.MoveNum = 1;
+				Line(0, 1);
+				break;
+			case LevelType.deletepass:
+				IceOnlyAt(2, 2, 3, 2);
+				Line(2, 2);
+				break;
+			case LevelType.occupationpass:
+				IceOnlyAt(2, 0, 3, 0, 4, 0);
+				Line(2, 0);
+				break;
+			case LevelType.collectpass:
+				Set("hexapodNum", 1);   // the one on the board is the last
+				BottomLine();
+				BottomLine();
+				break;
+			case LevelType.getworm:
+				Red(4, 2, 5, 2, 6, 3, 1, 5, 2, 5, 3, 6);
+				Play.Run("swap 6 3 6 2", "wait 4", "swap 3 6 3 5", "wait 4");
+				break;
+		}
+		Assert.True(HandedOver());
+		Assert.True(F<bool>("win"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Theory]
+	[InlineData(2)] [InlineData(3)] [InlineData(5)] [InlineData(7)]
+	public void OutOfMovesShortOfTheGoalHandsOverLost(int level)
+	{
+		Start(level, false);
+		Board.MoveNum = 1;
+		Line(0, 1);
+		Assert.True(HandedOver());
+		Assert.False(F<bool>("win"));
+		Assert.NotNull(GameObject.Find("MoveOverPanel"));
+	}
+
+	[Fact]
+	public void ATimedLevelCountsDownGainsTimeFromTimePiecesWarnsUnderTenSecondsAndEndsAtZero()
+	{
+		Start(4);
+		UISlider bar = Play.Find<UISlider>("Time_Bar(Clone)");
+		float t = F<float>("gameTimer");
+		Assert.Equal(((int)(60 - t)).ToString(), Play.Text("TimeLabel"));
+		Assert.InRange(bar.sliderValue, (60 - t) / 60 - 0.01f, (60 - t) / 60 + 0.01f);
+		At(0, 1).pieceScript.isAddTime = true;
+		Line(0, 1);
+		Assert.InRange(F<float>("gameTimer"), t + 4 - 5 - 0.2f, t + 4 - 5 + 0.2f);
+
+		Play.Run("wait " + (int)(60 - F<float>("gameTimer") - 12));
+		Assert.Null(F<GameObject>("L_timeline"));
+		Play.Run("wait 3");
+		Assert.NotNull(F<GameObject>("L_timeline"));
+		Assert.NotNull(F<GameObject>("R_timeline"));
+		Assert.True(HandedOver());
+		Assert.Equal("0", Play.Text("TimeLabel"));
+		Assert.True(F<float>("gameTimer") >= 60);
+		Assert.Null(F<GameObject>("L_timeline"));
+		Assert.NotNull(GameObject.Find("HexLosePanel(Clone)"));   // short of the target
+
+		Start(4, false);
+		ScoresManager.AddPoints(Board.targetScore[0]);
+		Set("gameTimer", 58f);
+		Assert.True(HandedOver());
+		Play.Run("wait 3");
+		Assert.NotNull(GameObject.Find("result_Panel"));
+		Assert.Null(GameObject.Find("HexLosePanel(Clone)"));
+	}
 }
