@@ -228,6 +228,17 @@ public class RulesTests
 		Assert.NotNull(GameObject.Find("HexLosePanel(Clone)"));
 	}
 
+	[Fact]
+	public void AMatchedQuestionMarkPieceMayTurnIntoASpecialPiece()
+	{
+		Start(2);
+		foreach (PieceScript q in Cells(0, 1, 1, 1, 2, 2)) q.isWenhao = true;
+		Line(0, 1);
+		Assert.Equal(19, Board.MoveNum);
+		Assert.Contains(Enumerable.Range(0, 3), x => At(x, 1).pieceScript.spcl_type != spclSta.spStaNormal);
+		Settled();
+	}
+
 	// A red line on the bottom row, (2,7) to (4,7), by swapping (4,6) down into it.
 	static void BottomLine()
 	{
