@@ -59,6 +59,7 @@ public class RulesTests
 				Assert.False(Board.gdesc[x, y] != -1 && At(x, y) == null, "hole at " + x + "," + y);
 		Assert.Equal(0, Board.Instance.slideDownFlag);
 		Assert.Equal(0, Board.Instance.openEffectNum);
+		Assert.DoesNotContain(Board.PlayingPieces.Cast<PlayingPiece>(), p => p != null && (p.pieceScript.isWrapped || p.pieceScript.isColor || p.pieceScript.isReDestroy));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -122,11 +123,12 @@ public class RulesTests
 		Special(3, 4, b, PieceColour.Green);
 		PieceScript[] board = All();
 		Play.Run("swap 3 3 3 4");
-		for (int i = 0; i < 20 && (Board.Instance.openEffectNum > 0 || Board.Instance.slideDownFlag > 0 || i < 4); i++) Play.Run("wait 1");
+		// a colour ball left marked isColor fires once more when the board settles
+		for (int i = 0; i < 30 && (Board.Instance.openEffectNum > 0 || Board.Instance.slideDownFlag > 0 || i < 4
+			|| Board.PlayingPieces.Cast<PlayingPiece>().Any(p => p != null && (p.pieceScript.isColor || p.pieceScript.isWrapped))); i++) Play.Run("wait 1");
 		Assert.InRange(Gone(board), atLeast, 64);
 		Assert.Equal(19, Board.MoveNum);
 		Settled();
-		Assert.True(Board.PlayingPieces.Cast<PlayingPiece>().All(p => p == null || p.pieceScript.spcl_type == spclSta.spStaNormal || !p.pieceScript.isReDestroy));
 		Play.Run("swap 0 0 1 0", "wait 1");
 	}
 
