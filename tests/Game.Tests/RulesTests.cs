@@ -207,6 +207,19 @@ public class RulesTests
 	}
 
 	[Fact]
+	public void ACageInALineOpensAndKeepsItsPiece()
+	{
+		Start(2);
+		At(1, 1).pieceScript.isCage = true;
+		PieceScript caged = At(1, 1).pieceScript;
+		Line(0, 1);
+		Assert.True(caged == null);
+		Assert.False(At(1, 1).pieceScript.isCage);
+		Assert.Equal(PieceColour.Red, At(1, 1).Type);
+		Settled();
+	}
+
+	[Fact]
 	public void ABombCountsDownEveryMoveClearsInALineAndBlowsUpAtZero()
 	{
 		Start(8);
