@@ -233,6 +233,7 @@ public class RulesTests
 		int score = ScoresManager.CurrentPoints;
 		Play.Run("swap 7 5 7 4", "wait 4");
 		Assert.True(other == null);
+		Assert.True(ScoresManager.CurrentPoints >= score + 3 * F<int>("PointsNormal") + F<int>("PointChange"));
 		Settled();
 
 		bomb.BombMove = 1;
