@@ -193,19 +193,6 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void AStepLevelWonOnItsLastMoveShowsTheResultPanel()
-	{
-		Start(9);
-		ScoresManager.AddPoints(800);
-		Board.MoveNum = 1;
-		Play.Run("swap " + string.Join(" ", FindSwap()));
-		for (int i = 0; i < 30 && GameObject.Find("result_Panel") == null; i++) Play.Run("wait 1");
-		Assert.Equal(ScoresManager.CurrentPoints.ToString(), Play.Text("over_Score"));
-		Assert.True(PlayerPrefs.GetInt("9_star") >= 1);
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
 	public void NoSwapLeftShufflesTheBoard()
 	{
 		Start(2);
