@@ -138,15 +138,6 @@ public static partial class Scenes
 		gc.minY.position = new Vector3(0, -1800, 0);
 		gc.maxY = ui.maxY = Obj("maxY").transform;
 		gc.maxY.position = new Vector3(0, 1800, 0);
-
-		GameObject subLevels = Obj("SubLevels", main, false);
-		subLevels.AddComponent<UIGrid>().maxPerLine = 5;
-		subLevels.AddComponent<SubLevelCreator>().Prefab = Prefab("SubLevel", g =>
-		{
-			g.AddComponent<BoxCollider>();
-			g.AddComponent<GSUIClick>();
-			Sprite("icon", g, "");
-		});
 	}
 
 	static GameObject LevelButton()

@@ -130,6 +130,14 @@ public static partial class Scenes
 		s.shareObj = Obj("shareObj", main, false);
 
 		Obj("InitPlayerPrefsData").AddComponent<InitPlayerPrefsData>();
+		GameObject subLevels = Obj("SubLevels", main);
+		subLevels.AddComponent<UIGrid>().maxPerLine = 5;
+		subLevels.AddComponent<SubLevelCreator>().Prefab = Prefab("SubLevel", g =>
+		{
+			g.AddComponent<BoxCollider>();
+			g.AddComponent<GSUIClick>();
+			Sprite("icon", g, "");
+		});
 		s.mRecieve = Prefab("AF_Recieve", g => { g.AddComponent<Recieve>(); g.AddComponent<AdvertismentCtrl>(); });
 		s.notification = Prefab("notification");
 	}

@@ -33,3 +33,18 @@ public class DebugToolTests
 		Assert.False(PlayerPrefs.HasKey("10"));
 	}
 }
+
+public class SubLevelTests
+{
+	[Fact]
+	public void SubLevelCreatorFillsItsGridWithTwentyLevelButtons()
+	{
+		Play.Start(0);
+		Play.Run("frames 2");
+		Transform grid = GameObject.Find("SubLevels").transform;
+		Assert.Equal(20, grid.childCount);
+		Assert.Equal("Level7", grid.GetChild(7).GetComponent<GSUIClick>().MethodName);
+		Assert.Equal("Start", grid.GetChild(7).GetComponentInChildren<UISprite>().spriteName);
+		Assert.Equal(new Vector3(400, -200, 0), grid.GetChild(7).localPosition);
+	}
+}
