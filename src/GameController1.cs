@@ -24,7 +24,7 @@ public class GameController1 : MonoBehaviour
     public GameObject explainButton, exitButton, stopButton, soundButton;
     public UIControllerGame UIController_Game;
 
-    // 步数用完的面板用“+5步”道具（2101706）：成功加5步，没有道具时面板提示购买
+    // 用“+5步”道具（2101706）的回复：成功加5步，没有道具时提示购买
     void AddMoveMsg(SeverInfo.SeverData data)
     {
         if (data.msg == null || data.msg.ToString() != "2101706")
@@ -33,7 +33,9 @@ public class GameController1 : MonoBehaviour
         }
         if ((int)data.jd["code"] != 1)
         {
-            GameObject.Find("MoveOverPanel").GetComponent<MoveOverPanel>().buyFailure();
+            GameObject panel = GameObject.Find("MoveOverPanel");
+            if (panel != null) panel.GetComponent<MoveOverPanel>().buyFailure();
+            else UIController_Game.Show_Buy("addMove");
             return;
         }
         PlayerPrefs.SetInt("addMove_num", (int)data.jd["data"]["num"]);
@@ -121,10 +123,13 @@ public class GameController1 : MonoBehaviour
     /// <summary>加步数：有就用一个加 5 步，没有就打开购买面板。</summary>
     public void addMove_Click()
     {
-        int num = PlayerPrefs.GetInt("addMove_num");
-        if (num <= 0) { UIController_Game.Show_Buy("addMove"); return; }
-        PlayerPrefs.SetInt("addMove_num", num - 1);
-        Board.MoveNum += 5;
+        if (PlayerPrefs.GetInt("addMove_num") <= 0) { UIController_Game.Show_Buy("addMove"); return; }
+        SeverInfo.MsgData msg = new SeverInfo.MsgData();
+        msg.type = SeverInfo.MsgType.PROPS_DEDUCT;
+        msg.props_id = 2101706;
+        msg.num = 1;
+        msg.msg = 2101706;
+        MsgDispatch.SendMsg((int)ModuleID.UI, msg, false);
     }
 
     /// <summary>刷子每关只能用一次。</summary>
