@@ -128,8 +128,6 @@ namespace UnityEngine
 		public string sortingLayerName = "Default";
 		Material mat;
 		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
 		/// A unit quad under the object's scale.
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
@@ -172,14 +170,6 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 		public void Clear() { }
 		public void Emit(int n) { }
-	}
-
-	public class Animation : Behaviour
-	{
-		public bool isPlaying { get; private set; }
-		public bool Play() { isPlaying = true; return true; }
-		public bool Play(string n) { isPlaying = true; return true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class Animator : Behaviour

@@ -180,7 +180,6 @@ namespace UnityEngine
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
-		public static float Sign(float f) { return f >= 0 ? 1 : -1; }
 	}
 
 	/// Seeded by the player or a test, so that a run repeats.

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get { return 1f / FrameRate; } }
 		public static float fixedDeltaTime = 1f / FrameRate;
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get; private set; }
 		internal static void Advance() { frameCount++; time += deltaTime; realtimeSinceStartup += unscaledDeltaTime; }
 		internal static void Reset() { time = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1f; }
