@@ -1,13 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// iTween 的简写：参数成对给出（键, 值, ...），转给 iTween。
+/// iTween 的简写：参数成对给出（键, 值, ...），转给 iTween。位置是父物体里的位置（islocal）。
 /// </summary>
 public static class GSTweenExtends
 {
     public static void MoveTo(this GameObject go, params object[] args)
     {
-        iTween.MoveTo(go, iTween.Hash(args));
+        System.Collections.Hashtable h = iTween.Hash(args);
+        if (!h.ContainsKey("islocal")) h["islocal"] = true;
+        iTween.MoveTo(go, h);
     }
 
     public static void ScaleTo(this GameObject go, params object[] args)

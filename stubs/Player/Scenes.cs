@@ -1,7 +1,22 @@
 // Stand-in for the Unity player's scenes (not authored scenes): each scene is a short recipe that
 // makes the objects the game's files look up by name, the components the scene holds, and the
 // inspector references the files read. Art is a blank placeholder: a named object.
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
+
+/// The scene's wiring of a prefab's button: when the clone starts, its message goes to the active
+/// object whose component has the method the button sends.
+public class SceneTarget : MonoBehaviour
+{
+	void Start()
+	{
+		UIButtonMessage m = GetComponent<UIButtonMessage>();
+		MonoBehaviour owner = FindObjectsOfType<MonoBehaviour>().FirstOrDefault(b => b.GetType().GetMethod(m.functionName,
+			BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
+		if (owner != null) m.target = owner.gameObject;
+	}
+}
 
 public static partial class Scenes
 {
@@ -44,6 +59,14 @@ public static partial class Scenes
 		UIButtonMessage m = g.AddComponent<UIButtonMessage>();
 		m.target = target;
 		m.functionName = fn;
+		return g;
+	}
+
+	/// A prefab's button: each clone sends FN to the object of the scene it is shown in that answers FN.
+	static GameObject SceneButton(string name, GameObject parent, string fn)
+	{
+		GameObject g = Button(name, parent, null, fn);
+		g.AddComponent<SceneTarget>();
 		return g;
 	}
 

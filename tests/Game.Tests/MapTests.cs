@@ -34,8 +34,8 @@ public class MapTests
 		Assert.Equal("002", Sprite(ButtonOf(3), "Bg"));
 		Assert.Equal("001", Sprite(ButtonOf(4), "Bg"));
 		Assert.False(Play.Find<BoxCollider>(ButtonOf(4)).enabled);
-		Vector3 target = myglobal.posList[3];
-		Assert.Equal(new Vector3(target.x, target.y, -33), GameObject.Find("player").transform.position);
+		Vector3 target = GameObject.Find(ButtonOf(3)).transform.localPosition;
+		Assert.Equal(new Vector3(target.x, target.y, -33), GameObject.Find("player").transform.localPosition);
 		Assert.Empty(Engine.Errors);
 	}
 
