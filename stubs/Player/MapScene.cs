@@ -124,6 +124,13 @@ public static partial class Scenes
 		DrawTheLine line = Obj("lines", map).AddComponent<DrawTheLine>();
 		line.lineObj = Prefab("lineDot", g => g.AddComponent<UISprite>().spriteName = "dot");
 		line.lineObj.transform.localScale = new Vector3(60, 60, 1);
+		// The level markers the scene lays out on the map, which the level-position tool writes.
+		for (int i = 0; i < myglobal.posList.Count; i++)
+		{
+			GameObject marker = Obj("levelPos" + i, map);
+			marker.transform.localPosition = myglobal.posList[i];
+			ui.Level_arr.Add(marker);
+		}
 		GameObject player = Sprite("player", map, "plane").gameObject;
 		player.AddComponent<player_pos>();
 		ui.player = player;
@@ -156,11 +163,11 @@ public static partial class Scenes
 	{
 		GameObject g = new GameObject("overTimePanel");
 		overTimePanel p = g.AddComponent<overTimePanel>();
-		Obj("OutButton", g).AddComponent<BoxCollider>();
+		SceneButton("OutButton", g, "Out_OverTimePanel");
 		Label("_time", g);
 		p.life_full = Label("life_full", g, "体力已满").gameObject;
 		p.life_full.SetActive(false);
-		Obj("buyLifeButton", g).AddComponent<BoxCollider>();
+		SceneButton("buyLifeButton", g, "_buy_life");
 		Obj("shareButton", g).AddComponent<BoxCollider>();
 		p.shareLoading = new GameObject[0];
 		p.shareButtons = new GameObject[0];

@@ -28,6 +28,8 @@ public static partial class Scenes
 		Engine.Prefabs["overTimePanel"] = OverTimePanel;
 		Engine.Prefabs["_storePanel"] = StorePanel;
 		Engine.Prefabs["Store"] = Store;
+		Engine.Prefabs["BrivaNiaPanel"] = () => Prefab("BrivaNiaPanel", g => SceneButton("backButton", g, "Back_Brivania"));
+		Engine.Prefabs["TimePanel"] = () => Prefab("TimePanel", g => SceneButton("closeButton", g, "Out_TimePanel"));
 	}
 
 	static void Build(int index)
@@ -170,7 +172,7 @@ public static partial class Scenes
 		GameObject g = new GameObject("explainPanel");
 		explainPanel e = g.AddComponent<explainPanel>();
 		string[] names = { "one", "two", "three", "four" };
-		for (int i = 0; i < 4; i++) e.pages[i] = Obj(names[i], g);
+		for (int i = 0; i < 4; i++) SceneButton("nextButton", e.pages[i] = Obj(names[i], g), "nextExplain");
 		return g;
 	}
 

@@ -45,7 +45,12 @@ public class Recieve : MonoBehaviour
 		if (Instance != null) Instance.StartInit();
 	}
 
-	public void BackToLogin() { SwitchAccount(); }
+	/// The SDK logs the player out and the game is back at its login screen, which logs in anew.
+	public void BackToLogin()
+	{
+		myglobal.isSwitchAccount = true;
+		Application.LoadLevelAsync(0);
+	}
 
 	public static void WatchAdvert(string name)
 	{

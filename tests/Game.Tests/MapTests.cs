@@ -83,6 +83,17 @@ public class MapTests
 	}
 
 	[Fact]
+	public void OutOfLivesPanelButtonsCloseItAndBuyLives()
+	{
+		ToMap(() => { PlayerPrefs.SetInt("Life", 0); PlayerPrefs.SetString("LifeTime", DateTimeOffset.Now.ToUnixTimeSeconds().ToString()); });
+		Play.Run("click " + ButtonOf(1), "wait 1", "click OutButton", "wait 1");
+		Assert.Null(GameObject.Find("overTimePanel(Clone)"));
+		Play.Run("click " + ButtonOf(1), "wait 1", "click buyLifeButton", "wait 1", "click buyButton", "wait 3");
+		Assert.Equal(3, lifeCtrl.getlife());
+		Assert.Null(GameObject.Find("overTimePanel(Clone)"));
+	}
+
+	[Fact]
 	public void BoostersToggleWhenOwnedAndTheStoreSellsThemForGold()
 	{
 		ToMap(() =>
@@ -133,7 +144,7 @@ public class MapTests
 		ToMap();
 		Play.Run("click lifePanel", "wait 1");
 		Assert.Equal(new Vector3(0, -55, -150), GameObject.Find("TimePanel(Clone)").transform.position);
-		Play.Run("click GameController Out_TimePanel", "wait 1");
+		Play.Run("click closeButton", "wait 1");
 		Assert.Null(GameObject.Find("TimePanel(Clone)"));
 		for (int i = 0; i < 2; i++)
 		{
@@ -145,14 +156,19 @@ public class MapTests
 		Play.Run("click SetButton", "wait 1", "click soundButton");
 		Assert.Equal("soundOff", Play.Find<UISprite>("soundButton_bg").spriteName);
 		Play.Run("click soundButton", "click explainButton", "wait 1");
-		Play.Run("click GameController nextExplain", "click GameController nextExplain", "click GameController nextExplain", "click GameController nextExplain", "wait 1");
+		Assert.Equal(0f, GameObject.Find("one").transform.position.x, 0);
+		Play.Run("click nextButton", "wait 1", "click nextButton", "wait 1", "click nextButton", "wait 1", "click nextButton", "wait 1");
 		Assert.Null(GameObject.Find("explainPanel(Clone)"));
 		Play.Run("click ExitButton", "click BackButton");
 		Assert.Null(GameObject.Find("quitPanel"));
-		Play.Run("click ExitButton", "click SelectAccountButton", "wait 1");
-		Assert.True(Play.Logged("[SDK] logged in as player"));
 		Play.Run("click ExitButton", "click BackStartButton", "wait 2");
 		Assert.Equal(0, Engine.loadedLevel);
+		Play.Run("wait 3", "click startButton", "wait 10", "click SetButton", "wait 1");
+		PlayerPrefs.SetInt("coinNum", 5);
+		Play.Run("click ExitButton", "click SelectAccountButton", "wait 2");
+		Assert.Equal(0, Engine.loadedLevel);
+		Assert.Equal(2, Play.Log.FindAll(l => l.StartsWith("init data ok")).Count);
+		Assert.Equal(GameServer.StartGold, PlayerPrefs.GetInt("coinNum"));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -163,6 +179,6 @@ public class MapTests
 		string file = System.IO.Path.Combine(Application.dataPath, "Resources/Data/level_pos.txt");
 		System.IO.File.Delete(file);
 		Play.Run("click LevelTool");
-		Assert.Contains("<level_pos data=", System.IO.File.ReadAllText(file));
+		Assert.Contains("<level_pos data=\"new Vector3(-120f, -300f), new Vector3(0f, -150f), ", System.IO.File.ReadAllText(file));
 	}
 }

@@ -47,13 +47,16 @@ public class StartSceneTests
 
 		Play.Run("click explainButton", "wait 1");
 		Assert.False(ItemUIManager.canSign);
-		Play.Run("click MainPanel nextExplain", "click MainPanel nextExplain", "click MainPanel nextExplain", "click MainPanel nextExplain", "wait 1");
+		Assert.Equal(0f, GameObject.Find("one").transform.position.x, 0);
+		Play.Run("click nextButton", "wait 1");
+		Assert.Equal(0f, GameObject.Find("two").transform.position.x, 0);
+		Play.Run("click nextButton", "wait 1", "click nextButton", "wait 1", "click nextButton", "wait 1");
 		Assert.Null(GameObject.Find("explainPanel(Clone)"));
 		Assert.True(ItemUIManager.canSign);
 
 		Play.Run("click BrivaNiaButton", "wait 1");
 		Assert.Equal(new Vector3(0, 0, -200), GameObject.Find("BrivaNiaPanel(Clone)").transform.position);
-		Play.Run("click MainPanel Back_Brivania", "wait 1");
+		Play.Run("click backButton", "wait 1");
 		Assert.Null(GameObject.Find("BrivaNiaPanel(Clone)"));
 
 		Play.Run("click likeButton");
