@@ -15,8 +15,20 @@ public static class GameServer
 	/// The lives the game reports with each request.
 	const string Life = "2101702";
 
-	/// Gold for three of a prop.
-	public static int Price(int propsId) { return propsId == 2101702 || propsId == 2101706 ? 200 : 300; }
+	/// Gold for three of a prop, as the panel that sells it shows: the game's buy panel its tools
+	/// (bomb, brush, exchange, +5 moves), the map's store its boosters and lives.
+	public static int Price(int propsId)
+	{
+		switch (propsId)
+		{
+			case 2101703: return 1000;
+			case 2101708: return 3000;
+			case 2101707: return 2000;
+			case 2101706: return 5000;
+			case 2101702: return 200;
+		}
+		return 300;
+	}
 
 	static int Count(JsonData acc, string id) { return acc["props"].ContainsKey(id) ? (int)acc["props"][id] : 0; }
 

@@ -16,6 +16,13 @@ public class ToolTests
 
 	static int Prefs(string key) { return PlayerPrefs.GetInt(key); }
 
+	/// The server stand-in's account holds GOLD and no props.
+	static void Gold(int gold)
+	{
+		System.IO.Directory.CreateDirectory(Application.persistentDataPath);
+		System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "server.json"), "{\"\":{\"gold\":" + gold + ",\"props\":{},\"lastSign\":\"\",\"scores\":{}}}");
+	}
+
 	[Fact]
 	public void ToolChosenOnTheLevelPanelAppearsInTheGameWithItsCount()
 	{
@@ -41,9 +48,10 @@ public class ToolTests
 		Play.Run("click BombButton", "wait 1");
 		Assert.Equal("爆炸球礼包", Play.Text("buy_PanelLabel"));
 		Assert.Equal("store_Bomb_buy", Play.Find<GSUIClick>("BuyButton").MethodName);
+		int price = int.Parse(Play.Text("buyButtonLabel"));
 		Play.Run("click BuyButton", "frames 3", "wait 1");
 		Assert.Equal(3, Prefs("Bomb_num"));
-		Assert.Equal(GameServer.StartGold - GameServer.Price(2101703), Prefs("coinNum"));
+		Assert.Equal(GameServer.StartGold - price, Prefs("coinNum"));
 		Play.Run("click BombButton", "tap 3 3", "wait 3");
 		Assert.Equal(2, Prefs("Bomb_num"));
 		Assert.Equal("2", Play.Text("BombLabel"));
@@ -55,6 +63,7 @@ public class ToolTests
 	public void BrushTurnsTheTappedPieceStripedOnceALevel()
 	{
 		StartLevel(2);
+		Gold(3000);
 		Buy("Brush");
 		Assert.True(Prefs("Brush_num") > 0);
 		Play.Run("click BrushButton", "tap 2 2", "wait 3");
@@ -69,6 +78,7 @@ public class ToolTests
 	public void ExchangeSwapsTwoNeighboursEachTimeAndGivesTheBoardBack()
 	{
 		StartLevel(2);
+		Gold(2000);
 		Buy("Exchange");
 		PieceScript a = Board.PlayingPieces[0, 0].pieceScript, b = Board.PlayingPieces[1, 0].pieceScript;
 		Play.Run("click ExchangeButton", "tap 0 0", "tap 1 0", "wait 2");
@@ -101,12 +111,9 @@ public class ToolTests
 	public void ABuyTheGoldCannotPayIsRefusedWithTheServersMessage()
 	{
 		StartLevel(2);
-		Buy("Bomb");
-		Buy("Brush");
-		Buy("Exchange");
 		Play.Run("click Game addMove_Click", "wait 1", "click BuyButton", "frames 3");
 		Assert.Equal(0, Prefs("addMove_num"));
-		Assert.Contains("金币不足", Play.Text("tipsText"));
+		Assert.Equal("金币不足，需要" + Play.Text("buyButtonLabel") + "金币", Play.Text("tipsText"));
 	}
 
 	[Fact]
