@@ -509,6 +509,7 @@ public partial class Board : MonoBehaviour
 		}
 		int _num = PlayerPrefs.GetInt ("Exchange_num");
 		PlayerPrefs.SetInt ("Exchange_num", _num - 1);
+		deductProp (2101707);
 		exchangeNum = 0;
 		gameController1._returnBar ();
 		if (GameController1.openExchange == false) {
@@ -561,6 +562,7 @@ public partial class Board : MonoBehaviour
 		sound.GetComponent<AudioSource> ().Play ();
 		int num = PlayerPrefs.GetInt ("Bomb_num")-1;
 		PlayerPrefs.SetInt ("Bomb_num",num);
+		deductProp (2101703);
 		if (num != 0) {
 			GameObject BombLabel = GameObject.Find ("BombLabel");
 			BombLabel.GetComponent<UILabel> ().text = num.ToString();
@@ -590,6 +592,14 @@ public partial class Board : MonoBehaviour
 			code = null;
 		}
 		Invoke ("BombAnimationOver",1.2f);
+	}
+	// 用掉的道具在服务器上扣除（PROPS_DEDUCT），重新进入游戏时不会回来
+	void deductProp(int propsId){
+		SeverInfo.MsgData msg = new SeverInfo.MsgData ();
+		msg.type = SeverInfo.MsgType.PROPS_DEDUCT;
+		msg.props_id = propsId;
+		msg.num = 1;
+		AFEngine.MsgDispatch.SendMsg ((int)ModuleID.UI, msg, false);
 	}
 	void BombAnimationOver(){
 		count_bool = false;

@@ -24,21 +24,26 @@ public class ToolTests
 	}
 
 	[Fact]
-	public void ToolChosenOnTheLevelPanelAppearsInTheGameWithItsCount()
+	public void ToolChosenOnTheLevelPanelAppearsInTheGameWithItsCountAndUsedToolsStaySpentAfterARestart()
 	{
-		Play.Start(0);
-		PlayerPrefs.SetString("LastSignDate", SignLogicController.Today());
-		Play.Run("wait 3", "click startButton", "wait 10");
-		PlayerPrefs.SetInt("Bomb_num", 2);
-		foreach (Level_button b in Object.FindObjectsOfType<Level_button>())
-			if (b.transform.Find("Numlabel").GetComponent<UILabel>().text == "1") Play.Run("click " + b.name, "wait 2");
-		Play.Run("click toolButton(Clone)");
+		MapTests.ToMap(() =>
+		{
+			PlayerPrefs.SetInt("LevelOK", 2); PlayerPrefs.SetInt("player_now", 2); PlayerPrefs.SetInt("player_cur", 2);
+			System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "server.json"),
+				"{\"player\":{\"gold\":0,\"props\":{\"2101703\":2,\"2101707\":1},\"lastSign\":\"\",\"scores\":{}}}");
+		});
+		Play.Run("click " + MapTests.ButtonOf(2), "wait 2", "click toolButton(Clone)");
 		Assert.Equal(new[] { 1, 0, 0, 0, 0 }, PlayerPrefsX.GetIntArray("toolBar"));
 		Play.Run("click Continue", "wait 15");
 		Assert.Equal(2, Engine.loadedLevel);
 		Assert.NotNull(GameObject.Find("BombButton(Clone)"));
 		Assert.Null(GameObject.Find("BrushButton(Clone)"));
 		Assert.Equal("2", Play.Text("BombLabel"));
+		Play.Run("click BarPanel", "wait 2", "click BombButton(Clone)", "tap 3 3", "wait 3", "click ExchangeButton", "tap 0 0", "tap 1 0", "wait 2");
+		Play.Start(0, 1, Application.persistentDataPath);
+		Play.Run("wait 3");
+		Assert.Equal(1, Prefs("Bomb_num"));
+		Assert.Equal(0, Prefs("Exchange_num"));
 	}
 
 	[Fact]
