@@ -133,6 +133,7 @@ namespace AFEngine
             {
                 myglobal.SetSeverTime((int)d["time"]);
                 PlayerPrefs.SetInt("coinNum", (int)d["gold"]);
+                myglobal.OpenAdmobNum = (int)d["open_admob"];
                 foreach (KeyValuePair<int, string> prop in PropKeys)
                 {
                     string id = prop.Key.ToString();

@@ -116,6 +116,7 @@ public static class GameServer
 				data["gold"] = acc["gold"];
 				data["props"] = acc["props"];
 				data["time"] = (int)DateTimeOffset.Now.ToUnixTimeSeconds();
+				data["open_admob"] = 2; // 2: an interstitial advert at each level's end
 				return Ok(data);
 			case "READ_LEVEL":
 				return Ok(acc["scores"]);

@@ -4,12 +4,12 @@ using Xunit;
 public class AdvertTests
 {
 	[Fact]
-	public void ShowAdmobAsksTheServerThenLoadsShowsAndClosesAnInterstitial()
+	public void ALevelsEndAsksTheServerThenLoadsShowsAndClosesAnInterstitial()
 	{
-		Play.Start(0);
-		Play.Run("wait 1");
-		AdvertismentCtrl.SendMsgAdmob(AdvertismentCtrl.show_admob);
-		Play.Run("frames 2");
+		MapTests.ToMap(() => { PlayerPrefs.SetInt("LevelOK", 2); PlayerPrefs.SetInt("player_now", 2); PlayerPrefs.SetInt("player_cur", 2); });
+		Play.Run("click " + MapTests.ButtonOf(2), "wait 2", "click Continue", "wait 3", "click BarPanel", "wait 2");
+		EndTests.LastMove(1000);
+		Assert.NotNull(GameObject.Find("result_Panel"));
 		Assert.True(Play.Logged("HandleInterstitialLoaded"));
 		Assert.True(Play.Logged("HandleInterstitialOpened"));
 		Assert.True(Play.Logged("HandleInterstitialClosed"));

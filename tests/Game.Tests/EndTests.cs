@@ -6,7 +6,7 @@ using Xunit;
 public class EndTests
 {
 	/// Plays the last move with the score at SCORE, then waits for the level to end.
-	static void LastMove(int score, int moves = 1)
+	internal static void LastMove(int score, int moves = 1)
 	{
 		ScoresManager.AddPoints(score);
 		Board.MoveNum = moves;
