@@ -16,22 +16,34 @@ public class ToolTests
 
 	static int Prefs(string key) { return PlayerPrefs.GetInt(key); }
 
-	[Fact]
-	public void ToolChosenOnTheLevelPanelAppearsInTheGameWithItsCount()
+	/// The server stand-in's account holds GOLD and no props.
+	static void Gold(int gold)
 	{
-		Play.Start(0);
-		PlayerPrefs.SetString("LastSignDate", SignLogicController.Today());
-		Play.Run("wait 3", "click startButton", "wait 10");
-		PlayerPrefs.SetInt("Bomb_num", 2);
-		foreach (Level_button b in Object.FindObjectsOfType<Level_button>())
-			if (b.transform.Find("Numlabel").GetComponent<UILabel>().text == "1") Play.Run("click " + b.name, "wait 2");
-		Play.Run("click toolButton(Clone)");
+		System.IO.Directory.CreateDirectory(Application.persistentDataPath);
+		System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "server.json"), "{\"\":{\"gold\":" + gold + ",\"props\":{},\"lastSign\":\"\",\"scores\":{}}}");
+	}
+
+	[Fact]
+	public void ToolChosenOnTheLevelPanelAppearsInTheGameWithItsCountAndUsedToolsStaySpentAfterARestart()
+	{
+		MapTests.ToMap(() =>
+		{
+			PlayerPrefs.SetInt("LevelOK", 2); PlayerPrefs.SetInt("player_now", 2); PlayerPrefs.SetInt("player_cur", 2);
+			System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "server.json"),
+				"{\"player\":{\"gold\":0,\"props\":{\"2101703\":2,\"2101707\":1},\"lastSign\":\"\",\"scores\":{}}}");
+		});
+		Play.Run("click " + MapTests.ButtonOf(2), "wait 2", "click toolButton(Clone)");
 		Assert.Equal(new[] { 1, 0, 0, 0, 0 }, PlayerPrefsX.GetIntArray("toolBar"));
 		Play.Run("click Continue", "wait 15");
 		Assert.Equal(2, Engine.loadedLevel);
 		Assert.NotNull(GameObject.Find("BombButton(Clone)"));
 		Assert.Null(GameObject.Find("BrushButton(Clone)"));
 		Assert.Equal("2", Play.Text("BombLabel"));
+		Play.Run("click BarPanel", "wait 2", "click BombButton(Clone)", "tap 3 3", "wait 3", "click ExchangeButton", "tap 0 0", "tap 1 0", "wait 2");
+		Play.Start(0, 1, Application.persistentDataPath);
+		Play.Run("wait 3");
+		Assert.Equal(1, Prefs("Bomb_num"));
+		Assert.Equal(0, Prefs("Exchange_num"));
 	}
 
 	[Fact]
@@ -41,9 +53,10 @@ public class ToolTests
 		Play.Run("click BombButton", "wait 1");
 		Assert.Equal("爆炸球礼包", Play.Text("buy_PanelLabel"));
 		Assert.Equal("store_Bomb_buy", Play.Find<GSUIClick>("BuyButton").MethodName);
+		int price = int.Parse(Play.Text("buyButtonLabel"));
 		Play.Run("click BuyButton", "frames 3", "wait 1");
 		Assert.Equal(3, Prefs("Bomb_num"));
-		Assert.Equal(GameServer.StartGold - GameServer.Price(2101703), Prefs("coinNum"));
+		Assert.Equal(GameServer.StartGold - price, Prefs("coinNum"));
 		Play.Run("click BombButton", "tap 3 3", "wait 3");
 		Assert.Equal(2, Prefs("Bomb_num"));
 		Assert.Equal("2", Play.Text("BombLabel"));
@@ -55,6 +68,7 @@ public class ToolTests
 	public void BrushTurnsTheTappedPieceStripedOnceALevel()
 	{
 		StartLevel(2);
+		Gold(3000);
 		Buy("Brush");
 		Assert.True(Prefs("Brush_num") > 0);
 		Play.Run("click BrushButton", "tap 2 2", "wait 3");
@@ -69,6 +83,7 @@ public class ToolTests
 	public void ExchangeSwapsTwoNeighboursEachTimeAndGivesTheBoardBack()
 	{
 		StartLevel(2);
+		Gold(2000);
 		Buy("Exchange");
 		PieceScript a = Board.PlayingPieces[0, 0].pieceScript, b = Board.PlayingPieces[1, 0].pieceScript;
 		Play.Run("click ExchangeButton", "tap 0 0", "tap 1 0", "wait 2");
@@ -101,12 +116,9 @@ public class ToolTests
 	public void ABuyTheGoldCannotPayIsRefusedWithTheServersMessage()
 	{
 		StartLevel(2);
-		Buy("Bomb");
-		Buy("Brush");
-		Buy("Exchange");
 		Play.Run("click Game addMove_Click", "wait 1", "click BuyButton", "frames 3");
 		Assert.Equal(0, Prefs("addMove_num"));
-		Assert.Contains("金币不足", Play.Text("tipsText"));
+		Assert.Equal("金币不足，需要" + Play.Text("buyButtonLabel") + "金币", Play.Text("tipsText"));
 	}
 
 	[Fact]
