@@ -73,6 +73,7 @@ void OnDestroy() {
                 TwoExplain.SetActive(false);
                 break;
             case LevelType.deletepass:
+            case LevelType.occupationpass:
                 int rows = Board.rows;
                 int columns = Board.columns;
                 // Kept local, so each build of the panel counts the remaining ice cells across

@@ -73,6 +73,7 @@ public class EndTests
 	{
 		BoardTests.Start(6);
 		LastMove(0);
+		Assert.EndsWith("/" + Board.Instance.IceNum, Play.Text("OneLabel"));
 		Play.Run("click stopGameButton", "wait 1");
 		Assert.NotNull(GameObject.Find("HexLosePanel(Clone)"));
 		Assert.Equal(ScoresManager.CurrentPoints + "/" + Board.targetScore[0], Play.Text("hex_one_Label"));
