@@ -56,8 +56,8 @@ public static partial class Scenes
 		{
 			GameObject g = new GameObject("HexLosePanel");
 			HexLosePanel p = g.AddComponent<HexLosePanel>();
-			p.return_Button = Obj("return_Button", g).transform;
-			p.Out_Button = Obj("Out_Button", g).transform;
+			p.return_Button = SceneButton("return_Button", g, "level_Click").transform;
+			p.Out_Button = SceneButton("Out_Button", g, "again_Click").transform;
 			p.levelSprite = Sprite("levelSprite", g, "zi001");
 			foreach (string n in new[] { "one", "two", "three" })
 			{

@@ -78,9 +78,13 @@ public class EndTests
 		Assert.NotNull(GameObject.Find("HexLosePanel(Clone)"));
 		Assert.Equal(ScoresManager.CurrentPoints + "/" + Board.targetScore[0], Play.Text("hex_one_Label"));
 		Assert.Equal(4, lifeCtrl.getlife());
-		Play.Run("click Game again_Click", "wait 2");
+		Play.Run("click Out_Button", "wait 2");
 		Assert.Equal(2, Engine.loadedLevel);
 		Assert.Equal(3, lifeCtrl.getlife());
+		Play.Run("wait 3", "click BarPanel", "wait 2");
+		LastMove(0);
+		Play.Run("click stopGameButton", "wait 1", "click return_Button", "frames 2");
+		Assert.Equal(1, myglobal.loadScenes);
 	}
 
 	[Fact]
