@@ -68,6 +68,13 @@ public static partial class Scenes
 			Label("LevelLabel", g);
 			return g;
 		};
+		Engine.Prefabs["addMoveButton"] = () =>
+		{
+			GameObject g = SceneButton("addMoveButton", null, "addMove_Click");
+			Sprite("addMoveNum", g, "");
+			Label("addMoveLabel", g);
+			return g;
+		};
 		Engine.Prefabs["MoveOverPanel"] = () =>
 		{
 			GameObject g = new GameObject("MoveOverPanel");

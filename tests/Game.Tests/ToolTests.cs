@@ -136,6 +136,17 @@ public class ToolTests
 	}
 
 	[Fact]
+	public void UnderSixMovesTheFiveMovesButtonBuysOnATapAndThenAddsFive()
+	{
+		StartLevel(2);
+		Board.MoveNum = 6;
+		Play.Run("swap " + string.Join(" ", BoardTests.FindSwap()), "wait 3", "click addMoveButton(Clone)", "wait 1", "click BuyButton", "frames 3", "wait 1");
+		Assert.Equal("3", Play.Text("addMoveLabel"));
+		Play.Run("click addMoveButton(Clone)", "frames 3");
+		Assert.Equal(10, Board.MoveNum);
+	}
+
+	[Fact]
 	public void StoryAfterLevelTenAdvancesOnATapAndByItselfThenFreesTheResultButtons()
 	{
 		StartLevel(10);
