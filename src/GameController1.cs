@@ -193,10 +193,11 @@ public class GameController1 : MonoBehaviour
         soundButton.GetComponent<UISprite>().spriteName = AudioListener.volume != 0 ? "soundOn" : "soundOff";
     }
 
-    /// <summary>退出：弹出确认面板，继续游戏收起面板，确定回到地图。</summary>
+    /// <summary>退出：弹出确认面板（棋盘停下），继续游戏收起面板，确定回到地图。</summary>
     public void exit_Click()
     {
         UIController_Game.button_set_false();
+        Board.GamePaused = true;
         GameObject panel = (GameObject)Instantiate(Resources.Load("OutPanel"));
         panel.transform.parent = GameObject.Find("MainPanel").transform;
         panel.transform.localPosition = new Vector3(68.54f, 795f, -48f);
@@ -207,6 +208,7 @@ public class GameController1 : MonoBehaviour
     {
         OutPanel.Move_outPanel();
         UIController_Game.button_set_true();
+        Board.GamePaused = stop_Bool;
     }
 
     public void OKout()

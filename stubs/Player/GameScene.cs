@@ -44,12 +44,12 @@ public static partial class Scenes
 		Engine.Prefabs["BrushButton"] = () => ToolButton("BrushButton", "Brush_Click", "BrushLabel");
 		Engine.Prefabs["OutPanel"] = () =>
 		{
-			GameObject g = new GameObject("OutPanel"), game = GameObject.Find("Game");
+			GameObject g = new GameObject("OutPanel");
 			OutPanel p = g.AddComponent<OutPanel>();
 			p.levelSprite = Sprite("levelSprite", g, "");
 			p.Level_num = Label("Level_num", g).gameObject;
-			p.back_Game = Button("back_Game", g, game, "back_Game");
-			p.OKout = Button("OKout", g, game, "OKout");
+			p.back_Game = SceneButton("back_Game", g, "back_Game");
+			p.OKout = SceneButton("OKout", g, "OKout");
 			return g;
 		};
 		Engine.Prefabs["HexLosePanel"] = () =>
@@ -95,14 +95,14 @@ public static partial class Scenes
 		};
 	}
 
-	// A tool bar button: a GSUIClick sending FN to the game controller, and its labels.
+	// A tool bar button: a GSUIClick sending FN to the game controller of the scene it is shown in, and its labels.
 	static GameObject ToolButton(string name, string fn, params string[] labels)
 	{
 		GameObject g = new GameObject(name);
 		g.AddComponent<BoxCollider>();
 		GSUIClick c = g.AddComponent<GSUIClick>();
-		c.target = GameObject.Find("Game");
 		c.MethodName = fn;
+		g.AddComponent<SceneTarget>();
 		foreach (string l in labels) Label(l, g);
 		return g;
 	}

@@ -5,16 +5,18 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
-/// The scene's wiring of a prefab's button: when the clone starts, its message goes to the active
-/// object whose component has the method the button sends.
+/// The scene's wiring of a prefab's button (a button message or a GSUIClick): when the clone starts,
+/// its message goes to the active object whose component has the method the button sends.
 public class SceneTarget : MonoBehaviour
 {
 	void Start()
 	{
-		UIButtonMessage m = GetComponent<UIButtonMessage>();
-		MonoBehaviour owner = FindObjectsOfType<MonoBehaviour>().FirstOrDefault(b => b.GetType().GetMethod(m.functionName,
+		GSUIClick c = GetComponent<GSUIClick>();
+		UIButtonMessage m = c == null ? GetComponent<UIButtonMessage>() : null;
+		MonoBehaviour owner = FindObjectsOfType<MonoBehaviour>().FirstOrDefault(b => b.GetType().GetMethod(c != null ? c.MethodName : m.functionName,
 			BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
-		if (owner != null) m.target = owner.gameObject;
+		if (owner != null && c != null) c.target = owner.gameObject;
+		else if (owner != null) m.target = owner.gameObject;
 	}
 }
 

@@ -120,19 +120,34 @@ public class ToolTests
 	}
 
 	[Fact]
-	public void PauseStopsTheBoardSoundTogglesAndQuitGoesBackToTheMap()
+	public void PauseStopsTheBoardAndSoundToggles()
 	{
 		StartLevel(2);
 		Play.Run("click stopButton", "swap 0 2 1 2", "wait 2");
 		Assert.Equal(20, Board.MoveNum);
 		Play.Run("click stopButton", "click setButton", "wait 1", "click soundButton");
 		Assert.Equal(0f, AudioListener.volume);
-		Play.Run("click soundButton", "click exitButton", "wait 1");
-		Assert.Equal("2", Play.Text("Level_num"));
-		Play.Run("click back_Game", "wait 1");
-		Assert.Null(GameObject.Find("OutPanel(Clone)"));
-		Play.Run("click exitButton", "wait 1", "click OKout", "wait 5");
-		Assert.Equal(1, Engine.loadedLevel);
+		Play.Run("click soundButton");
+	}
+
+	[Fact]
+	public void TheQuitPanelHoldsTheBoardAndOnEachLevelOfARunItAndTheToolButtonsReachThatLevel()
+	{
+		MapTests.ToMap(() => { PlayerPrefs.SetInt("LevelOK", 2); PlayerPrefs.SetInt("player_now", 2); PlayerPrefs.SetInt("player_cur", 2); });
+		PlayerPrefs.SetInt("Bomb_num", 2);
+		for (int visit = 0; visit < 2; visit++)
+		{
+			Play.Run("click " + MapTests.ButtonOf(2), "wait 2", "click toolButton(Clone)", "click Continue", "wait 15", "click BarPanel", "wait 2");
+			Play.Run("click exitButton", "wait 1", "swap " + string.Join(" ", BoardTests.FindSwap()), "wait 2");
+			Assert.Equal("2", Play.Text("Level_num"));
+			Assert.Equal(20, Board.MoveNum);
+			Play.Run("click back_Game", "wait 1", "swap " + string.Join(" ", BoardTests.FindSwap()), "wait 2", "click BombButton(Clone)");
+			Assert.Null(GameObject.Find("OutPanel(Clone)"));
+			Assert.Equal(19, Board.MoveNum);
+			Assert.True(GameController1.BombOpen);
+			Play.Run("click BombButton(Clone)", "click exitButton", "wait 1", "click OKout", "wait 5");
+			Assert.Equal(1, Engine.loadedLevel);
+		}
 	}
 
 	[Fact]
