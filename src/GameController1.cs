@@ -61,6 +61,10 @@ public class GameController1 : MonoBehaviour
         {
             UIController_Game.ShowSetPanel();
         }
+        else
+        {
+            UIController_Game.setPanel.MoveTo("position", new Vector3(-798f, -813f, -1f), "time", 0.8f);
+        }
     }
 
     /// <summary>道具用完，道具栏回到平时的样子（各道具的开关由用它的地方自己关）。</summary>

@@ -120,14 +120,15 @@ public class ToolTests
 	}
 
 	[Fact]
-	public void PauseStopsTheBoardAndSoundToggles()
+	public void PauseStopsTheBoardSoundTogglesAndTheSetPanelOpensAndCloses()
 	{
 		StartLevel(2);
 		Play.Run("click stopButton", "swap 0 2 1 2", "wait 2");
 		Assert.Equal(20, Board.MoveNum);
 		Play.Run("click stopButton", "click setButton", "wait 1", "click soundButton");
 		Assert.Equal(0f, AudioListener.volume);
-		Play.Run("click soundButton");
+		Play.Run("click soundButton", "click setButton", "wait 1");
+		Assert.Equal(new Vector3(-798f, -813f, -1f), GameObject.Find("setPanel").transform.localPosition);
 	}
 
 	[Fact]
