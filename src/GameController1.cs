@@ -22,6 +22,8 @@ public class GameController1 : MonoBehaviour
     public GameObject Brush_spr;
     public GameObject buy_label, stopPanel;
     public GameObject explainButton, exitButton, stopButton, soundButton;
+    GameObject[] explainPages;         // 帮助的四页
+    int i_num = 1;                     // 帮助翻到第几页
     public UIControllerGame UIController_Game;
 
     // 用“+5步”道具（2101706）的回复：成功加5步，没有道具时提示购买
@@ -195,6 +197,43 @@ public class GameController1 : MonoBehaviour
     {
         AudioListener.volume = AudioListener.volume != 0 ? 0 : 1;
         soundButton.GetComponent<UISprite>().spriteName = AudioListener.volume != 0 ? "soundOn" : "soundOff";
+    }
+
+    /// <summary>帮助：四页说明从右边移进来，点一下翻到下一页，翻过最后一页就关掉。</summary>
+    public void explain_Click()
+    {
+        UIController_Game.button_set_false();
+        GameObject explain = (GameObject)Instantiate(Resources.Load("explainPanel"));
+        explain.transform.parent = GameObject.Find("MainPanel").transform;
+        explain.transform.localPosition = new Vector3(2491.486f, 0f, -300f);
+        explain.transform.localScale = Vector3.one;
+        explainPages = explain.GetComponent<explainPanel>().pages;
+        for (int i = 0; i < 4; i++)
+        {
+            explainPages[i].transform.localPosition = i == 0 ? new Vector3(22.5f, -46.5f, -99f) : new Vector3(-13.5f, -2.5f, -99f);
+        }
+        explainPages[0].MoveTo("position", new Vector3(-2491.47f, -2.5f, -100), "time", 0.5f, "EaseType", iTween.EaseType.linear);
+    }
+
+    public void nextExplain()
+    {
+        if (i_num < 4)
+        {
+            explainPages[i_num - 1].MoveTo("position", new Vector3(22.5f, -2.5f, -100), "time", 0.5f, "EaseType", iTween.EaseType.linear);
+            explainPages[i_num].MoveTo("position", new Vector3(-2491.47f, -2.5f, -100), "time", 0.5f, "EaseType", iTween.EaseType.linear);
+            i_num++;
+        }
+        else
+        {
+            explainPages[3].MoveTo("position", new Vector3(22.5f, -2.5f, -100), "time", 0.5f, "EaseType", iTween.EaseType.linear, "oncomplete", "deExplain", "oncompletetarget", gameObject);
+            UIController_Game.button_set_true();
+        }
+    }
+
+    void deExplain()
+    {
+        i_num = 1;
+        Destroy(GameObject.Find("explainPanel(Clone)"));
     }
 
     /// <summary>退出：弹出确认面板（棋盘停下），继续游戏收起面板，确定回到地图。</summary>

@@ -264,7 +264,7 @@ public static partial class Scenes
 		gc.UIController_Game = ui;
 		gc.stopButton = Button("stopButton", game, game, "stop_Click");
 		gc.stopPanel = Obj("stopPanel", game, false);
-		gc.explainButton = Button("explainButton", game, null, "");
+		gc.explainButton = Button("explainButton", game, game, "explain_Click");
 		gc.exitButton = Button("exitButton", game, game, "exit_Click");
 		gc.soundButton = Button("soundButton", game, game, "sound_Click");
 		gc.buy_label = Obj("buy_label", game, false);

@@ -172,7 +172,11 @@ public static partial class Scenes
 		GameObject g = new GameObject("explainPanel");
 		explainPanel e = g.AddComponent<explainPanel>();
 		string[] names = { "one", "two", "three", "four" };
-		for (int i = 0; i < 4; i++) e.pages[i] = Obj(names[i], g);
+		for (int i = 0; i < 4; i++)
+		{
+			e.pages[i] = Obj(names[i], g);
+			SceneButton("next", e.pages[i], "nextExplain");
+		}
 		return g;
 	}
 

@@ -152,6 +152,15 @@ public class ToolTests
 	}
 
 	[Fact]
+	public void HelpPagesTurnOnATapAndCloseAfterTheLastGivingTheMenuBack()
+	{
+		StartLevel(2);
+		Play.Run("click explainButton", "wait 1", "click next", "wait 1", "click next", "wait 1", "click next", "wait 1", "click next", "wait 1");
+		Assert.Null(GameObject.Find("explainPanel(Clone)"));
+		Play.Run("click exitButton");
+	}
+
+	[Fact]
 	public void UnderSixMovesTheFiveMovesButtonBuysOnATapAndThenAddsFive()
 	{
 		StartLevel(2);
