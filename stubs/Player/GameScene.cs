@@ -44,20 +44,20 @@ public static partial class Scenes
 		Engine.Prefabs["BrushButton"] = () => ToolButton("BrushButton", "Brush_Click", "BrushLabel");
 		Engine.Prefabs["OutPanel"] = () =>
 		{
-			GameObject g = new GameObject("OutPanel"), game = GameObject.Find("Game");
+			GameObject g = new GameObject("OutPanel");
 			OutPanel p = g.AddComponent<OutPanel>();
 			p.levelSprite = Sprite("levelSprite", g, "");
 			p.Level_num = Label("Level_num", g).gameObject;
-			p.back_Game = Button("back_Game", g, game, "back_Game");
-			p.OKout = Button("OKout", g, game, "OKout");
+			p.back_Game = SceneButton("back_Game", g, "back_Game");
+			p.OKout = SceneButton("OKout", g, "OKout");
 			return g;
 		};
 		Engine.Prefabs["HexLosePanel"] = () =>
 		{
 			GameObject g = new GameObject("HexLosePanel");
 			HexLosePanel p = g.AddComponent<HexLosePanel>();
-			p.return_Button = Obj("return_Button", g).transform;
-			p.Out_Button = Obj("Out_Button", g).transform;
+			p.return_Button = SceneButton("return_Button", g, "level_Click").transform;
+			p.Out_Button = SceneButton("Out_Button", g, "again_Click").transform;
 			p.levelSprite = Sprite("levelSprite", g, "zi001");
 			foreach (string n in new[] { "one", "two", "three" })
 			{
@@ -66,6 +66,13 @@ public static partial class Scenes
 				Sprite("hex_" + n + "_true", g, "");
 			}
 			Label("LevelLabel", g);
+			return g;
+		};
+		Engine.Prefabs["addMoveButton"] = () =>
+		{
+			GameObject g = SceneButton("addMoveButton", null, "addMove_Click");
+			Sprite("addMoveNum", g, "");
+			Label("addMoveLabel", g);
 			return g;
 		};
 		Engine.Prefabs["MoveOverPanel"] = () =>
@@ -88,14 +95,14 @@ public static partial class Scenes
 		};
 	}
 
-	// A tool bar button: a GSUIClick sending FN to the game controller, and its labels.
+	// A tool bar button: a GSUIClick sending FN to the game controller of the scene it is shown in, and its labels.
 	static GameObject ToolButton(string name, string fn, params string[] labels)
 	{
 		GameObject g = new GameObject(name);
 		g.AddComponent<BoxCollider>();
 		GSUIClick c = g.AddComponent<GSUIClick>();
-		c.target = GameObject.Find("Game");
 		c.MethodName = fn;
+		g.AddComponent<SceneTarget>();
 		foreach (string l in labels) Label(l, g);
 		return g;
 	}
@@ -257,7 +264,7 @@ public static partial class Scenes
 		gc.UIController_Game = ui;
 		gc.stopButton = Button("stopButton", game, game, "stop_Click");
 		gc.stopPanel = Obj("stopPanel", game, false);
-		gc.explainButton = Button("explainButton", game, null, "");
+		gc.explainButton = Button("explainButton", game, game, "explain_Click");
 		gc.exitButton = Button("exitButton", game, game, "exit_Click");
 		gc.soundButton = Button("soundButton", game, game, "sound_Click");
 		gc.buy_label = Obj("buy_label", game, false);
