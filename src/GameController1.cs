@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using AFEngine;
 using LitJson;
 using UnityEngine;
-using AFEngine;
 
 /// <summary>
 /// 游戏场景的控制：暂停（stop）、设置面板（Set）、道具的开关和结算的输赢。
