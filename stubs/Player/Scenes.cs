@@ -13,10 +13,12 @@ public class SceneTarget : MonoBehaviour
 	{
 		GSUIClick c = GetComponent<GSUIClick>();
 		UIButtonMessage m = c == null ? GetComponent<UIButtonMessage>() : null;
-		MonoBehaviour owner = FindObjectsOfType<MonoBehaviour>().FirstOrDefault(b => b.GetType().GetMethod(c != null ? c.MethodName : m.functionName,
+		string fn = c != null ? c.MethodName : m.functionName;
+		MonoBehaviour owner = FindObjectsOfType<MonoBehaviour>().FirstOrDefault(b => b.GetType().GetMethod(fn,
 			BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
-		if (owner != null && c != null) c.target = owner.gameObject;
-		else if (owner != null) m.target = owner.gameObject;
+		if (owner == null) return;
+		if (c != null) c.target = owner.gameObject;
+		else m.target = owner.gameObject;
 	}
 }
 
