@@ -61,7 +61,7 @@ public class _storePanel : MonoBehaviour
         gameObject.MoveTo("position", new Vector3(0, 800, -300), "time", 0.5f, "EaseType", iTween.EaseType.easeInBack, "oncomplete", "closeOver", "oncompletetarget", gameObject);
     }
 
-    // 关闭后恢复关卡面板的按钮
+    // 关闭后恢复关卡面板的按钮，和体力用完面板上 _buy_life 关掉的按钮
     void closeOver()
     {
         GameController controller = GameObject.Find("GameController").GetComponent<GameController>();
@@ -72,6 +72,12 @@ public class _storePanel : MonoBehaviour
         ui.KingButton.GetComponent<Collider>().enabled = true;
         ui.ColorButton.GetComponent<Collider>().enabled = true;
         ui.OutLevel.GetComponent<Collider>().enabled = true;
+        foreach (string name in new string[] { "buyLifeButton", "OutButton", "shareButton" })
+        {
+            GameObject button = GameObject.Find(name);
+            if (button != null)
+                button.GetComponent<Collider>().enabled = true;
+        }
         Destroy(gameObject);
     }
 }

@@ -83,12 +83,12 @@ public class MapTests
 	}
 
 	[Fact]
-	public void OutOfLivesPanelButtonsCloseItAndBuyLives()
+	public void OutOfLivesPanelButtonsCloseItAndBuyLivesAlsoAfterTheStoreIsClosed()
 	{
 		ToMap(() => { PlayerPrefs.SetInt("Life", 0); PlayerPrefs.SetString("LifeTime", DateTimeOffset.Now.ToUnixTimeSeconds().ToString()); });
-		Play.Run("click " + ButtonOf(1), "wait 1", "click OutButton", "wait 1");
+		Play.Run("click " + ButtonOf(1), "wait 1", "click buyLifeButton", "wait 1", "click closeButton", "wait 1", "click OutButton", "wait 1");
 		Assert.Null(GameObject.Find("overTimePanel(Clone)"));
-		Play.Run("click " + ButtonOf(1), "wait 1", "click buyLifeButton", "wait 1", "click buyButton", "wait 3");
+		Play.Run("click " + ButtonOf(1), "wait 1", "click buyLifeButton", "wait 1", "click closeButton", "wait 1", "click buyLifeButton", "wait 1", "click buyButton", "wait 3");
 		Assert.Equal(3, lifeCtrl.getlife());
 		Assert.Null(GameObject.Find("overTimePanel(Clone)"));
 	}
