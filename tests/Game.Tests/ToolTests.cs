@@ -207,9 +207,7 @@ public class ToolTests
 	[Fact]
 	public void MapShowsTheBannerAdvert()
 	{
-		Play.Start(0);
-		PlayerPrefs.SetString("LastSignDate", SignLogicController.Today());
-		Play.Run("wait 3", "click startButton", "wait 10");
+		MapTests.ToMap();
 		Assert.True(Play.Logged("[SDK] advert GC_banner finished"));
 	}
 }
