@@ -562,7 +562,7 @@ public partial class Board : MonoBehaviour
 				{
 					destroy_Pieces(x, y - 1, true);
 				}
-				_VPosition = GridPositions.GetVector(x, y);
+				_VPosition = GridPositions.GetVector(x, y - 1);
 				PieceDestroyEffect(new Vector3(_VPosition.x, _VPosition.y, zTilePosition));
 			}
 		}
@@ -574,7 +574,7 @@ public partial class Board : MonoBehaviour
 				{
 					destroy_Pieces(x, y + 1, true);
 				}
-				_VPosition = GridPositions.GetVector(x, y);
+				_VPosition = GridPositions.GetVector(x, y + 1);
 				PieceDestroyEffect(new Vector3(_VPosition.x, _VPosition.y, zTilePosition));
 			}
 		}
@@ -586,7 +586,7 @@ public partial class Board : MonoBehaviour
 				{
 					destroy_Pieces(x - 1, y, true);
 				}
-				_VPosition = GridPositions.GetVector(x, y);
+				_VPosition = GridPositions.GetVector(x - 1, y);
 				PieceDestroyEffect(new Vector3(_VPosition.x, _VPosition.y, zTilePosition));
 			}
 		}
@@ -598,7 +598,7 @@ public partial class Board : MonoBehaviour
 				{
 					destroy_Pieces(x + 1, y, true);
 				}
-				_VPosition = GridPositions.GetVector(x, y);
+				_VPosition = GridPositions.GetVector(x + 1, y);
 				PieceDestroyEffect(new Vector3(_VPosition.x, _VPosition.y, zTilePosition));
 			}
 		}

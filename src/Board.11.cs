@@ -298,7 +298,7 @@ public partial class Board : MonoBehaviour
 			int randomy = Random.Range (0, rows);
 			for (int i = 0; i < overChange_list.Count; i++) {
 				if (overChange_list [i] [0] == randomx && overChange_list [i] [1] == randomy) {
-					i = 0;
+					i = -1;
 					randomx = Random.Range (0, columns);
 					randomy = Random.Range (0, rows);
 				}
@@ -490,7 +490,7 @@ public partial class Board : MonoBehaviour
 		PlayingPiece middleBlock = PlayingPieces [_x, _y];
 		PlayingPieces [_x, _y] = PlayingPieces [Exchange_x, Exchange_y];
 		PlayingPieces [Exchange_x, Exchange_y] = middleBlock;
-		PlayingPieces [Exchange_x, Exchange_y].pieceScript.ExChange = false;
+		PlayingPieces [_x, _y].pieceScript.ExChange = false;
 		CanSetclear_Bool = true;
 		GameObject lightfra1 = GameObject.Find ("Light_frame2");
 		if (lightfra1 != null) {

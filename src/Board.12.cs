@@ -218,11 +218,17 @@ public	class scorePoint
 	//重置
 	public void reset ()
 	{
-		// reset leaves crossgp and the four extreme points as they were, so later countNum calls
-		// keep widening the earlier span.
+		// reset puts crossgp and the four extreme points back as the constructor sets them, so the
+		// next group's countNum calls start a new span.
 		lgp.Clear ();
+		gpminx.x = 1000;
+		gpminy.y = 1000;
+		gpmaxx.x = 0;
+		gpmaxy.y = 0;
 		gp.x = -1;
 		gp.y = -1;
+		crossgp.x = -1;
+		crossgp.y = -1;
 		xNum = 0;
 		yNum = 0;
 		scoreType = 0;

@@ -190,7 +190,7 @@ public partial class Board : MonoBehaviour {
 
     //蠕虫植物实例化
     private void InstantiateWorm(int x, int y) {
-        GameObject proper = new GameObject();
+        GameObject proper = null;
         switch (((WormBodyStyle) wormParam[x, y])) {
             case WormBodyStyle.headUP:
                 proper = WormPieces[0];
@@ -273,7 +273,7 @@ public partial class Board : MonoBehaviour {
             }
         }
         GSTweenExtends.MoveTo(obj2, new object[] { "position", new Vector3(localPosition.x + num5, localPosition.y, localPosition.z - 2f), "time", 0.5f, "EaseType", iTween.EaseType.linear });
-        GSTweenExtends.ScaleTo(obj2, new object[] { "scale", new Vector3(localScale.x + 0.1f, localScale.y + 0.1f, localScale.z), "time", 0.8f, "EasyType", iTween.EaseType.linear });
+        GSTweenExtends.ScaleTo(obj2, new object[] { "scale", new Vector3(localScale.x + 0.1f, localScale.y + 0.1f, localScale.z), "time", 0.8f, "EaseType", iTween.EaseType.linear });
         GSTweenExtends.MoveTo(obj2, new object[] { 
             "position", new Vector3(num6, 33f, localPosition.z - 2f), "delay", 1f, "time", 1.5f, "oncomplete", "WormMoveOver", "oncompleteparams", obj2, "oncompletetarget", base.gameObject
          });
@@ -404,13 +404,13 @@ public partial class Board : MonoBehaviour {
                     flag = false;
                 }
             } while (flag);
-            if (num2 < PiecesStrong.Count) {
+            if (i < PiecesStrong.Count) {
                 piecesToUseStrong.Add(PiecesStrong[i]);
             }
-            if (num2 < PiecesExtraStrong.Count) {
+            if (i < PiecesExtraStrong.Count) {
                 piecesToUseExtraStrong.Add(PiecesExtraStrong[i]);
             }
-            if (num2 < PiecesSuperStrong.Count) {
+            if (i < PiecesSuperStrong.Count) {
                 piecesToUseSuperStrong.Add(PiecesSuperStrong[i]);
             }
             piecesToUseSpecialX.Add(PiecesSpecialX[i]);

@@ -213,7 +213,8 @@ public partial class Board : MonoBehaviour
                     }
                 }
             }
-            if (PlayingPieces[colorMode_two_x - 1, rows - 1] != null)
+            score_cheese = 0;
+            if (PlayingPieces[colorMode_two_x - 1, rows - 1] != null && PlayingPieces[colorMode_two_x - 1, rows - 1].Type != PieceColour.Null && PlayingPieces[colorMode_two_x - 1, rows - 1].Type != PieceColour.hexapodPiece && PlayingPieces[colorMode_two_x - 1, rows - 1].Type != PieceColour.Chomper && PlayingPieces[colorMode_two_x - 1, rows - 1].Type != PieceColour.Shale && !IsCreamPiece(PlayingPieces[colorMode_two_x - 1, rows - 1].Type) && (colorMode_two_x - 1 != _arr[0] || rows - 1 != _arr[1]))
             {
                 if (PlayingPieces[colorMode_two_x - 1, rows - 1].pieceScript.isBombPiece)
                 {
@@ -279,6 +280,7 @@ public partial class Board : MonoBehaviour
         }
         else
         {
+            Invoke("CreateItem", 0.8f);
             GameObject soundObj = GameObject.Find("sound_blizzard3");
             iTween.AudioTo(soundObj, iTween.Hash("volume", 0f, "pitch", 1, "time", 1f, "EaseType", iTween.EaseType.easeOutCubic));
         }
@@ -293,10 +295,6 @@ public partial class Board : MonoBehaviour
         effect_showScore(tx, ty, score_cheese + PointsNormal * 3);
         ScoresManager.AddPoints(score_cheese + PointsNormal * 3);
         checkScore(tx, ty, false, true, false);
-        if (tx + 1 >= columns)
-        {
-            Invoke("CreateItem", 0.6f);
-        }
     }
     private void CreateItem()
     {
@@ -488,7 +486,7 @@ public partial class Board : MonoBehaviour
         board_true();
         int strenth = -2;
         int allscore = 0;
-        float[] _pos_temp = new float[0];
+        float[] _pos_temp = new float[] { GridPositions.GetVector(x, y).x, GridPositions.GetVector(x, y).y };
         bool dd = false;
         GameObject soundObj1 = GameObject.Find("sound_destroyBottled");
         soundObj1.GetComponent<AudioSource>().Play();
@@ -509,6 +507,7 @@ public partial class Board : MonoBehaviour
             }
             strenth =(int)PlayingPieces[x, y].Type;
             int score_cheese = checkgdesc(x, y, true);
+            allscore = allscore + score_cheese;
             if (cnt == 3)
             {
                 allscore = allscore + 540;

@@ -240,8 +240,8 @@ public partial class Board : MonoBehaviour
             {
                 if (PlayingPieces[j, i] != null)
                 {
-                    if (PlayingPieces[j, i].pieceScript.currentStrenght != TileType.NoTile || PlayingPieces[j, i].pieceScript.currentStrenght != TileType.TodoStrong
-                        || PlayingPieces[j, i].pieceScript.currentStrenght != TileType.TodoExtraStrong || PlayingPieces[j, i].pieceScript.currentStrenght != TileType.TodoSuperStrong)
+                    if (PlayingPieces[j, i].pieceScript.currentStrenght != TileType.NoTile && PlayingPieces[j, i].pieceScript.currentStrenght != TileType.TodoStrong
+                        && PlayingPieces[j, i].pieceScript.currentStrenght != TileType.TodoExtraStrong && PlayingPieces[j, i].pieceScript.currentStrenght != TileType.TodoSuperStrong)
                     {
                         PlayingPieces[j, i].pieceScript.dragflag = true;
                     }
@@ -265,8 +265,8 @@ public partial class Board : MonoBehaviour
             {
                 if (PlayingPieces[j, i] != null)
                 {
-                    if (PlayingPieces[j, i].pieceScript.currentStrenght != TileType.NoTile || PlayingPieces[j, i].pieceScript.currentStrenght != TileType.TodoStrong
-                        || PlayingPieces[j, i].pieceScript.currentStrenght != TileType.TodoExtraStrong || PlayingPieces[j, i].pieceScript.currentStrenght != TileType.TodoSuperStrong)
+                    if (PlayingPieces[j, i].pieceScript.currentStrenght != TileType.NoTile && PlayingPieces[j, i].pieceScript.currentStrenght != TileType.TodoStrong
+                        && PlayingPieces[j, i].pieceScript.currentStrenght != TileType.TodoExtraStrong && PlayingPieces[j, i].pieceScript.currentStrenght != TileType.TodoSuperStrong)
                     {
                         PlayingPieces[j, i].pieceScript.dragflag = false;
                     }
@@ -328,9 +328,9 @@ public partial class Board : MonoBehaviour
         int mid_x = _arr[0];
         int mid_y = _arr[1];
         int num = (cutBomb - 1) / 2;
-        for (int i = mid_x - num; i < mid_x + cutBomb; i++)
+        for (int i = mid_x - num; i <= mid_x + num; i++)
         {
-            for (int j = mid_y - num; j < mid_y + cutBomb; j++)
+            for (int j = mid_y - num; j <= mid_y + num; j++)
             {
                 if (i >= 0 && i < columns && j >= 0 && j < rows && PlayingPieces[i, j] != null)
                 {
@@ -448,12 +448,12 @@ public partial class Board : MonoBehaviour
                     if (mid_x + i < columns && grid[mid_x + i, mid_y + 1] != null)
                     {
                         effectXstriped(mid_x + i, mid_y + 1, tmp_color, false);
-                        i = rows;
+                        i = columns;
                     }
                     else if (mid_x - i >= 0 && grid[mid_x - i, mid_y + 1] != null)
                     {
                         effectXstriped(mid_x - i, mid_y + 1, tmp_color, false);
-                        i = rows;
+                        i = columns;
                     }
                 }
             }
@@ -471,12 +471,12 @@ public partial class Board : MonoBehaviour
                     if (mid_x + i < columns && grid[mid_x + i, mid_y - 1] != null)
                     {
                         effectXstriped(mid_x + i, mid_y - 1, tmp_color, false);
-                        i = rows;
+                        i = columns;
                     }
                     else if (mid_x - i >= 0 && grid[mid_x - i, mid_y - 1] != null)
                     {
                         effectXstriped(mid_x - i, mid_y - 1, tmp_color, false);
-                        i = rows;
+                        i = columns;
                     }
                 }
             }

@@ -644,8 +644,8 @@ public partial class Board : MonoBehaviour
                 });
                 UnityEngine.Transform transform = gameObject2.transform.Find("ring 24");
                 GSExtends.SetActive(transform, false);
-                UnityEngine.GameObject gameObject3 = new UnityEngine.GameObject();
-                UnityEngine.GameObject gameObject4 = new UnityEngine.GameObject();
+                UnityEngine.GameObject gameObject3 = null;
+                UnityEngine.GameObject gameObject4 = null;
                 UnityEngine.Transform[] componentsInChildren = gameObject2.GetComponentsInChildren<UnityEngine.Transform>();
                 foreach (UnityEngine.Transform transform2 in componentsInChildren)
                 {

@@ -15,7 +15,7 @@ internal class BoardTile
 	{
 		Tile = tile;
 		Type = type;
-		this._stoType = StoType.TodoNormal;
+		this._stoType = stotype;
 	}
 
 }

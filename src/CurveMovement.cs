@@ -37,8 +37,9 @@ public class CurveMovement : MonoBehaviour
 
 	private void Update ()
 	{
-		// Arrival means being within 1 unit, and isFirst keeps the board call to a single time.
-		if (Vector3.SqrMagnitude (base.transform.position - this.target) < 1f) {
+		// Arrival means being within 1 unit or the flight time t being up, and isFirst keeps the
+		// board call to a single time.
+		if (this.time >= this.t || Vector3.SqrMagnitude (base.transform.position - this.target) < 1f) {
 			if (this.isFirst) {
 				GameObject.Find ("board01").GetComponent<Board> ()._kingeffect (this._gp);
 				this.isFirst = false;

@@ -195,8 +195,8 @@ public class GameController : MonoBehaviour
 		Star_Copper.SetActive(false);
 		//在world场景上有box，防止box的初始化时间太长，这里不用box
 		box.SetActive(false);
-		box = null;
 		Destroy(box);
+		box = null;
 		
 	}
 	

@@ -175,6 +175,7 @@ public class Level_button : MonoBehaviour {
                 switch (element.Name)
                 {
                     case "level":
+                        list = new int[3];
                         string score = element.GetAttribute("targetscore");
                         strarray = score.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                         list[0] = int.Parse(strarray[0]);

@@ -287,7 +287,7 @@ public class UIController : MonoBehaviour
             if (currenLevelNum < 0)
             {
                 levelPool[i].SetActive(false);
-                break;
+                continue;
             }
             else if (currenLevelNum > myglobal.maxLevel)
             {

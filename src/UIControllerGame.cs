@@ -314,7 +314,7 @@ public class UIControllerGame : MonoBehaviour {
 			}
 		}
 		
-		if (boardNumber + 1 > PlayerPrefs.GetInt("LevelOK") && Score > Board.targetScore [0]) {
+		if (boardNumber + 1 > PlayerPrefs.GetInt("LevelOK") && Score >= Board.targetScore [0]) {
 			PlayerPrefs.SetInt("LevelOK", boardNumber+1);
 		}
 		best_Score = PlayerPrefs.GetInt(boardNumber.ToString());
@@ -585,10 +585,14 @@ public class UIControllerGame : MonoBehaviour {
 		float t5 = UnityEngine.Random.Range (0, 3);
 		float t6 = UnityEngine.Random.Range (0, 3);
 		Invoke ("again_star_zero", t1);
-		Invoke ("again_star_one", t2);
-		Invoke ("again_star_two", t3);
-		Invoke ("again_star_three", t4);
-		Invoke ("again_star_four", t5);
+		if (_num > 1) {
+			Invoke ("again_star_one", t2);
+			Invoke ("again_star_three", t4);
+		}
+		if (_num > 2) {
+			Invoke ("again_star_two", t3);
+			Invoke ("again_star_four", t5);
+		}
 		Invoke ("again_star_five", t6);
 	}
 	

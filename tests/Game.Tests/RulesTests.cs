@@ -132,6 +132,18 @@ public class RulesTests
 		Play.Run("swap 0 0 1 0", "wait 1");
 	}
 
+	[Fact]
+	public void TheTornadoGivesTheBoardBackWhenTheLastColumnHoldsNothingItTakes()
+	{
+		Start(2);
+		for (int y = 0; y < Board.rows; y++) At(7, y).Type = PieceColour.Shale;
+		Special(3, 3, spclSta.spStacolor);
+		Special(3, 4, spclSta.spStacolor);
+		Play.Run("swap 3 3 3 4");
+		for (int i = 0; i < 30 && (Board.Instance.openEffectNum > 0 || Board.Instance.slideDownFlag > 0 || i < 4); i++) Play.Run("wait 1");
+		Settled();
+	}
+
 	// ---------- 3. tiles and obstacles ----------
 
 	static int Count(PieceColour c) { return Board.PlayingPieces.Cast<PlayingPiece>().Count(p => p != null && p.Type == c); }
@@ -237,9 +249,14 @@ public class RulesTests
 		Settled();
 
 		bomb.BombMove = 1;
-		Line(0, 0);
+		Red(0, 0, 1, 0, 2, 1);
+		Play.Run("swap 2 1 2 0");
+		for (int i = 0; i < 200 && !F<bool>("openBombPieces"); i++) Play.Run("frames 1");
+		// the blast opens as the 3x3 square round the bomb at (2,3)
+		Assert.Null(At(3, 4));
+		Assert.NotNull(At(4, 3));
+		Assert.NotNull(At(2, 5));
 		for (int i = 0; i < 20 && !Board.GamePaused; i++) Play.Run("wait 1");
-		Assert.True(F<bool>("openBombPieces"));
 		Assert.True(Board.GamePaused);
 		Assert.NotNull(GameObject.Find("HexLosePanel(Clone)"));
 	}

@@ -89,6 +89,7 @@ public class ToolTests
 		Play.Run("click ExchangeButton", "tap 0 0", "tap 1 0", "wait 2");
 		Assert.Same(b, Board.PlayingPieces[0, 0].pieceScript);
 		Assert.Same(a, Board.PlayingPieces[1, 0].pieceScript);
+		Assert.False(a.ExChange);
 		Assert.Equal(2, Prefs("Exchange_num"));
 		Play.Run("swap 0 2 1 2", "wait 2");
 		Assert.Equal(19, Board.MoveNum);
