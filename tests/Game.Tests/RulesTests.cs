@@ -107,6 +107,14 @@ public class RulesTests
 
 	// ---------- 2. combinations ----------
 
+	// Waits out the effects of a combination; a colour ball left marked isColor fires once more when
+	// the board settles.
+	static void WaitForEffects()
+	{
+		for (int i = 0; i < 30 && (Board.Instance.openEffectNum > 0 || Board.Instance.slideDownFlag > 0 || i < 4
+			|| Board.PlayingPieces.Cast<PlayingPiece>().Any(p => p != null && (p.pieceScript.isColor || p.pieceScript.isWrapped))); i++) Play.Run("wait 1");
+	}
+
 	[Theory]
 	[InlineData(spclSta.spStacolor, spclSta.spStaNormal, 12)]      // 1: every piece of the other's colour
 	[InlineData(spclSta.spStacolor, spclSta.spStaXstriped, 20)]    // 2: that colour turns striped and fires
@@ -123,9 +131,7 @@ public class RulesTests
 		Special(3, 4, b, PieceColour.Green);
 		PieceScript[] board = All();
 		Play.Run("swap 3 3 3 4");
-		// a colour ball left marked isColor fires once more when the board settles
-		for (int i = 0; i < 30 && (Board.Instance.openEffectNum > 0 || Board.Instance.slideDownFlag > 0 || i < 4
-			|| Board.PlayingPieces.Cast<PlayingPiece>().Any(p => p != null && (p.pieceScript.isColor || p.pieceScript.isWrapped))); i++) Play.Run("wait 1");
+		WaitForEffects();
 		Assert.InRange(Gone(board), atLeast, 64);
 		Assert.Equal(19, Board.MoveNum);
 		Settled();
@@ -140,7 +146,7 @@ public class RulesTests
 		Special(3, 3, spclSta.spStacolor);
 		Special(3, 4, spclSta.spStacolor);
 		Play.Run("swap 3 3 3 4");
-		for (int i = 0; i < 30 && (Board.Instance.openEffectNum > 0 || Board.Instance.slideDownFlag > 0 || i < 4); i++) Play.Run("wait 1");
+		WaitForEffects();
 		Settled();
 	}
 
