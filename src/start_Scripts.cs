@@ -291,7 +291,7 @@ public class start_Scripts : MonoBehaviour
 
     void ParseXML()
     {
-        string name = string.Empty;
+        string posData = string.Empty;
         TextAsset xmlFile = (TextAsset)Resources.Load("Data/planePos");
         if (xmlFile == null)
         {
@@ -314,8 +314,8 @@ public class start_Scripts : MonoBehaviour
                     case "position":
                         {
                             myglobal.maxLevel = int.Parse(xe.GetAttribute("maxLevel"));
-                            name = xe.GetAttribute("data");
-                            string[] valueArray = name.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                            posData = xe.GetAttribute("data");
+                            string[] valueArray = posData.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                             if (myglobal.posList.Count > 0)
                             {
                                 myglobal.posList.Clear();
@@ -324,11 +324,11 @@ public class start_Scripts : MonoBehaviour
                             {
                                 if (valueArray[i] != string.Empty)
                                 {
-                                    string[] vector3 = valueArray[i].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                                    string[] coords = valueArray[i].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                                     float _x = 0f;
                                     float _y = 0f;
-                                    if (vector3[0] != string.Empty) { _x = float.Parse(vector3[0]); }
-                                    if (vector3[1] != string.Empty) { _y = float.Parse(vector3[1]); }
+                                    if (coords[0] != string.Empty) { _x = float.Parse(coords[0]); }
+                                    if (coords[1] != string.Empty) { _y = float.Parse(coords[1]); }
                                     myglobal.posList.Add(new Vector3(_x, _y, 0));
                                 }
                             }
@@ -593,8 +593,8 @@ public class start_Scripts : MonoBehaviour
         }
         else if (mRequesetType == SeverInfo.MsgType.READ_LEVEL)
         {
-            GameObject gameObject = GameObject.Find("AF_Recieve");
-            gameObject.GetComponent<Recieve>().StartInit();
+            GameObject afRecieve = GameObject.Find("AF_Recieve");
+            afRecieve.GetComponent<Recieve>().StartInit();
         }
     }
 }
