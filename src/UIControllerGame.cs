@@ -162,20 +162,20 @@ public class UIControllerGame : MonoBehaviour {
 		ToolPanels.transform.localScale = ToolPanels.transform.localScale * myglobal.mUIFactor;
 		buyBomb_Panel.transform.localScale = buyBomb_Panel.transform.localScale * myglobal.mUIFactor;
 
-		float num2 = 0f;
+		float factorOffset = 0f;
 		if (myglobal.mUIFactor < 1f && myglobal.mUIFactor >= 0.9f)
 		{
-			num2 = 0.01f;
+			factorOffset = 0.01f;
 		}
 		else if (myglobal.mUIFactor < 0.9f && myglobal.mUIFactor >= 0.8f)
 		{
-			num2 = 0.015f;
+			factorOffset = 0.015f;
 		}
 		else if (myglobal.mUIFactor < 0.8f && myglobal.mUIFactor >= 0.7f)
 		{
-			num2 = 0.025f;
+			factorOffset = 0.025f;
 		}
-		_dataPanel.localPosition = _dataPanel.localPosition * (myglobal.mUIFactor + num2);
+		_dataPanel.localPosition = _dataPanel.localPosition * (myglobal.mUIFactor + factorOffset);
 		_dataPanel.localScale = _dataPanel.localScale * myglobal.mUIFactor;
 		
 		ScorePanel.transform.localPosition = ScorePanel.transform.localPosition * myglobal.mUIFactor;
@@ -240,8 +240,8 @@ public class UIControllerGame : MonoBehaviour {
 				HexLosePanel_.transform.parent = GameObject.Find("MainPanel").transform;
 				HexLosePanel_.transform.localPosition = new Vector3(83f,-5976.182f,-10);
 				HexLosePanel_.transform.localScale = new Vector3(1,1,1);
-				GameObject soundWin =GameObject.Find("sound_lose");
-				soundWin.GetComponent<AudioSource>().Play();
+				GameObject soundLose =GameObject.Find("sound_lose");
+				soundLose.GetComponent<AudioSource>().Play();
 			
 			this.Dark_bg_str = "in";
 			Dark_bg.SetActive (true);
@@ -351,7 +351,7 @@ public class UIControllerGame : MonoBehaviour {
 		} else if (levelStyle == LevelType.deletepass || levelStyle == LevelType.occupationpass) {
 			for (int y=0; y<Board.rows; y++) {
 				for (int x=0;x<Board.columns;x++) {
-					if(Board.gdesc[x,y]==6 || Board.gdesc[x,y]==7 || Board.gdesc[x,y]==8){
+					if(Board.gdesc[x,y]==GemDesc.ICE || Board.gdesc[x,y]==GemDesc.ICE2 || Board.gdesc[x,y]==GemDesc.ICE3){
 						_IceNum+=1;
 					}
 				}
@@ -576,7 +576,7 @@ public class UIControllerGame : MonoBehaviour {
 		DialoguePanel_out = true;
 	}
 	
-	private void again_star (int _num = 1)
+	private void again_star (int stars = 1)
 	{
 		float t1 = UnityEngine.Random.Range (0, 3);
 		float t2 = UnityEngine.Random.Range (0, 3);
@@ -585,11 +585,11 @@ public class UIControllerGame : MonoBehaviour {
 		float t5 = UnityEngine.Random.Range (0, 3);
 		float t6 = UnityEngine.Random.Range (0, 3);
 		Invoke ("again_star_zero", t1);
-		if (_num > 1) {
+		if (stars > 1) {
 			Invoke ("again_star_one", t2);
 			Invoke ("again_star_three", t4);
 		}
-		if (_num > 2) {
+		if (stars > 2) {
 			Invoke ("again_star_two", t3);
 			Invoke ("again_star_four", t5);
 		}
@@ -634,7 +634,7 @@ public class UIControllerGame : MonoBehaviour {
 		GSTweenExtends.MoveTo (setPanel,new object[]{"position",new Vector3(0f, 0f, -1f),"time",1f});
 		GSTweenExtends.ScaleTo (setButton,new object[]{"scale", new Vector3(4.6f, 4.6f, 5.0f), "time", 1.5f, "EaseType", iTween.EaseType.linear,"LoopType","pingPong" });
 
-		float _x = (float)Bottom_left.transform.localPosition.x;
+		float _x = Bottom_left.transform.localPosition.x;
 		float x = 150;
 		if (myglobal.mUIFactorOriginal > 1f) {
 			x = 168;
@@ -769,8 +769,8 @@ public class UIControllerGame : MonoBehaviour {
 				}
 			}
 		} else if (levelStyle == LevelType.number) {
-			string str2 = BarLabel.GetComponent<UILabel>().text;
-			BarLabel.GetComponent<UILabel>().text = string.Format(str2, Board.targetScore[0]);
+			string format = BarLabel.GetComponent<UILabel>().text;
+			BarLabel.GetComponent<UILabel>().text = string.Format(format, Board.targetScore[0]);
 		} else if (levelStyle == LevelType.collectpass) {
 			BarLabel.SetActive (false);
 			collectPanel.SetActive (true);
@@ -783,8 +783,8 @@ public class UIControllerGame : MonoBehaviour {
 		} else if (levelStyle == LevelType.timepass) {
 			BarLabel.SetActive (false);
 			timePanel.SetActive (true);
-			string str1 = timeLabel.GetComponent<UILabel> ().text;
-			timeLabel.GetComponent<UILabel> ().text = string.Format (str1, Board.targetScore [0]);
+			string format = timeLabel.GetComponent<UILabel> ().text;
+			timeLabel.GetComponent<UILabel> ().text = string.Format (format, Board.targetScore [0]);
 		} else if (levelStyle == LevelType.getworm) {
 			BarLabel.SetActive (false);
 			wormPanel.SetActive (true);
@@ -1011,8 +1011,8 @@ public class UIControllerGame : MonoBehaviour {
 	}
 
 	private void sound_in () {
-		GameObject soundButton = GameObject.Find("sound_in");
-		soundButton.GetComponent<AudioSource>().Play();
+		GameObject soundIn = GameObject.Find("sound_in");
+		soundIn.GetComponent<AudioSource>().Play();
 	}
 
 	public void button_set_true () {
