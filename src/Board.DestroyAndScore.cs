@@ -107,12 +107,12 @@ public partial class Board : MonoBehaviour
                             {
                                 if (_addScore)
                                 {
-                                    int num = 0;
+                                    int bombBonus = 0;
                                     if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                     {
-                                        num = this.PointChange;
+                                        bombBonus = this.PointChange;
                                     }
-                                    ScoresManager.AddPoints(this.PointsNormal + num);
+                                    ScoresManager.AddPoints(this.PointsNormal + bombBonus);
                                 }
                                 if (PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
                                 {
@@ -125,8 +125,8 @@ public partial class Board : MonoBehaviour
                                 }
                                 if (PlayingPieces[x, y].pieceScript.isWenhao)
                                 {
-                                    int num2 = UnityEngine.Random.Range(1, 11);
-                                    if (num2 < 5)
+                                    int wenhaoRoll = UnityEngine.Random.Range(1, 11);
+                                    if (wenhaoRoll < 5)
                                     {
                                         flag = true;
                                         int type = (int)PlayingPieces[x, y].Type;
@@ -142,17 +142,17 @@ public partial class Board : MonoBehaviour
                                         if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                         {
                                             int bombMove = PlayingPieces[x, y].pieceScript.BombMove;
-                                            int num4 = (int)PlayingPieces[x, y].pieceScript._color;
+                                            int bombColour = (int)PlayingPieces[x, y].pieceScript._color;
                                             this.destroy_Pieces(x, y, effect);
-                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num4], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num4);
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[bombColour], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)bombColour);
                                             PlayingPieces[x, y].pieceScript.isBombPiece = true;
                                             PlayingPieces[x, y].pieceScript.BombMove = bombMove;
                                         }
                                         else
                                         {
-                                            int num5 = (int)PlayingPieces[x, y].Type;
+                                            int colour = (int)PlayingPieces[x, y].Type;
                                             this.destroy_Pieces(x, y, effect);
-                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num5], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num5);
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[colour], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)colour);
                                         }
                                         PlayingPieces[x, y].Selected = false;
                                         PlayingPieces[x, y].Piece.transform.localScale = candyScale;
@@ -170,12 +170,12 @@ public partial class Board : MonoBehaviour
                             {
                                 if (_addScore)
                                 {
-                                    int num6 = 0;
+                                    int bombBonus = 0;
                                     if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                     {
-                                        num6 = this.PointChange;
+                                        bombBonus = this.PointChange;
                                     }
-                                    ScoresManager.AddPoints(this.PointsNormal + num6);
+                                    ScoresManager.AddPoints(this.PointsNormal + bombBonus);
                                 }
                                 if (PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
                                 {
@@ -188,8 +188,8 @@ public partial class Board : MonoBehaviour
                                 }
                                 if (PlayingPieces[x, y].pieceScript.isWenhao)
                                 {
-                                    int num7 = UnityEngine.Random.Range(1, 11);
-                                    if (num7 < 5)
+                                    int wenhaoRoll = UnityEngine.Random.Range(1, 11);
+                                    if (wenhaoRoll < 5)
                                     {
                                         flag = true;
                                         int type3 = (int)PlayingPieces[x, y].Type;
@@ -205,17 +205,17 @@ public partial class Board : MonoBehaviour
                                         if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                         {
                                             int bombMove2 = PlayingPieces[x, y].pieceScript.BombMove;
-                                            int num8 = (int)PlayingPieces[x, y].pieceScript._color;
+                                            int bombColour = (int)PlayingPieces[x, y].pieceScript._color;
                                             this.destroy_Pieces(x, y, effect);
-                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num8], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num8);
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[bombColour], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)bombColour);
                                             PlayingPieces[x, y].pieceScript.isBombPiece = true;
                                             PlayingPieces[x, y].pieceScript.BombMove = bombMove2;
                                         }
                                         else
                                         {
-                                            int num9 = (int)PlayingPieces[x, y].Type;
+                                            int colour = (int)PlayingPieces[x, y].Type;
                                             this.destroy_Pieces(x, y, effect);
-                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num9], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num9);
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[colour], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)colour);
                                         }
                                         PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
                                         PlayingPieces[x, y].Selected = false;
@@ -237,12 +237,12 @@ public partial class Board : MonoBehaviour
                             {
                                 if (_addScore)
                                 {
-                                    int num10 = 0;
+                                    int bombBonus = 0;
                                     if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                     {
-                                        num10 = this.PointChange;
+                                        bombBonus = this.PointChange;
                                     }
-                                    ScoresManager.AddPoints(this.PointsNormal + num10);
+                                    ScoresManager.AddPoints(this.PointsNormal + bombBonus);
                                 }
                                 if (PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
                                 {
@@ -255,8 +255,8 @@ public partial class Board : MonoBehaviour
                                 }
                                 if (PlayingPieces[x, y].pieceScript.isWenhao)
                                 {
-                                    int num11 = UnityEngine.Random.Range(1, 11);
-                                    if (num11 < 5)
+                                    int wenhaoRoll = UnityEngine.Random.Range(1, 11);
+                                    if (wenhaoRoll < 5)
                                     {
                                         flag = true;
                                         int type5 = (int)PlayingPieces[x, y].Type;
@@ -272,17 +272,17 @@ public partial class Board : MonoBehaviour
                                         if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                         {
                                             int bombMove3 = PlayingPieces[x, y].pieceScript.BombMove;
-                                            int num12 = (int)PlayingPieces[x, y].pieceScript._color;
+                                            int bombColour = (int)PlayingPieces[x, y].pieceScript._color;
                                             this.destroy_Pieces(x, y, effect);
-                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num12], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num12);
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[bombColour], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)bombColour);
                                             PlayingPieces[x, y].pieceScript.isBombPiece = true;
                                             PlayingPieces[x, y].pieceScript.BombMove = bombMove3;
                                         }
                                         else
                                         {
-                                            int num13 = (int)PlayingPieces[x, y].Type;
+                                            int colour = (int)PlayingPieces[x, y].Type;
                                             this.destroy_Pieces(x, y, effect);
-                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num13], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num13);
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[colour], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)colour);
                                         }
                                         PlayingPieces[x, y].Selected = false;
                                         PlayingPieces[x, y].Piece.transform.localScale = candyScale;
@@ -308,12 +308,12 @@ public partial class Board : MonoBehaviour
                                 }
                                 if (_addScore)
                                 {
-                                    int num14 = 0;
+                                    int bombBonus = 0;
                                     if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                     {
-                                        num14 = this.PointChange;
+                                        bombBonus = this.PointChange;
                                     }
-                                    ScoresManager.AddPoints(this.PointsNormal + num14);
+                                    ScoresManager.AddPoints(this.PointsNormal + bombBonus);
                                 }
                                 if (PlayingPieces[x, y].pieceScript.isAddTime && !this.addMoveNumOver2)
                                 {
@@ -326,8 +326,8 @@ public partial class Board : MonoBehaviour
                                 }
                                 if (PlayingPieces[x, y].pieceScript.isWenhao)
                                 {
-                                    int num15 = UnityEngine.Random.Range(1, 11);
-                                    if (num15 < 5)
+                                    int wenhaoRoll = UnityEngine.Random.Range(1, 11);
+                                    if (wenhaoRoll < 5)
                                     {
                                         flag = true;
                                         int type7 = (int)PlayingPieces[x, y].Type;
@@ -343,17 +343,17 @@ public partial class Board : MonoBehaviour
                                         if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                         {
                                             int bombMove4 = PlayingPieces[x, y].pieceScript.BombMove;
-                                            int num16 = (int)PlayingPieces[x, y].pieceScript._color;
+                                            int bombColour = (int)PlayingPieces[x, y].pieceScript._color;
                                             this.destroy_Pieces(x, y, effect);
-                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[num16], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num16);
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[bombColour], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)bombColour);
                                             PlayingPieces[x, y].pieceScript.isBombPiece = true;
                                             PlayingPieces[x, y].pieceScript.BombMove = bombMove4;
                                         }
                                         else
                                         {
-                                            int num17 = (int)PlayingPieces[x, y].Type;
+                                            int colour = (int)PlayingPieces[x, y].Type;
                                             this.destroy_Pieces(x, y, effect);
-                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[num17], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)num17);
+                                            PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[colour], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)colour);
                                         }
                                         PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
                                         PlayingPieces[x, y].Selected = false;
@@ -596,10 +596,10 @@ public partial class Board : MonoBehaviour
 
     private void killHexapod(int[] _arr)
     {
-        int num = _arr[0];
-        int num2 = _arr[1];
-        PlayingPieces[num, num2].Selected = true;
-        if ((num2 - 1 >= 0 && grid[num, num2 - 1] != null && PlayingPieces[num, num2 - 1] != null && PlayingPieces[num, num2 - 1].Type == PieceColour.hexapodPiece && !PlayingPieces[num, num2 - 1].pieceScript.hascollect) || (this.hexapodNum == 0 || MoveNum == 0))
+        int x = _arr[0];
+        int y = _arr[1];
+        PlayingPieces[x, y].Selected = true;
+        if ((y - 1 >= 0 && grid[x, y - 1] != null && PlayingPieces[x, y - 1] != null && PlayingPieces[x, y - 1].Type == PieceColour.hexapodPiece && !PlayingPieces[x, y - 1].pieceScript.hascollect) || (this.hexapodNum == 0 || MoveNum == 0))
         {
             this.next_ishex = true;
         }
@@ -753,7 +753,7 @@ public partial class Board : MonoBehaviour
 
     public void check_over_candy()
     {
-        int num = 0;
+        int spclCount = 0;
         this.board_true();
         for (int i = 0; i < columns; i++)
         {
@@ -776,13 +776,13 @@ public partial class Board : MonoBehaviour
                             }
                             i = columns;
                             j = rows;
-                            num++;
+                            spclCount++;
                         }
                     }
                 }
                 if (i == columns - 1 && j == rows - 1)
                 {
-                    if (MoveNum > 0 || num != 0)
+                    if (MoveNum > 0 || spclCount != 0)
                     {
                         if (this.reward.state == RewardState.ReWarding && this.slideDownFlag == 0 && this.openEffectNum == 0 && !this.destroyed)
                         {
