@@ -133,13 +133,13 @@ public class UIController : MonoBehaviour
         ColorButton_UISprite = GameObject.Find("Colorbg").GetComponent<UISprite>();
         BottledButton_UISprite = GameObject.Find("Bottledbg").GetComponent<UISprite>();
         board_num = levelOkNum + 1;
-        int num = (levelOkNum == 0 ? 1 : levelOkNum);
+        int levelNum = (levelOkNum == 0 ? 1 : levelOkNum);
         if (board_num <= 1)
         {
             board_num = 2;
 
         }
-        if (PlayerPrefs.GetInt("player_now") < num)
+        if (PlayerPrefs.GetInt("player_now") < levelNum)
         {
             PlayerPrefs.SetInt("open_over", 0);
             gameController.playerMoveOver = false;
@@ -958,8 +958,8 @@ public class UIController : MonoBehaviour
         StartMovePanelChange();
         if (myglobal.openNext)
         {
-            int num = levelOkNum < 1 ? 1 : levelOkNum;
-            gameController.Levels(num);
+            int levelNum = levelOkNum < 1 ? 1 : levelOkNum;
+            gameController.Levels(levelNum);
             gameController.playerMoveOver = true;
         }
         else
