@@ -20,8 +20,8 @@ public class ShowTime : MonoBehaviour
 	{
 		Resources.UnloadUnusedAssets();
 		GC.Collect();
-		GameObject gameObject = GameObject.Find("MainPanel");
-		gameObject.GetComponent<UIControllerGame>().button_set_false();
+		GameObject mainPanel = GameObject.Find("MainPanel");
+		mainPanel.GetComponent<UIControllerGame>().button_set_false();
 		GSTweenExtends.ScaleTo(base.gameObject, new object[]
 		{
 			"scale", new Vector3(446.6f * myglobal.mUIFactor, 86.799995f * myglobal.mUIFactor, 1f),
@@ -50,8 +50,8 @@ public class ShowTime : MonoBehaviour
 	{
 		this.board = GameObject.Find("board01");
 		// Each bomb adds 0.1 s to this delay, while the bombs themselves are cleared at once. For
-		// example, four bombs give num = 0.4, so _showtime fires 0.4 s later.
-		float num = 0f;
+		// example, four bombs give delay = 0.4, so _showtime fires 0.4 s later.
+		float delay = 0f;
 		for (int i = 0; i < Board.columns; i++)
 		{
 			for (int j = 0; j < Board.rows; j++)
@@ -64,13 +64,13 @@ public class ShowTime : MonoBehaviour
 						j
 					};
 					this._des_bombPieces(_arr);
-					num += 0.1f;
+					delay += 0.1f;
 				}
 				// The check on the last cell schedules _showtime once, after the whole grid has
-				// been scanned and num is final.
+				// been scanned and delay is final.
 				if (i == Board.columns - 1 && j == Board.rows - 1)
 				{
-					base.Invoke("_showtime", num);
+					base.Invoke("_showtime", delay);
 				}
 			}
 		}
@@ -91,9 +91,9 @@ public class ShowTime : MonoBehaviour
 		int i = _arr[0];
 		int j = _arr[1];
 		// Every bomb piece is worth a flat 3000 points.
-		int num = 3000;
-		ScoresManager.AddPoints(num);
-		this.board.GetComponent<Board>().effect_showScore(i, j, num);
+		int points = 3000;
+		ScoresManager.AddPoints(points);
+		this.board.GetComponent<Board>().effect_showScore(i, j, points);
 		// The piece's position is read for the destroy effect before checkScore is called on that
 		// cell.
 		this.board.GetComponent<Board>().PieceDestroyEffect(Board.PlayingPieces[i, j].pieceScript.transform.position);
