@@ -216,11 +216,11 @@ public class HexLosePanel : MonoBehaviour {
     {
         Transform[] childs = this.gameObject.GetComponentsInChildren<Transform>();
 
-        foreach (Transform var in childs)
+        foreach (Transform child in childs)
         {
-            if (var.gameObject.name == childName)
+            if (child.gameObject.name == childName)
             {
-                return var;
+                return child;
             }
         }
 
