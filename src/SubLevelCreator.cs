@@ -19,10 +19,10 @@ public class SubLevelCreator : MonoBehaviour
 		{
 			// Each child is named Level0 through Level19, and its GSUIClick method name uses the
 			// same string. Setting repositionNow afterwards makes the grid lay them out.
-			GameObject gameObject = GSUIExtend.AddChild(this, this.Prefab);
-			gameObject.name = "Level" + i;
-			gameObject.GetComponent<GSUIClick>().MethodName = "Level" + i;
-			gameObject.GetComponentInChildren<UISprite>().spriteName = "Start";
+			GameObject subLevel = GSUIExtend.AddChild(this, this.Prefab);
+			subLevel.name = "Level" + i;
+			subLevel.GetComponent<GSUIClick>().MethodName = "Level" + i;
+			subLevel.GetComponentInChildren<UISprite>().spriteName = "Start";
 		}
 		base.GetComponent<UIGrid>().repositionNow = true;
 	}

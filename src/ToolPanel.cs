@@ -53,9 +53,9 @@ public class ToolPanel : MonoBehaviour
 			this.BrushButton.transform.parent = GameObject.Find("ToolPanel").transform;
 			this.BrushButton.transform.localScale = new Vector3(1f, 1f, 1f);
 			this._position(this.BrushButton);
-			GameObject gameObject = GameObject.Find("BrushLabel");
+			GameObject brushLabel = GameObject.Find("BrushLabel");
 			// The label shows the saved brush count, or 0 if that key has never been saved.
-			gameObject.GetComponent<UILabel>().text = PlayerPrefs.GetInt("Brush_num").ToString();
+			brushLabel.GetComponent<UILabel>().text = PlayerPrefs.GetInt("Brush_num").ToString();
 			break;
 		}
 	}

@@ -31,11 +31,11 @@ public class Tunnel_Scripts : MonoBehaviour
 	private Transform FindChild(string childName)
 	{
 		Transform[] componentsInChildren = base.gameObject.GetComponentsInChildren<Transform>();
-		foreach (Transform transform in componentsInChildren)
+		foreach (Transform child in componentsInChildren)
 		{
-			if (transform.gameObject.name == childName)
+			if (child.gameObject.name == childName)
 			{
-				return transform;
+				return child;
 			}
 		}
 		return null;
