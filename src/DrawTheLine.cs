@@ -35,8 +35,8 @@ public class DrawTheLine : MonoBehaviour
         float dis = Vector3.Distance(startPos, endPos);
         UISprite spr = lineObj.GetComponent<UISprite>();
 
-        int num = (int)(dis / (lineObj.transform.localScale.x * scaleRate) + 0.5f);
-        for (int i = 0; i < num; i++)
+        int segmentCount = (int)(dis / (lineObj.transform.localScale.x * scaleRate) + 0.5f);
+        for (int i = 0; i < segmentCount; i++)
         {
             GameObject objNew = GameObject.Instantiate(lineObj, mParent);
 

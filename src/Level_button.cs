@@ -89,9 +89,9 @@ public class Level_button : MonoBehaviour {
         if (level == 0) {
             if (PlayerPrefs.HasKey("player_now"))
             {
-                int num = PlayerPrefs.GetInt("player_now");
+                int playerNow = PlayerPrefs.GetInt("player_now");
                 // A stored value of 0 and a missing key both fall back to level 1.
-                level = num == 0 ? 1 : num;
+                level = playerNow == 0 ? 1 : playerNow;
             }
             else {
                 level = 1;
