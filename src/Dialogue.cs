@@ -122,7 +122,7 @@ public class Dialogue:MonoBehaviour{
     }
 
 
-    void parsexml(int _num)
+    void parsexml(int _level)
     {
         string _text = string.Empty;
         TextAsset textAsset = (TextAsset)Resources.Load("Data/Dialogue");
@@ -142,7 +142,7 @@ public class Dialogue:MonoBehaviour{
             foreach (XmlNode xn in xnl)
             {
                 XmlElement xe = (XmlElement)xn;
-                if (xe.Name == "L" + _num)
+                if (xe.Name == "L" + _level)
                 {
                     _text = xe.GetAttribute("sequence");
                     string[] _leveldata = _text.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);

@@ -171,36 +171,36 @@ public class HexLosePanel : MonoBehaviour {
     /// branch, with zero and negatives in the first.
     /// </summary>
     void level_sprite() {
-        int _num = myglobal.loadBoardNum;
-        if (_num < 12)
+        int boardNum = myglobal.loadBoardNum;
+        if (boardNum < 12)
         {
             levelSprite.spriteName = "zi001";
         }
-        else if (_num > 11 && _num < 21)
+        else if (boardNum > 11 && boardNum < 21)
         {
             levelSprite.spriteName = "zi002";
         }
-        else if (_num > 20 && _num < 36)
+        else if (boardNum > 20 && boardNum < 36)
         {
             levelSprite.spriteName = "zi003";
         }
-        else if (_num > 35 && _num < 51)
+        else if (boardNum > 35 && boardNum < 51)
         {
             levelSprite.spriteName = "zi004";
         }
-        else if (_num > 50 && _num < 66)
+        else if (boardNum > 50 && boardNum < 66)
         {
             levelSprite.spriteName = "zi005";
         }
-        else if (_num > 65 && _num < 81)
+        else if (boardNum > 65 && boardNum < 81)
         {
             levelSprite.spriteName = "zi006";
         }
-        else if (_num > 80 && _num < 96)
+        else if (boardNum > 80 && boardNum < 96)
         {
             levelSprite.spriteName = "zi007";
         }
-        else if (_num > 95)
+        else if (boardNum > 95)
         {
             levelSprite.spriteName = "zi008";
         }
