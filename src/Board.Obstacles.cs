@@ -128,25 +128,25 @@ public partial class Board : MonoBehaviour
 				grid[x, y].Tile.GetComponent<Renderer>().material = tileStoneMaterial;
 				grid[x, y].Type = TileType.Stone;
 				grid[x, y]._stoType = StoType.Stone;
-				gdesc[x, y] = 8;
+				gdesc[x, y] = (int)TileType.Stone;
 				break;
 			case StoType.Ice2:
 				grid[x, y].Tile.GetComponent<Renderer>().material = tileDoneMaterial2;
 				grid[x, y].Type = TileType.Ice2;
 				grid[x, y]._stoType = StoType.Ice2;
-				gdesc[x, y] = 7;
+				gdesc[x, y] = (int)TileType.Ice2;
 				break;
 			case StoType.Ice:
 				grid[x, y].Tile.GetComponent<Renderer>().material = tileDoneMaterial;
 				grid[x, y].Type = TileType.Ice;
 				grid[x, y]._stoType = StoType.Ice;
-				gdesc[x, y] = 6;
+				gdesc[x, y] = (int)TileType.Ice;
 				break;
 			case StoType.TodoNormal:
 				grid[x, y].Tile.GetComponent<Renderer>().material = tileTodoNormalMaterial;
 				grid[x, y].Type = TileType.TodoNormal;
 				grid[x, y]._stoType = StoType.TodoNormal;
-				gdesc[x, y] = 1;
+				gdesc[x, y] = (int)TileType.TodoNormal;
 				break;
 		}
 	}
@@ -235,13 +235,13 @@ public partial class Board : MonoBehaviour
 		}
 		OnTouchPiece.isMoveIng = true;
 		int rank = 0;
-		bool s = false;
+		bool retry = false;
 
 		do
 		{
 			rank = UnityEngine.Random.Range(0, MoveablePieces.Count);
-			int i = UnityEngine.Random.Range(0, 4);
-			switch (i)
+			int direction = UnityEngine.Random.Range(0, 4);
+			switch (direction)
 			{
 
 				case 0://左
@@ -269,12 +269,12 @@ public partial class Board : MonoBehaviour
 															{
 																if (PlayingPieces[MoveablePieces[rank].x - 1, MoveablePieces[rank].y].Type != PieceColour.hexapodPiece)
 																{
-																	int[] j = { MoveablePieces[rank].x, MoveablePieces[rank].y };
+																	int[] chomperCell = { MoveablePieces[rank].x, MoveablePieces[rank].y };
 																	GSTweenExtends.ScaleTo(PlayingPieces[MoveablePieces[rank].x, MoveablePieces[rank].y].pieceScript.gameObject, new object[]{
 																		"scale",new Vector3(generalScale.x+generalScale.x*0.25f,generalScale.y+generalScale.y*0.25f,generalScale.z),
 																		"time",0.6f,
 																		"oncomplete","re_Chomper_sc",
-																		"oncompleteparams",j,
+																		"oncompleteparams",chomperCell,
 																		"oncompletetarget",gameObject
 																	});
 																	destroy_Pieces(MoveablePieces[rank].x - 1, MoveablePieces[rank].y, false);
@@ -286,7 +286,7 @@ public partial class Board : MonoBehaviour
 																		"EaseType",iTween.EaseType.easeOutBounce
 																	});
 																	Chomper_num++;
-																	s = false;
+																	retry = false;
 																	break;
 																}
 															}
@@ -296,13 +296,13 @@ public partial class Board : MonoBehaviour
 											}
 										}
 									}
-									s = true;
+									retry = true;
 									break;
 								}
 							}
 						}
 					}
-					s = true;
+					retry = true;
 					break;
 				case 1://右
 					if (MoveablePieces[rank].x + 1 < columns)
@@ -330,12 +330,12 @@ public partial class Board : MonoBehaviour
 															{
 																if (PlayingPieces[MoveablePieces[rank].x + 1, MoveablePieces[rank].y].Type != PieceColour.hexapodPiece)
 																{
-																	int[] j = { MoveablePieces[rank].x, MoveablePieces[rank].y };
+																	int[] chomperCell = { MoveablePieces[rank].x, MoveablePieces[rank].y };
 																	GSTweenExtends.ScaleTo(PlayingPieces[MoveablePieces[rank].x, MoveablePieces[rank].y].pieceScript.gameObject, new object[]{
 																		"scale",new Vector3(generalScale.x+generalScale.x*0.25f,generalScale.y+generalScale.y*0.25f,generalScale.z),
 																		"time",0.6f,
 																		"oncomplete","re_Chomper_sc",
-																		"oncompleteparams",j,
+																		"oncompleteparams",chomperCell,
 																		"oncompletetarget",gameObject
 																	});
 
@@ -348,7 +348,7 @@ public partial class Board : MonoBehaviour
 																		"EaseType",iTween.EaseType.easeOutBounce
 																	});
 																	Chomper_num++;
-																	s = false;
+																	retry = false;
 																	break;
 																}
 															}
@@ -358,13 +358,13 @@ public partial class Board : MonoBehaviour
 											}
 										}
 									}
-									s = true;
+									retry = true;
 									break;
 								}
 							}
 						}
 					}
-					s = true;
+					retry = true;
 					break;
 				case 2://下
 					if (MoveablePieces[rank].y + 1 < rows)
@@ -391,12 +391,12 @@ public partial class Board : MonoBehaviour
 															{
 																if (PlayingPieces[MoveablePieces[rank].x, MoveablePieces[rank].y + 1].Type != PieceColour.hexapodPiece)
 																{
-																	int[] j = { MoveablePieces[rank].x, MoveablePieces[rank].y };
+																	int[] chomperCell = { MoveablePieces[rank].x, MoveablePieces[rank].y };
 																	GSTweenExtends.ScaleTo(PlayingPieces[MoveablePieces[rank].x, MoveablePieces[rank].y].pieceScript.gameObject, new object[]{
 																		"scale",new Vector3(generalScale.x+generalScale.x*0.25f,generalScale.y+generalScale.y*0.25f,generalScale.z),
 																		"time",0.6f,
 																		"oncomplete","re_Chomper_sc",
-																		"oncompleteparams",j,
+																		"oncompleteparams",chomperCell,
 																		"oncompletetarget",gameObject
 																	});
 
@@ -409,7 +409,7 @@ public partial class Board : MonoBehaviour
 																		"EaseType",iTween.EaseType.easeOutBounce
 																	});
 																	Chomper_num++;
-																	s = false;
+																	retry = false;
 																	break;
 																}
 															}
@@ -419,13 +419,13 @@ public partial class Board : MonoBehaviour
 											}
 										}
 									}
-									s = true;
+									retry = true;
 									break;
 								}
 							}
 						}
 					}
-					s = true;
+					retry = true;
 					break;
 				case 3://上
 					if (MoveablePieces[rank].y - 1 >= 0)
@@ -453,12 +453,12 @@ public partial class Board : MonoBehaviour
 															{
 																if (PlayingPieces[MoveablePieces[rank].x, MoveablePieces[rank].y - 1].Type != PieceColour.hexapodPiece)
 																{
-																	int[] j = { MoveablePieces[rank].x, MoveablePieces[rank].y };
+																	int[] chomperCell = { MoveablePieces[rank].x, MoveablePieces[rank].y };
 																	GSTweenExtends.ScaleTo(PlayingPieces[MoveablePieces[rank].x, MoveablePieces[rank].y].pieceScript.gameObject, new object[]{
 																		"scale",new Vector3(generalScale.x+generalScale.x*0.25f,generalScale.y+generalScale.y*0.25f,generalScale.z),
 																		"time",0.6f,
 																		"oncomplete","re_Chomper_sc",
-																		"oncompleteparams",j,
+																		"oncompleteparams",chomperCell,
 																		"oncompletetarget",gameObject
 																	});
 																	destroy_Pieces(MoveablePieces[rank].x, MoveablePieces[rank].y - 1, false);
@@ -470,7 +470,7 @@ public partial class Board : MonoBehaviour
 																		"EaseType",iTween.EaseType.easeOutBounce
 																	});
 																	Chomper_num++;
-																	s = false;
+																	retry = false;
 																	break;
 																}
 															}
@@ -480,16 +480,16 @@ public partial class Board : MonoBehaviour
 											}
 										}
 									}
-									s = true;
+									retry = true;
 									break;
 								}
 							}
 						}
 					}
-					s = true;
+					retry = true;
 					break;
 			}
-		} while (s);
+		} while (retry);
 	}
 	void re_Chomper_sc(int[] _arr)
 	{
