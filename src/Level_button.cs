@@ -149,7 +149,7 @@ public class Level_button : MonoBehaviour {
     {
         int[] list = new int[3];
         string sharedComboToken = string.Empty;
-        string[] strarray;
+        string[] scoreParts;
         TextAsset textAsset = (TextAsset)Resources.Load("Data/" + boardNumber.ToString());
         if (textAsset == null)
         {
@@ -177,10 +177,10 @@ public class Level_button : MonoBehaviour {
                     case "level":
                         list = new int[3];
                         string score = element.GetAttribute("targetscore");
-                        strarray = score.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
-                        list[0] = int.Parse(strarray[0]);
-                        list[1] = int.Parse(strarray[1]);
-                        list[2] = int.Parse(strarray[2]);
+                        scoreParts = score.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                        list[0] = int.Parse(scoreParts[0]);
+                        list[1] = int.Parse(scoreParts[1]);
+                        list[2] = int.Parse(scoreParts[2]);
                         if (!myglobal.targetScore.ContainsKey(boardNumber))
                         {
                             myglobal.targetScore.Add(boardNumber, list);
@@ -198,11 +198,11 @@ public class Level_button : MonoBehaviour {
     {
         Transform[] childs = this.gameObject.GetComponentsInChildren<Transform>();
 
-        foreach (Transform var in childs)
+        foreach (Transform child in childs)
         {
-            if (var.gameObject.name == childName)
+            if (child.gameObject.name == childName)
             {
-                return var;
+                return child;
             }
         }
 
