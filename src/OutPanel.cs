@@ -89,11 +89,11 @@ public class OutPanel : MonoBehaviour {
     {
         Transform[] childs = this.gameObject.GetComponentsInChildren<Transform>();
 
-        foreach (Transform var in childs)
+        foreach (Transform child in childs)
         {
-            if (var.gameObject.name == childName)
+            if (child.gameObject.name == childName)
             {
-                return var;
+                return child;
             }
         }
 
