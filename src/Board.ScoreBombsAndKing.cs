@@ -16,21 +16,21 @@ public partial class Board : MonoBehaviour
             clearCnt++;
             if (item.count > 3)
             {
-                int i = 0;
+                int swappedFound = 0;
                 if (item.xNum >= 5 || item.yNum >= 5)
                 {
-                    i = 0;
+                    swappedFound = 0;
                     foreach (var point in item.lgp)
                     {
                         if (PlayingPieces[point.x, point.y] != null && PlayingPieces[point.x, point.y].pieceScript.state == spclSta.spStaswapped)
                         {
-                            i = 1;
+                            swappedFound = 1;
                             PlayingPieces[point.x, point.y].pieceScript.state = spclSta.spStacolor;
                             item.addscore(100);
                             ScoresManager.AddPoints(100);
                         }
                     }
-                    if (i == 0)
+                    if (swappedFound == 0)
                     {
                         if (PlayingPieces[item.lgp[0].x, item.lgp[0].y] != null)
                             PlayingPieces[item.lgp[0].x, item.lgp[0].y].pieceScript.state = spclSta.spStacolor;
@@ -47,18 +47,18 @@ public partial class Board : MonoBehaviour
                 }
                 else if (item.xNum > 1)
                 {
-                    i = 0;
-                    foreach (var x in item.lgp)
+                    swappedFound = 0;
+                    foreach (var point in item.lgp)
                     {
-                        if (PlayingPieces[x.x, x.y] != null && PlayingPieces[x.x, x.y].pieceScript.state == spclSta.spStaswapped)
+                        if (PlayingPieces[point.x, point.y] != null && PlayingPieces[point.x, point.y].pieceScript.state == spclSta.spStaswapped)
                         {
-                            i = 1;
-                            PlayingPieces[x.x, x.y].pieceScript.state = spclSta.spStaXstriped;
+                            swappedFound = 1;
+                            PlayingPieces[point.x, point.y].pieceScript.state = spclSta.spStaXstriped;
                             item.addscore(40);
                             ScoresManager.AddPoints(40);
                         }
                     }
-                    if (i == 0)
+                    if (swappedFound == 0)
                     {
                         if (PlayingPieces[item.lgp[0].x, item.lgp[0].y] != null)
                             PlayingPieces[item.lgp[0].x, item.lgp[0].y].pieceScript.state = spclSta.spStaXstriped;
@@ -66,18 +66,18 @@ public partial class Board : MonoBehaviour
                 }
                 else if (item.yNum > 1)
                 {
-                    i = 0;
-                    foreach (var Y in item.lgp)
+                    swappedFound = 0;
+                    foreach (var point in item.lgp)
                     {
-                        if (PlayingPieces[Y.x, Y.y] != null && PlayingPieces[Y.x, Y.y].pieceScript.state == spclSta.spStaswapped)
+                        if (PlayingPieces[point.x, point.y] != null && PlayingPieces[point.x, point.y].pieceScript.state == spclSta.spStaswapped)
                         {
-                            i = 1;
-                            PlayingPieces[Y.x, Y.y].pieceScript.state = spclSta.spStaYstriped;
+                            swappedFound = 1;
+                            PlayingPieces[point.x, point.y].pieceScript.state = spclSta.spStaYstriped;
                             item.addscore(40);
                             ScoresManager.AddPoints(40);
                         }
                     }
-                    if (i == 0)
+                    if (swappedFound == 0)
                     {
                         if (PlayingPieces[item.lgp[0].x, item.lgp[0].y] != null)
                             PlayingPieces[item.lgp[0].x, item.lgp[0].y].pieceScript.state = spclSta.spStaYstriped;
@@ -327,10 +327,10 @@ public partial class Board : MonoBehaviour
         openBombPieces = true;
         int mid_x = _arr[0];
         int mid_y = _arr[1];
-        int num = (cutBomb - 1) / 2;
-        for (int i = mid_x - num; i <= mid_x + num; i++)
+        int radius = (cutBomb - 1) / 2;
+        for (int i = mid_x - radius; i <= mid_x + radius; i++)
         {
-            for (int j = mid_y - num; j <= mid_y + num; j++)
+            for (int j = mid_y - radius; j <= mid_y + radius; j++)
             {
                 if (i >= 0 && i < columns && j >= 0 && j < rows && PlayingPieces[i, j] != null)
                 {
@@ -642,25 +642,25 @@ public partial class Board : MonoBehaviour
         King.transform.localScale = new Vector3(1f, 1f, 1f);
         King_arr.Add(King);
 
-        GameObject obj = GameObject.Find("sound_kingBg");
-        obj.GetComponent<AudioSource>().volume = 0.2f;
-        obj.GetComponent<AudioSource>().Play();
+        GameObject kingBg = GameObject.Find("sound_kingBg");
+        kingBg.GetComponent<AudioSource>().volume = 0.2f;
+        kingBg.GetComponent<AudioSource>().Play();
 
-        GameObject obje = GameObject.Find("sound_Gamebg");
-        GameObject obj2 = GameObject.Find("sound_Gamebg2");
-        if (obje != null)
+        GameObject gameBg = GameObject.Find("sound_Gamebg");
+        GameObject gameBg2 = GameObject.Find("sound_Gamebg2");
+        if (gameBg != null)
         {
-            iTween.AudioTo(obje, iTween.Hash("volume", 0f, "pitch", 1, "time", 1f, "EaseType", iTween.EaseType.easeOutCubic));
-            obje.GetComponent<sound_delay>().stop = true;
+            iTween.AudioTo(gameBg, iTween.Hash("volume", 0f, "pitch", 1, "time", 1f, "EaseType", iTween.EaseType.easeOutCubic));
+            gameBg.GetComponent<sound_delay>().stop = true;
 
         }
-        else if (obj2 != null)
+        else if (gameBg2 != null)
         {
-            iTween.AudioTo(obj2, iTween.Hash("volume", 0f, "pitch", 1, "time", 1f, "EaseType", iTween.EaseType.easeOutCubic));
-            obj2.GetComponent<sound_delay>().stop = true;
+            iTween.AudioTo(gameBg2, iTween.Hash("volume", 0f, "pitch", 1, "time", 1f, "EaseType", iTween.EaseType.easeOutCubic));
+            gameBg2.GetComponent<sound_delay>().stop = true;
         }
 
-        iTween.AudioTo(obj, iTween.Hash("volume", 0.7f, "pitch", 1, "time", 1f, "EaseType", iTween.EaseType.easeOutCubic));
+        iTween.AudioTo(kingBg, iTween.Hash("volume", 0.7f, "pitch", 1, "time", 1f, "EaseType", iTween.EaseType.easeOutCubic));
 
         for (int i = 0; i < columns; i++)
         {
