@@ -50,9 +50,9 @@ public class DrawTheLine : MonoBehaviour
     /// </summary>
     float GetLineAngle(Vector3 from, Vector3 to)
     {
-        float tan = to.x - from.x;
-        float con = to.y - from.y;
-        float atan = Mathf.Atan2(con, tan);
+        float dx = to.x - from.x;
+        float dy = to.y - from.y;
+        float atan = Mathf.Atan2(dy, dx);
         float angle = atan * Mathf.Rad2Deg;
         return angle;
     }
