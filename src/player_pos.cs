@@ -34,25 +34,25 @@ public class player_pos : MonoBehaviour {
 				{
 				case "position":
 					back_attr_str = xmlRow.GetAttribute("data");
-					string[] _strarr = back_attr_str.Split(';');
+					string[] _positions = back_attr_str.Split(';');
 					myglobal.GLlogError(_arr.Count);
 					if(_arr.Count > 0)
 					{
 						_arr.Clear();
 					}
-					for(int i = 0; i < _strarr.Length; i++)
+					for(int i = 0; i < _positions.Length; i++)
 					{
-						if(_strarr[i] != string.Empty)
+						if(_positions[i] != string.Empty)
 						{
-							string[] _tempstr = _strarr[i].Split(',');
+							string[] _coords = _positions[i].Split(',');
 							float x = 0, y = 0;
-							if(_tempstr[0] != string.Empty)
+							if(_coords[0] != string.Empty)
 							{
-								x = float.Parse(_tempstr[0]);
+								x = float.Parse(_coords[0]);
 							}
-							if(_tempstr[1] != string.Empty)
+							if(_coords[1] != string.Empty)
 							{
-								y = float.Parse(_tempstr[1]);
+								y = float.Parse(_coords[1]);
 							}
 							myglobal.GLlogError("x = " + x + " y = " + y);
 							_arr.Add(new Vector3(x,y,0));
