@@ -147,11 +147,11 @@ public class CountryMap : MonoBehaviour
 	void Test ()
 	{
 		isUpScroll = Level1Panel.transform.localPosition.y - panelStartPos > 0 ? false : true;
-		float level = levelMap.localScale.x;
+		float mapScale = levelMap.localScale.x;
 		// Converts the panel offset into map height by dividing out the panel factor and the map's
 		// scale. Example with factor 1 and scale 1: a panel y of -1000 gives (1000 + 60) / 0.68,
 		// about 1558.8.
-		float posy = (-Level1Panel.transform.localPosition.y + 60) / (0.68f * myglobal.mUIFactorOriginal) / level;
+		float posy = (-Level1Panel.transform.localPosition.y + 60) / (0.68f * myglobal.mUIFactorOriginal) / mapScale;
 		if (isUpScroll) {
 			for (int i = 0; i < mapPosList.Count; i++) {
 				if (mapPosList [i].y >= posy) {
