@@ -50,9 +50,9 @@ public class LevelDataPanel : MonoBehaviour {
     public static void setTool() {
         // Slots two and three are always 0, so the stored array is [bomb, brush, 0, 0, color]; the
         // old key is deleted before the write.
-        int[] _List = new int[] { isBomb, isBrush,0,0,isColor };
+        int[] _toolBar = new int[] { isBomb, isBrush,0,0,isColor };
         PlayerPrefs.DeleteKey("toolBar");
-        PlayerPrefsX.SetIntArray("toolBar", _List);
+        PlayerPrefsX.SetIntArray("toolBar", _toolBar);
     }
 
 }

@@ -24,10 +24,10 @@ public class ToolPanel : MonoBehaviour
 	/// </summary>
 	public void init_Tool()
 	{
-		int[] intArray = PlayerPrefsX.GetIntArray("toolBar");
-		for (int i = 0; i < intArray.Length - 1; i++)
+		int[] toolBar = PlayerPrefsX.GetIntArray("toolBar");
+		for (int i = 0; i < toolBar.Length - 1; i++)
 		{
-			if (intArray[i] == 1)
+			if (toolBar[i] == 1)
 			{
 				// position_num is raised before addTool runs, so _position sees 1 for the first
 				// enabled tool. It is never reset, so calling this again keeps counting.
@@ -37,10 +37,10 @@ public class ToolPanel : MonoBehaviour
 		}
 	}
 
-	private void addTool(int _num)
+	private void addTool(int toolNum)
 	{
 		// Only tool numbers 1 and 2 create buttons. Any other enabled flag still uses up a slot.
-		switch (_num)
+		switch (toolNum)
 		{
 		case 1:
 			this.BombButton = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("BombButton"));
