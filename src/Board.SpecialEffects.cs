@@ -58,7 +58,7 @@ public partial class Board : MonoBehaviour
             {
                 for (int a = 0; a < columns; a++)
                 {
-                    if (PlayingPieces[a, b] != null && ((int)PlayingPieces[a, b].Type == (int)_type) && PlayingPieces[a, b].pieceScript.isReDestroy == false)
+                    if (PlayingPieces[a, b] != null && ((int)PlayingPieces[a, b].Type == _type) && PlayingPieces[a, b].pieceScript.isReDestroy == false)
                     {
 
                         //特效
@@ -408,13 +408,13 @@ public partial class Board : MonoBehaviour
                     effect_showScore(arr[0], arr[1], PointChange);
                 }
             }
-            bool flag = PlayingPieces[arr[0], arr[1]].pieceScript.isReDestroy;
+            bool wasReDestroy = PlayingPieces[arr[0], arr[1]].pieceScript.isReDestroy;
             PlayingPieces[arr[0], arr[1]].pieceScript.isChangeEffectColor = false;
 
             destroy_Pieces(arr[0], arr[1], true);
 
             NewSpecialPieces(arr[0], arr[1], sta, arr[3]);
-            PlayingPieces[arr[0], arr[1]].pieceScript.isReDestroy = flag;
+            PlayingPieces[arr[0], arr[1]].pieceScript.isReDestroy = wasReDestroy;
         }
     }
     private void ChangeEffectColor(int[] _arr)
@@ -439,13 +439,13 @@ public partial class Board : MonoBehaviour
                     effect_showScore(_arr[0], _arr[1], PointChange);
                 }
             }
-            bool flag = PlayingPieces[_arr[0], _arr[1]].pieceScript.isReDestroy;
+            bool wasReDestroy = PlayingPieces[_arr[0], _arr[1]].pieceScript.isReDestroy;
             PlayingPieces[_arr[0], _arr[1]].pieceScript.isChangeEffectColor = false;
 
             destroy_Pieces(_arr[0], _arr[1], true);
 
             NewSpecialPieces(_arr[0], _arr[1], _state, _arr[3]);
-            PlayingPieces[_arr[0], _arr[1]].pieceScript.isReDestroy = flag;
+            PlayingPieces[_arr[0], _arr[1]].pieceScript.isReDestroy = wasReDestroy;
         }
     }
     private void startSpc()
@@ -487,7 +487,7 @@ public partial class Board : MonoBehaviour
         int strenth = -2;
         int allscore = 0;
         float[] _pos_temp = new float[] { GridPositions.GetVector(x, y).x, GridPositions.GetVector(x, y).y };
-        bool dd = false;
+        bool scoreShown = false;
         GameObject soundObj1 = GameObject.Find("sound_destroyBottled");
         soundObj1.GetComponent<AudioSource>().Play();
 
@@ -560,11 +560,11 @@ public partial class Board : MonoBehaviour
                                     {
                                         ScoresManager.AddPoints(allscore);
                                         effect_showScore(tempX, tempY, allscore);
-                                        dd = true;
+                                        scoreShown = true;
                                     }
                                 }
                                 check_SpclType(tempX, tempY);
-                                bool flag = false;
+                                bool creamHit = false;
                                 if (PlayingPieces[tempX, tempY] != null)
                                 {
                                     if (IsCreamPiece(PlayingPieces[tempX, tempY].Type))
@@ -572,16 +572,16 @@ public partial class Board : MonoBehaviour
                                         if (PlayingPieces[tempX, tempY].Type == PieceColour.Popcorn)
                                         {
                                             InstantiateSpecial(tempX, tempY);
-                                            flag = true;
+                                            creamHit = true;
                                         }
                                         else
                                         {
                                             CreamDestroy(tempX, tempY, PlayingPieces[tempX, tempY].Type);
-                                            flag = true;
+                                            creamHit = true;
                                         }
                                     }
                                 }
-                                checkScore(tempX, tempY, false, false, flag);
+                                checkScore(tempX, tempY, false, false, creamHit);
                             }
                         }
                     }
@@ -599,9 +599,9 @@ public partial class Board : MonoBehaviour
             ExAddWrapped = true;
             ScoresManager.AddPoints(allscore);
             effect_showScore(x, y, allscore);
-            dd = true;
+            scoreShown = true;
         }
-        if (!dd)
+        if (!scoreShown)
         {
             ScoresManager.AddPoints(allscore);
             effect_showScore_pos(_pos_temp[0], _pos_temp[1], allscore);
