@@ -60,20 +60,20 @@ public class ToolPanel : MonoBehaviour
 		}
 	}
 
-	private void _position(GameObject _tmpGo)
+	private void _position(GameObject _button)
 	{
 		// The slots sit 88 units apart at x = -148, -60 and 28. When position_num is above 3, the
 		// button keeps its instantiated position.
 		switch (this.position_num)
 		{
 		case 1:
-			_tmpGo.transform.localPosition = new Vector3(-148f, 358.1958f, 0f);
+			_button.transform.localPosition = new Vector3(-148f, 358.1958f, 0f);
 			break;
 		case 2:
-			_tmpGo.transform.localPosition = new Vector3(-60f, 358.1958f, 0f);
+			_button.transform.localPosition = new Vector3(-60f, 358.1958f, 0f);
 			break;
 		case 3:
-			_tmpGo.transform.localPosition = new Vector3(28f, 358.1958f, 0f);
+			_button.transform.localPosition = new Vector3(28f, 358.1958f, 0f);
 			break;
 		}
 	}
