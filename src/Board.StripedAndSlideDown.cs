@@ -14,14 +14,14 @@ public partial class Board : MonoBehaviour
 		
 		board_true();
 		
-		int[] b;
+		int[] cell;
 		float delayScale1 = 0.0f;
 		float delayScale2 = 0.0f;
 		if (showEffect) {
 			GameObject XorY = (GameObject)Instantiate(XorYEffect2);
 			XorY.transform.parent = GameObject.Find ("GameObject").transform;
-			Vector3 config = grid[x,y].Tile.gameObject.transform.localPosition - grid[x,y].Tile.gameObject.transform.localPosition * effectMul;
-			XorY.transform.localPosition = new Vector3 (config.x, config.y, config.z-5.0f);
+			Vector3 effectPos = grid[x,y].Tile.gameObject.transform.localPosition - grid[x,y].Tile.gameObject.transform.localPosition * effectMul;
+			XorY.transform.localPosition = new Vector3 (effectPos.x, effectPos.y, effectPos.z-5.0f);
 			XorY.transform.eulerAngles = new Vector3 (0, 180, 90);
 			GSExtends.SetActive(XorY.transform,true);
 			
@@ -38,11 +38,11 @@ public partial class Board : MonoBehaviour
 			if(x < columns && i < rows && PlayingPieces[x,i] != null && PlayingPieces[x,i].Type != PieceColour.hexapodPiece && !PlayingPieces[x,i].pieceScript.isReDestroy && !PlayingPieces[x,i].pieceScript.isChangeEffectColor && !PlayingPieces[x,i].pieceScript.isColor){
 				
 				delayScale1 += 0.05f;
-                b = new int[3] { x, i, 0};
+                cell = new int[3] { x, i, 0};
 				
 				PlayingPieces[x,i].pieceScript.isReDestroy = true;
 				
-                GSTweenExtends.ScaleTo(PlayingPieces[x, i].pieceScript.gameObject, new object[] { "scale", candyScale * 1.2f, "time", 0.1f, "delay", delayScale1, "oncomplete", "destroy_YPieces", "oncompleteparams", b, "oncompletetarget", gameObject });
+                GSTweenExtends.ScaleTo(PlayingPieces[x, i].pieceScript.gameObject, new object[] { "scale", candyScale * 1.2f, "time", 0.1f, "delay", delayScale1, "oncomplete", "destroy_YPieces", "oncompleteparams", cell, "oncompletetarget", gameObject });
 				
 				if(PlayingPieces[x,i] != null && PlayingPieces[x,i].Type == PieceColour.Vines)
 				{
@@ -69,9 +69,9 @@ public partial class Board : MonoBehaviour
 			}
 			if(x < columns && PlayingPieces[x,i] != null && PlayingPieces[x,i].Type != PieceColour.hexapodPiece && !PlayingPieces[x,i].pieceScript.isReDestroy && !PlayingPieces[x,i].pieceScript.isChangeEffectColor && !PlayingPieces[x,i].pieceScript.isColor){
 				delayScale2 += 0.05f;
-				b = new int[]{x,i,1};
+				cell = new int[]{x,i,1};
 				PlayingPieces[x,i].pieceScript.isReDestroy = true;
-                GSTweenExtends.ScaleTo(PlayingPieces[x, i].pieceScript.gameObject, new object[] { "scale", candyScale * 1.2f, "time", 0.1f, "delay", delayScale2, "oncomplete", "destroy_YPieces", "oncompleteparams", b, "oncompletetarget", gameObject });
+                GSTweenExtends.ScaleTo(PlayingPieces[x, i].pieceScript.gameObject, new object[] { "scale", candyScale * 1.2f, "time", 0.1f, "delay", delayScale2, "oncomplete", "destroy_YPieces", "oncompleteparams", cell, "oncompletetarget", gameObject });
 
 				if(PlayingPieces[x,i] != null && PlayingPieces[x,i].Type == PieceColour.Vines)
 				{
@@ -79,12 +79,12 @@ public partial class Board : MonoBehaviour
 			}
 			if(PlayingPieces[x,i] != null)
 			{
-				PieceColour drop = PlayingPieces[x,i].Type;
-				if(IsCreamPiece(drop)){
-					if(drop == PieceColour.Popcorn){
+				PieceColour pcolour = PlayingPieces[x,i].Type;
+				if(IsCreamPiece(pcolour)){
+					if(pcolour == PieceColour.Popcorn){
 						InstantiateSpecial(x,i,true);
 					} else {
-						CreamDestroy(x,i,drop);
+						CreamDestroy(x,i,pcolour);
 					}
 				}
 			}
@@ -102,8 +102,8 @@ public partial class Board : MonoBehaviour
 			}
 			
 			int _score = checkgdesc(x,y,true);
-			ScoresManager.AddPoints((int)(PointsNormal*3 + _score));
-			effect_showScore(x,y,((int)(PointsNormal*3 + _score)));
+			ScoresManager.AddPoints(PointsNormal*3 + _score);
+			effect_showScore(x,y,(PointsNormal*3 + _score));
 			destroy_Pieces(x,y,true);
 		}
 		if (showEffect) {
@@ -134,9 +134,9 @@ public partial class Board : MonoBehaviour
 					_Score =checkgdesc(point_arr[0], point_arr[1],true); 
 				}
 				
-				ScoresManager.AddPoints((int)(PointsNormal*3+_Pointchg + _Score));
+				ScoresManager.AddPoints(PointsNormal*3+_Pointchg + _Score);
 				
-				effect_showScore(point_arr[0],point_arr[1],((int)(PointsNormal*3+_Pointchg + _Score)));
+				effect_showScore(point_arr[0],point_arr[1],(PointsNormal*3+_Pointchg + _Score));
 				
 				checkScore(point_arr[0],point_arr[1],false,true,false);
 				
@@ -168,9 +168,9 @@ public partial class Board : MonoBehaviour
 					_Score = checkgdesc(point_arr[0], point_arr[1],true); 
 				}
 				
-				ScoresManager.AddPoints((int)(PointsNormal*3+_Pointchg + _Score));
+				ScoresManager.AddPoints(PointsNormal*3+_Pointchg + _Score);
 				
-				effect_showScore(point_arr[0],point_arr[1],((int)(PointsNormal*3+_Pointchg + _Score)));
+				effect_showScore(point_arr[0],point_arr[1],(PointsNormal*3+_Pointchg + _Score));
 				
 				checkScore(point_arr[0],point_arr[1],false,true,false);
 			}
@@ -307,14 +307,14 @@ public partial class Board : MonoBehaviour
 	private void SlideDownFrame(){
 		int i,j,k,l;
 		int _turnY = 0;
-		bool ff = true;
+		bool slid = true;
 		
 		cntList = new List<int>();
 		
 		if(slideDownsta == 0){
 			for(k = 0;k < columns * rows; k++){
-				if(ff){
-					ff = false;
+				if(slid){
+					slid = false;
 					for(l = 0;l < rows; l++){
 						for(i = 0;i < columns; i++){
 							int rdnum = 0;
@@ -329,7 +329,7 @@ public partial class Board : MonoBehaviour
 								bturnflag = false;
 								for(j = l; j >= 0; j--){
 									boneturnflag = false;
-									if(SlideDowny(i,j,1)) ff = true;
+									if(SlideDowny(i,j,1)) slid = true;
 								}
 							}
 						}
@@ -341,10 +341,10 @@ public partial class Board : MonoBehaviour
 					j = -1;
 				}
 			}
-			ff = true;
+			slid = true;
 			for(k = 0;k < columns * rows; k++){
-				if(ff){
-					ff = false;
+				if(slid){
+					slid = false;
 					for(l = 0;l < rows; l++){
 						for(i = 0;i < columns; i++){
 							int rdnum = 0;
@@ -357,7 +357,7 @@ public partial class Board : MonoBehaviour
 							}
 							if(rdnum == 0){
 								for(j = l; j >= 0; j--){
-									if(SlideDowny(i,j,0)) ff = true;
+									if(SlideDowny(i,j,0)) slid = true;
 								}
 							}
 						}
