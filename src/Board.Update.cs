@@ -311,8 +311,8 @@ public partial class Board : MonoBehaviour {
 							L_timeline.transform.localPosition = new Vector3 (tempG.transform.localPosition.x, -419f, -30);
 							L_timeline.transform.localScale = new Vector3 (247.3421f, 247.3421f, 247.3421f);
 							L_timeline.transform.eulerAngles = new Vector3 (270, 0, 0);
-							GameObject jk = GameObject.Find ("sound_Time");
-							jk.GetComponent<AudioSource> ().Play ();
+							GameObject soundTime = GameObject.Find ("sound_Time");
+							soundTime.GetComponent<AudioSource> ().Play ();
 						}
 						if (R_timeline == null) {
 							//ScorePanel
@@ -669,9 +669,9 @@ public partial class Board : MonoBehaviour {
 
 								checkIsBomb = true;
 								GameObject Boom = Instantiate(BombCandyEffect2) as GameObject;
-								Transform boom = PlayingPieces[boombArr[0],boombArr[1]].pieceScript.transform;
+								Transform bombTransform = PlayingPieces[boombArr[0],boombArr[1]].pieceScript.transform;
 								Boom.transform.parent = GameTransform;
-								Boom.transform.localPosition = new Vector3(boom.localPosition.x,boom.localPosition.y,-20);
+								Boom.transform.localPosition = new Vector3(bombTransform.localPosition.x,bombTransform.localPosition.y,-20);
 								startBombPieces(boombArr);
 							}
 						}
@@ -715,11 +715,11 @@ public partial class Board : MonoBehaviour {
 
 							int tempEnumInt = (int)PlayingPieces[_i, _j].Type;
 
-							// b records whether the piece carried a special type before
+							// wasSpecial records whether the piece carried a special type before
 							// check_SpclType runs; checkgdesc is skipped for such pieces.
-							bool b=false;
-							if((int)PlayingPieces[_i, _j].pieceScript.spcl_type!=0){		//特殊candy和色球有冲突
-								b=true;
+							bool wasSpecial=false;
+							if(PlayingPieces[_i, _j].pieceScript.spcl_type!=spclType.spTypeNormal){		//特殊candy和色球有冲突
+								wasSpecial=true;
 							}
 
 							check_SpclType(_i,_j);
@@ -730,7 +730,7 @@ public partial class Board : MonoBehaviour {
 								PlayingPieces [_i, _j].pieceScript.currentStrenght = (TileType)gdesc [_i, _j];
 							}
 							checkScore (_i, _j, true, true, false);
-							if(b==false){
+							if(wasSpecial==false){
 							checkgdesc (_i, _j, false);
 							}
 							// The chain sounds are named sound_des1 to sound_des12, and a clearCnt
@@ -815,10 +815,10 @@ public partial class Board : MonoBehaviour {
 										int randType = UnityEngine.Random.Range(1,4);
 										int candytype = (int)PlayingPieces[i,j].Type;
 										PlayingPieces[i,j].pieceScript.isAddTime = false;
-										int[] aa = new int[]{i,j,randType,candytype,1};
+										int[] changeArr = new int[]{i,j,randType,candytype,1};
 										effect_showScore(i,j,PointChange);
 										ScoresManager.AddPoints(PointChange);
-										ChangeEffectColor(aa);
+										ChangeEffectColor(changeArr);
 									}
 								}
 							}
