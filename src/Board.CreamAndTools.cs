@@ -254,8 +254,8 @@ public partial class Board : MonoBehaviour
 
 	void FragmentEffect(int x,int y,Material mat){
 		GameObject fragment = (GameObject)GameObject.Instantiate (IceDestroyedEffect, new Vector3( grid[x,y].Tile.gameObject.transform.localPosition.x,grid[x,y].Tile.gameObject.transform.localPosition.y,-10), Quaternion.identity);
-		Transform mat0=fragment.transform.Find ("spark 08");
-		mat0.GetComponent<Renderer> ().material = mat;
+		Transform spark=fragment.transform.Find ("spark 08");
+		spark.GetComponent<Renderer> ().material = mat;
 		fragment.transform.localScale = generalScale;
 		fragment.layer = 8;
 	}
@@ -586,10 +586,10 @@ public partial class Board : MonoBehaviour
 		bomb_y = y;
 		GameController1.BombOpen=false;
 		BombOpen = false;
-		GameObject code = GameObject.Find ("Aperture(Clone)");
-		if (code != null) {
-			Destroy (code);
-			code = null;
+		GameObject aperture = GameObject.Find ("Aperture(Clone)");
+		if (aperture != null) {
+			Destroy (aperture);
+			aperture = null;
 		}
 		Invoke ("BombAnimationOver",1.2f);
 	}
