@@ -311,10 +311,10 @@ public partial class Board : MonoBehaviour
 		// This local hexapodNum hides the field of the same name that IsLevelClear passes to
 		// LevelClear.
 		int hexapodNum = 0;
-		int num2 = 0;
-		int num3 = 0;
-		int num4 =0;
-		int num5 =0;
+		int addTimeRoll = 0;
+		int vinesRoll = 0;
+		int wenhaoRoll =0;
+		int bombRoll =0;
 		if (gdesc [x, y] != -1 && PlayingPieces [x, y] == null)
 		{
 
@@ -323,11 +323,11 @@ public partial class Board : MonoBehaviour
 			bool bFlag;
 			do {
 				hexapodNum = 0;
-				num2 = 0;
-				num3 = 0;
-				num4 = 0;
-				num5 = 0;
-				int num = UnityEngine.Random.Range (0, maxPieces);
+				addTimeRoll = 0;
+				vinesRoll = 0;
+				wenhaoRoll = 0;
+				bombRoll = 0;
+				int colour = UnityEngine.Random.Range (0, maxPieces);
 				if (levelStyle == LevelType.collectpass) {
 					// The hexapod roll applies when addHexapodRound has reached addHexapodCap, or
 					// when the counts line up and hexmoveNum exceeds MoveNum. The local hexapodNum
@@ -346,32 +346,32 @@ public partial class Board : MonoBehaviour
 					// Gives one chance in 35 of an add-time piece, only on timepass levels while
 					// reward.state is 0. The same test for the value 1 sets the odds for vines (1
 					// in 30), bombs (1 in 35) and wenhao pieces (1 in 60).
-					num2 = UnityEngine.Random.Range (0, 35);
+					addTimeRoll = UnityEngine.Random.Range (0, 35);
 				}
 				if (ExVines) {
-						num3 = UnityEngine.Random.Range (0, 30);
+						vinesRoll = UnityEngine.Random.Range (0, 30);
 				}
 				if (ExBombPieces && reward.state == 0) {
 					// Scans for an existing bomb piece and stops at the first one by pushing i and
 					// j past their limits. If the scan reaches the last cell without finding one,
-					// num5 is forced to 1. A board with no bomb piece therefore gets one on the
+					// bombRoll is forced to 1. A board with no bomb piece therefore gets one on the
 					// next spawn that no higher-priority kind takes.
 					for (int i = 0; i < columns; i++) {
 						for (int j = 0; j < rows; j++) {
 							if (PlayingPieces [i, j] != null && PlayingPieces [i, j].pieceScript.isBombPiece) {
-								num5 = UnityEngine.Random.Range (0, 35);
+								bombRoll = UnityEngine.Random.Range (0, 35);
 								i = columns;
 								j = rows;
 							}
 							if (i == columns - 1 && j == rows - 1) {
-								num5 = 1;
+								bombRoll = 1;
 							}
 						}
 					}
 				}
 				// Indexes openWenhao_arr at loadBoardNum - 1, so loadBoardNum is taken as 1-based.
 				if(UnityEngine.PlayerPrefs.GetInt("open_wenhao") == 1 && openWenhao_arr[myglobal.loadBoardNum-1] == 0 && reward.state == 0){ 
-					num4 = UnityEngine.Random.Range(0,60);
+					wenhaoRoll = UnityEngine.Random.Range(0,60);
 				}
 				// The branches run in priority order: hexapod 9, hexapod 8, add-time, vines, bomb,
 				// wenhao, then a plain piece. With newPiecesFromTop set, every spawn is plain.
@@ -379,25 +379,25 @@ public partial class Board : MonoBehaviour
 					if (hexapodNum == 9 && Hexapod_one > 0) {
 						// A hexapod spawn places a normal piece and only records hexapodIndex.
 						// CreateHexapod does the replacement.
-						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseNormal [num], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)num);
+						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseNormal [colour], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
 						hexapodIndex = 1;
 						Hexapod_one --;
 						addHexapodRound = 0;
 					} else if (hexapodNum == 8 && Hexapod_two > 0) {
-						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseNormal [num], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)num);
+						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseNormal [colour], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
 						hexapodIndex = 2;
 						Hexapod_two --;
 						addHexapodRound = 0;
-					}else if(num2 == 1){
-						PlayingPieces[x,y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseAddTime [num], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)num);
-						PlayingPieces[x,y].pieceScript._color = (PieceColour)num;
+					}else if(addTimeRoll == 1){
+						PlayingPieces[x,y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseAddTime [colour], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
+						PlayingPieces[x,y].pieceScript._color = (PieceColour)colour;
 						PlayingPieces[x,y].pieceScript.isAddTime = true;
-					} else if (num3 == 1) {
+					} else if (vinesRoll == 1) {
 						PlayingPieces[x,y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.VinesPiece, new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject,  PieceColour.Vines);
-					}else if (num5 == 1) {	
-						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseBombPieces [num], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)num);
+					}else if (bombRoll == 1) {	
+						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseBombPieces [colour], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
 						PlayingPieces[x,y].pieceScript.isBombPiece = true;
-						PlayingPieces[x,y].pieceScript._color = (PieceColour)num;
+						PlayingPieces[x,y].pieceScript._color = (PieceColour)colour;
 						// BombMove is drawn from 6 to MoveNum - 1 once MoveNum exceeds 5; for
 						// example, MoveNum 10 gives 6 to 9. Otherwise it is drawn from 6 to 8.
 						int _bombmove = 6;
@@ -407,14 +407,14 @@ public partial class Board : MonoBehaviour
 							_bombmove = UnityEngine.Random.Range(6,9);
 						}
 						PlayingPieces[x,y].pieceScript.BombMove = _bombmove;
-					}else if (num4 == 1) {		
-						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (piecesToUseWenhaoPieces[num], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)num);
+					}else if (wenhaoRoll == 1) {		
+						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (piecesToUseWenhaoPieces[colour], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
 						PlayingPieces[x,y].pieceScript.isWenhao = true;
 					} else {
-						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseNormal [num], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)num);
+						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseNormal [colour], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
 					}
 				} else {
-					PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (piecesToUseNormal [num], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)num);
+					PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (piecesToUseNormal [colour], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
 				}
 				// A spawn that CheckTileMatchX or CheckTileMatchY flags with 2 is destroyed at
 				// once and its cell emptied. The loop then rolls again from scratch, special kinds
