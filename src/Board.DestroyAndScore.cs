@@ -129,10 +129,10 @@ public partial class Board : MonoBehaviour
                                     if (wenhaoRoll < 5)
                                     {
                                         flag = true;
-                                        int type = (int)PlayingPieces[x, y].Type;
+                                        int colour = (int)PlayingPieces[x, y].Type;
                                         this.destroy_Pieces(x, y, true);
-                                        int type2 = UnityEngine.Random.Range(1, 5);
-                                        this.NewSpecialPieces(x, y, (spclSta)type2, type);
+                                        int specialKind = UnityEngine.Random.Range(1, 5);
+                                        this.NewSpecialPieces(x, y, (spclSta)specialKind, colour);
                                     }
                                 }
                                 if (!flag)
@@ -192,10 +192,10 @@ public partial class Board : MonoBehaviour
                                     if (wenhaoRoll < 5)
                                     {
                                         flag = true;
-                                        int type3 = (int)PlayingPieces[x, y].Type;
+                                        int colour = (int)PlayingPieces[x, y].Type;
                                         this.destroy_Pieces(x, y, effect);
-                                        int type4 = UnityEngine.Random.Range(1, 5);
-                                        this.NewSpecialPieces(x, y, (spclSta)type4, type3);
+                                        int specialKind = UnityEngine.Random.Range(1, 5);
+                                        this.NewSpecialPieces(x, y, (spclSta)specialKind, colour);
                                     }
                                 }
                                 if (!flag)
@@ -204,12 +204,12 @@ public partial class Board : MonoBehaviour
                                     {
                                         if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                         {
-                                            int bombMove2 = PlayingPieces[x, y].pieceScript.BombMove;
+                                            int bombMove = PlayingPieces[x, y].pieceScript.BombMove;
                                             int bombColour = (int)PlayingPieces[x, y].pieceScript._color;
                                             this.destroy_Pieces(x, y, effect);
                                             PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[bombColour], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)bombColour);
                                             PlayingPieces[x, y].pieceScript.isBombPiece = true;
-                                            PlayingPieces[x, y].pieceScript.BombMove = bombMove2;
+                                            PlayingPieces[x, y].pieceScript.BombMove = bombMove;
                                         }
                                         else
                                         {
@@ -259,10 +259,10 @@ public partial class Board : MonoBehaviour
                                     if (wenhaoRoll < 5)
                                     {
                                         flag = true;
-                                        int type5 = (int)PlayingPieces[x, y].Type;
+                                        int colour = (int)PlayingPieces[x, y].Type;
                                         this.destroy_Pieces(x, y, true);
-                                        int type6 = UnityEngine.Random.Range(1, 5);
-                                        this.NewSpecialPieces(x, y, (spclSta)type6, type5);
+                                        int specialKind = UnityEngine.Random.Range(1, 5);
+                                        this.NewSpecialPieces(x, y, (spclSta)specialKind, colour);
                                     }
                                 }
                                 if (!flag)
@@ -271,12 +271,12 @@ public partial class Board : MonoBehaviour
                                     {
                                         if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                         {
-                                            int bombMove3 = PlayingPieces[x, y].pieceScript.BombMove;
+                                            int bombMove = PlayingPieces[x, y].pieceScript.BombMove;
                                             int bombColour = (int)PlayingPieces[x, y].pieceScript._color;
                                             this.destroy_Pieces(x, y, effect);
                                             PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[bombColour], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)bombColour);
                                             PlayingPieces[x, y].pieceScript.isBombPiece = true;
-                                            PlayingPieces[x, y].pieceScript.BombMove = bombMove3;
+                                            PlayingPieces[x, y].pieceScript.BombMove = bombMove;
                                         }
                                         else
                                         {
@@ -330,10 +330,10 @@ public partial class Board : MonoBehaviour
                                     if (wenhaoRoll < 5)
                                     {
                                         flag = true;
-                                        int type7 = (int)PlayingPieces[x, y].Type;
+                                        int colour = (int)PlayingPieces[x, y].Type;
                                         this.destroy_Pieces(x, y, true);
-                                        int type8 = UnityEngine.Random.Range(1, 5);
-                                        this.NewSpecialPieces(x, y, (spclSta)type8, type7);
+                                        int specialKind = UnityEngine.Random.Range(1, 5);
+                                        this.NewSpecialPieces(x, y, (spclSta)specialKind, colour);
                                     }
                                 }
                                 if (!flag)
@@ -342,12 +342,12 @@ public partial class Board : MonoBehaviour
                                     {
                                         if (PlayingPieces[x, y].pieceScript.isBombPiece)
                                         {
-                                            int bombMove4 = PlayingPieces[x, y].pieceScript.BombMove;
+                                            int bombMove = PlayingPieces[x, y].pieceScript.BombMove;
                                             int bombColour = (int)PlayingPieces[x, y].pieceScript._color;
                                             this.destroy_Pieces(x, y, effect);
                                             PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseBombPieces[bombColour], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)bombColour);
                                             PlayingPieces[x, y].pieceScript.isBombPiece = true;
-                                            PlayingPieces[x, y].pieceScript.BombMove = bombMove4;
+                                            PlayingPieces[x, y].pieceScript.BombMove = bombMove;
                                         }
                                         else
                                         {
@@ -373,9 +373,9 @@ public partial class Board : MonoBehaviour
                             }
                         case TileType.TodoStrong:
                             {
-                                int type9 = (int)PlayingPieces[x, y].Type;
+                                int colour = (int)PlayingPieces[x, y].Type;
                                 this.destroy_Pieces(x, y, effect);
-                                PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[type9], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)type9);
+                                PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[colour], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)colour);
                                 PlayingPieces[x, y].pieceScript.currentStrenght = TileType.TodoNormal;
                                 PlayingPieces[x, y].Selected = false;
                                 PlayingPieces[x, y].Piece.transform.localScale = candyScale;
@@ -391,9 +391,9 @@ public partial class Board : MonoBehaviour
                             }
                         case TileType.TodoExtraStrong:
                             {
-                                int type10 = (int)PlayingPieces[x, y].Type;
+                                int colour = (int)PlayingPieces[x, y].Type;
                                 this.destroy_Pieces(x, y, effect);
-                                PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[type10], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)type10);
+                                PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[colour], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)colour);
                                 PlayingPieces[x, y].pieceScript.currentStrenght = TileType.TodoStrong;
                                 PlayingPieces[x, y].Selected = false;
                                 PlayingPieces[x, y].Piece.transform.localScale = candyScale;
@@ -409,9 +409,9 @@ public partial class Board : MonoBehaviour
                             }
                         case TileType.TodoSuperStrong:
                             {
-                                int type11 = (int)PlayingPieces[x, y].Type;
+                                int colour = (int)PlayingPieces[x, y].Type;
                                 this.destroy_Pieces(x, y, effect);
-                                PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[type11], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)type11);
+                                PlayingPieces[x, y] = new PlayingPiece(UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.piecesToUseNormal[colour], new UnityEngine.Vector3(this._CurrentPosition.x, this._CurrentPosition.y, this.zPiecePosition), UnityEngine.Quaternion.identity), (PieceColour)colour);
                                 PlayingPieces[x, y].pieceScript.currentStrenght = TileType.TodoExtraStrong;
                                 PlayingPieces[x, y].Selected = false;
                                 PlayingPieces[x, y].Piece.transform.localScale = candyScale;
@@ -447,22 +447,22 @@ public partial class Board : MonoBehaviour
 
     private int checkgdesc(int x, int y, bool isAddScore)
     {
-        int num = 0;
+        int points = 0;
         switch (gdesc[x, y])
         {
             case 6:
                 gdesc[x, y] = 1;
                 grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileTodoNormalMaterial;
                 {
-                    UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.IceDestroyedEffect, new UnityEngine.Vector3(grid[x, y].Tile.transform.position.x, grid[x, y].Tile.transform.position.y, -10f), UnityEngine.Quaternion.identity);
-                    UnityEngine.Transform transform = gameObject.transform.Find("spark 08");
-                    transform.GetComponent<UnityEngine.Renderer>().material = this.Mat_Ice;
-                    gameObject.transform.localScale = generalScale;
-                    gameObject.layer = 8;
+                    UnityEngine.GameObject iceEffect = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.IceDestroyedEffect, new UnityEngine.Vector3(grid[x, y].Tile.transform.position.x, grid[x, y].Tile.transform.position.y, -10f), UnityEngine.Quaternion.identity);
+                    UnityEngine.Transform spark = iceEffect.transform.Find("spark 08");
+                    spark.GetComponent<UnityEngine.Renderer>().material = this.Mat_Ice;
+                    iceEffect.transform.localScale = generalScale;
+                    iceEffect.layer = 8;
                 }
                 if (isAddScore)
                 {
-                    num += this.PointIce;
+                    points += this.PointIce;
                 }
                 if (levelStyle == LevelType.getworm)
                 {
@@ -473,15 +473,15 @@ public partial class Board : MonoBehaviour
                 gdesc[x, y] = 6;
                 grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileDoneMaterial;
                 {
-                    UnityEngine.GameObject gameObject2 = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.IceDestroyedEffect, new UnityEngine.Vector3(grid[x, y].Tile.transform.position.x, grid[x, y].Tile.transform.position.y, -10f), UnityEngine.Quaternion.identity);
-                    UnityEngine.Transform transform2 = gameObject2.transform.Find("spark 08");
-                    transform2.GetComponent<UnityEngine.Renderer>().material = this.Mat_Ice2;
-                    gameObject2.transform.localScale = generalScale;
-                    gameObject2.layer = 8;
+                    UnityEngine.GameObject iceEffect = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.IceDestroyedEffect, new UnityEngine.Vector3(grid[x, y].Tile.transform.position.x, grid[x, y].Tile.transform.position.y, -10f), UnityEngine.Quaternion.identity);
+                    UnityEngine.Transform spark = iceEffect.transform.Find("spark 08");
+                    spark.GetComponent<UnityEngine.Renderer>().material = this.Mat_Ice2;
+                    iceEffect.transform.localScale = generalScale;
+                    iceEffect.layer = 8;
                 }
                 if (isAddScore)
                 {
-                    num += this.PointIce;
+                    points += this.PointIce;
                 }
                 break;
             case 8:
@@ -489,17 +489,17 @@ public partial class Board : MonoBehaviour
                 grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileDoneMaterial2;
                 if (isAddScore)
                 {
-                    num += this.PointIce;
+                    points += this.PointIce;
                 }
                 break;
         }
-        return num;
+        return points;
     }
 
     private void checkHexapod()
     {
         this.next_ishex = false;
-        bool flag = false;
+        bool anyCollected = false;
         for (int i = 0; i < columns; i++)
         {
             for (int j = 0; j < rows; j++)
@@ -508,7 +508,7 @@ public partial class Board : MonoBehaviour
                 {
                     if (PlayingPieces[i, j].Type == PieceColour.hexapodPiece && PlayingPieces[i, j].pieceScript.hascollect)
                     {
-                        flag = true;
+                        anyCollected = true;
                     }
                     if (grid[i, j] != null)
                     {
@@ -558,21 +558,21 @@ public partial class Board : MonoBehaviour
                                             this.hexapodNum--;
                                             if (!PlayingPieces[i, j].pieceScript.addScore && PlayingPieces[i, j].pieceScript.gameObject.name == "hexapod_two(Clone)")
                                             {
-                                                UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.ScoreLabel2);
-                                                gameObject.transform.parent = this.GameTransform;
-                                                gameObject.transform.localPosition = new UnityEngine.Vector3(PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.x, PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.y, PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.z - 5f);
-                                                gameObject.GetComponent<UILabel>().text = "10000";
-                                                gameObject.GetComponent<UILabel>().color = new UnityEngine.Color(0.9764706f, 0.3882353f, 0.5294118f);
+                                                UnityEngine.GameObject scoreLabel = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.ScoreLabel2);
+                                                scoreLabel.transform.parent = this.GameTransform;
+                                                scoreLabel.transform.localPosition = new UnityEngine.Vector3(PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.x, PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.y, PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.z - 5f);
+                                                scoreLabel.GetComponent<UILabel>().text = "10000";
+                                                scoreLabel.GetComponent<UILabel>().color = new UnityEngine.Color(0.9764706f, 0.3882353f, 0.5294118f);
                                                 ScoresManager.AddPoints(10000);
                                                 PlayingPieces[i, j].pieceScript.addScore = true;
                                             }
                                             else if (!PlayingPieces[i, j].pieceScript.addScore && PlayingPieces[i, j].pieceScript.gameObject.name == "hexapod_one(Clone)")
                                             {
-                                                UnityEngine.GameObject gameObject2 = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.ScoreLabel2);
-                                                gameObject2.transform.parent = this.GameTransform;
-                                                gameObject2.transform.localPosition = new UnityEngine.Vector3(PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.x, PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.y, PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.z - 5f);
-                                                gameObject2.GetComponent<UILabel>().text = "10000";
-                                                gameObject2.GetComponent<UILabel>().color = new UnityEngine.Color(0.9764706f, 0.3882353f, 0.5294118f);
+                                                UnityEngine.GameObject scoreLabel = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.ScoreLabel2);
+                                                scoreLabel.transform.parent = this.GameTransform;
+                                                scoreLabel.transform.localPosition = new UnityEngine.Vector3(PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.x, PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.y, PlayingPieces[i, j].pieceScript.gameObject.transform.localPosition.z - 5f);
+                                                scoreLabel.GetComponent<UILabel>().text = "10000";
+                                                scoreLabel.GetComponent<UILabel>().color = new UnityEngine.Color(0.9764706f, 0.3882353f, 0.5294118f);
                                                 ScoresManager.AddPoints(10000);
                                                 PlayingPieces[i, j].pieceScript.addScore = true;
                                             }
@@ -585,7 +585,7 @@ public partial class Board : MonoBehaviour
                 }
                 if (i == columns - 1 && j == rows - 1)
                 {
-                    if (!this.ischeckHex && !flag)
+                    if (!this.ischeckHex && !anyCollected)
                     {
                         this.canCheckGameOver = true;
                     }
@@ -630,38 +630,38 @@ public partial class Board : MonoBehaviour
             }
             if (!this.addMoveNumOver && this.reward.state == RewardState.NoReWard && myglobal.loadBoardNum != 1)
             {
-                UnityEngine.GameObject gameObject = UnityEngine.GameObject.Find("ScorePanel");
-                UnityEngine.GameObject gameObject2 = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.addMoveButton2);
-                gameObject2.transform.parent = this.MainPanel;
-                gameObject2.transform.localPosition = new UnityEngine.Vector3(gameObject.transform.localPosition.x - 284.6853f * myglobal.mUIFactor, -656.7543f, 0f);
-                gameObject2.transform.localScale = new UnityEngine.Vector3(0.53f * myglobal.mUIFactor, 0.53f * myglobal.mUIFactor, 0.53f);
-                GSTweenExtends.MoveTo(gameObject2, new object[]
+                UnityEngine.GameObject scorePanel = UnityEngine.GameObject.Find("ScorePanel");
+                UnityEngine.GameObject addMoveButton = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.addMoveButton2);
+                addMoveButton.transform.parent = this.MainPanel;
+                addMoveButton.transform.localPosition = new UnityEngine.Vector3(scorePanel.transform.localPosition.x - 284.6853f * myglobal.mUIFactor, -656.7543f, 0f);
+                addMoveButton.transform.localScale = new UnityEngine.Vector3(0.53f * myglobal.mUIFactor, 0.53f * myglobal.mUIFactor, 0.53f);
+                GSTweenExtends.MoveTo(addMoveButton, new object[]
                 {
                     "position",
-                    new UnityEngine.Vector3(gameObject.transform.localPosition.x - 284.6853f * myglobal.mUIFactor, gameObject.transform.localPosition.y + 87.2029f * myglobal.mUIFactor, 0f),
+                    new UnityEngine.Vector3(scorePanel.transform.localPosition.x - 284.6853f * myglobal.mUIFactor, scorePanel.transform.localPosition.y + 87.2029f * myglobal.mUIFactor, 0f),
                     "time",
                     0.8f
                 });
-                UnityEngine.Transform transform = gameObject2.transform.Find("ring 24");
-                GSExtends.SetActive(transform, false);
-                UnityEngine.GameObject gameObject3 = null;
-                UnityEngine.GameObject gameObject4 = null;
-                UnityEngine.Transform[] componentsInChildren = gameObject2.GetComponentsInChildren<UnityEngine.Transform>();
-                foreach (UnityEngine.Transform transform2 in componentsInChildren)
+                UnityEngine.Transform ring = addMoveButton.transform.Find("ring 24");
+                GSExtends.SetActive(ring, false);
+                UnityEngine.GameObject addMoveNum = null;
+                UnityEngine.GameObject addMoveLabel = null;
+                UnityEngine.Transform[] componentsInChildren = addMoveButton.GetComponentsInChildren<UnityEngine.Transform>();
+                foreach (UnityEngine.Transform child in componentsInChildren)
                 {
-                    if (transform2.gameObject.name == "addMoveNum")
+                    if (child.gameObject.name == "addMoveNum")
                     {
-                        gameObject3 = transform2.gameObject;
+                        addMoveNum = child.gameObject;
                     }
-                    else if (transform2.gameObject.name == "addMoveLabel")
+                    else if (child.gameObject.name == "addMoveLabel")
                     {
-                        gameObject4 = transform2.gameObject;
+                        addMoveLabel = child.gameObject;
                     }
                 }
                 if (UnityEngine.PlayerPrefs.GetInt("addMove_num") > 0)
                 {
-                    gameObject4.GetComponent<UILabel>().text = UnityEngine.PlayerPrefs.GetInt("addMove_num").ToString();
-                    gameObject3.GetComponent<UISprite>().spriteName = "shuzi0";
+                    addMoveLabel.GetComponent<UILabel>().text = UnityEngine.PlayerPrefs.GetInt("addMove_num").ToString();
+                    addMoveNum.GetComponent<UISprite>().spriteName = "shuzi0";
                 }
                 this.addMoveNumOver = true;
                 if (!this.gameController1.SetClick)
