@@ -274,17 +274,17 @@ public partial class Board : MonoBehaviour
 		if (hexapodIndex == 0) {
 			return;
 		}
-		Vector3 _vec3 = PlayingPieces[x,y].pieceScript.transform.position;
-		List<Vector3> _list = PlayingPieces[x,y].pieceScript.movepath;
+		Vector3 _position = PlayingPieces[x,y].pieceScript.transform.position;
+		List<Vector3> _movepath = PlayingPieces[x,y].pieceScript.movepath;
 		Vector3 _movefrom = PlayingPieces[x,y].pieceScript.movefrom;
 		float starttime = PlayingPieces[x,y].pieceScript.slidestartTime;
 		float lasttime = PlayingPieces[x,y].pieceScript.slidelastTime;
 
 			destroy_Pieces(x,y,true);
 		if (hexapodIndex == 1) {
-			PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.hexapodPiece, _vec3, Quaternion.identity) as global::UnityEngine.GameObject, PieceColour.hexapodPiece);
+			PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.hexapodPiece, _position, Quaternion.identity) as global::UnityEngine.GameObject, PieceColour.hexapodPiece);
 		} else {
-			PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.hexapod_two_Piece, _vec3, Quaternion.identity) as global::UnityEngine.GameObject, PieceColour.hexapodPiece);
+			PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.hexapod_two_Piece, _position, Quaternion.identity) as global::UnityEngine.GameObject, PieceColour.hexapodPiece);
 		}
 		PlayingPieces [x, y].pieceScript.currentStrenght = TileType.TodoNormal;
 		PlayingPieces [x, y].pieceScript.gameObject.layer = 31;
@@ -293,9 +293,9 @@ public partial class Board : MonoBehaviour
 		PlayingPieces[x,y].pieceScript.slidestartTime = starttime;
 		PlayingPieces[x,y].pieceScript.slidelastTime = lasttime;
 		PlayingPieces[x,y].pieceScript.movefrom = _movefrom;
-		// _list is the same List instance the old piece held, so the new object continues its path
+		// _movepath is the same List instance the old piece held, so the new object continues its path
 		// rather than starting a new one.
-		PlayingPieces [x, y].pieceScript.movepath = _list;
+		PlayingPieces [x, y].pieceScript.movepath = _movepath;
 		PlayingPieces [x, y].Selected = false;
 		PlayingPieces [x, y].Piece.transform.localScale = candyScale;
 		hexapodIndex = 0;
@@ -319,7 +319,7 @@ public partial class Board : MonoBehaviour
 		{
 
 			int _num = UnityEngine.Random.Range (0, 7);
-			Vector2 vec2 = GridPositions.GetVector (x, y);
+			Vector2 cellPos = GridPositions.GetVector (x, y);
 			bool bFlag;
 			do {
 				hexapodNum = 0;
@@ -379,23 +379,23 @@ public partial class Board : MonoBehaviour
 					if (hexapodNum == 9 && Hexapod_one > 0) {
 						// A hexapod spawn places a normal piece and only records hexapodIndex.
 						// CreateHexapod does the replacement.
-						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseNormal [colour], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
+						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseNormal [colour], new Vector3 (cellPos.x, cellPos.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
 						hexapodIndex = 1;
 						Hexapod_one --;
 						addHexapodRound = 0;
 					} else if (hexapodNum == 8 && Hexapod_two > 0) {
-						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseNormal [colour], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
+						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseNormal [colour], new Vector3 (cellPos.x, cellPos.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
 						hexapodIndex = 2;
 						Hexapod_two --;
 						addHexapodRound = 0;
 					}else if(addTimeRoll == 1){
-						PlayingPieces[x,y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseAddTime [colour], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
+						PlayingPieces[x,y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseAddTime [colour], new Vector3 (cellPos.x, cellPos.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
 						PlayingPieces[x,y].pieceScript._color = (PieceColour)colour;
 						PlayingPieces[x,y].pieceScript.isAddTime = true;
 					} else if (vinesRoll == 1) {
-						PlayingPieces[x,y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.VinesPiece, new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject,  PieceColour.Vines);
+						PlayingPieces[x,y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.VinesPiece, new Vector3 (cellPos.x, cellPos.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject,  PieceColour.Vines);
 					}else if (bombRoll == 1) {	
-						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseBombPieces [colour], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
+						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseBombPieces [colour], new Vector3 (cellPos.x, cellPos.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
 						PlayingPieces[x,y].pieceScript.isBombPiece = true;
 						PlayingPieces[x,y].pieceScript._color = (PieceColour)colour;
 						// BombMove is drawn from 6 to MoveNum - 1 once MoveNum exceeds 5; for
@@ -408,13 +408,13 @@ public partial class Board : MonoBehaviour
 						}
 						PlayingPieces[x,y].pieceScript.BombMove = _bombmove;
 					}else if (wenhaoRoll == 1) {		
-						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (piecesToUseWenhaoPieces[colour], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
+						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (piecesToUseWenhaoPieces[colour], new Vector3 (cellPos.x, cellPos.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
 						PlayingPieces[x,y].pieceScript.isWenhao = true;
 					} else {
-						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseNormal [colour], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
+						PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (this.piecesToUseNormal [colour], new Vector3 (cellPos.x, cellPos.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
 					}
 				} else {
-					PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (piecesToUseNormal [colour], new Vector3 (vec2.x, vec2.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
+					PlayingPieces [x, y] = new PlayingPiece (global::UnityEngine.Object.Instantiate (piecesToUseNormal [colour], new Vector3 (cellPos.x, cellPos.y, this.zPiecePosition), Quaternion.identity) as global::UnityEngine.GameObject, (PieceColour)colour);
 				}
 				// A spawn that CheckTileMatchX or CheckTileMatchY flags with 2 is destroyed at
 				// once and its cell emptied. The loop then rolls again from scratch, special kinds
