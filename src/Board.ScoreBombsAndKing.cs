@@ -428,11 +428,11 @@ public partial class Board : MonoBehaviour
         GameObject sound_Move_am = GameObject.Find("sound_Move_am");//sound 2015.12.17
         sound_Move_am.GetComponent<AudioSource>().Play();
 
-        GameObject tmp2 = Instantiate(EnlargeBoard2) as GameObject;
-        tmp2.name = "EnlargeBoard2";
-        tmp2.transform.localPosition = new Vector3(grid[mid_x, mid_y].Tile.transform.localPosition.x, grid[mid_x, mid_y].Tile.transform.localPosition.y, -10);
-        tmp2.GetComponent<showEnlarge>().changeColorUp(tmp_color);
-        GSTweenExtends.ScaleTo(tmp2, new object[] { "scale", new Vector3(8.4f, 8.4f, 0), "time", 0.8f, "delay", 0.8f,
+        GameObject enlargeBoard = Instantiate(EnlargeBoard2) as GameObject;
+        enlargeBoard.name = "EnlargeBoard2";
+        enlargeBoard.transform.localPosition = new Vector3(grid[mid_x, mid_y].Tile.transform.localPosition.x, grid[mid_x, mid_y].Tile.transform.localPosition.y, -10);
+        enlargeBoard.GetComponent<showEnlarge>().changeColorUp(tmp_color);
+        GSTweenExtends.ScaleTo(enlargeBoard, new object[] { "scale", new Vector3(8.4f, 8.4f, 0), "time", 0.8f, "delay", 0.8f,
             "oncomplete", "showEnlargeY", "oncompleteparams", _arr, "oncompletetarget", this.gameObject });
 
         if (mid_y + 1 < rows)
