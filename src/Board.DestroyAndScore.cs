@@ -450,7 +450,7 @@ public partial class Board : MonoBehaviour
         int points = 0;
         switch (gdesc[x, y])
         {
-            case 6:
+            case GemDesc.ICE:
                 gdesc[x, y] = 1;
                 grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileTodoNormalMaterial;
                 {
@@ -469,8 +469,8 @@ public partial class Board : MonoBehaviour
                     this.CheckWorm(x, y);
                 }
                 break;
-            case 7:
-                gdesc[x, y] = 6;
+            case GemDesc.ICE2:
+                gdesc[x, y] = GemDesc.ICE;
                 grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileDoneMaterial;
                 {
                     UnityEngine.GameObject iceEffect = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.IceDestroyedEffect, new UnityEngine.Vector3(grid[x, y].Tile.transform.position.x, grid[x, y].Tile.transform.position.y, -10f), UnityEngine.Quaternion.identity);
@@ -484,8 +484,8 @@ public partial class Board : MonoBehaviour
                     points += this.PointIce;
                 }
                 break;
-            case 8:
-                gdesc[x, y] = 7;
+            case GemDesc.ICE3:
+                gdesc[x, y] = GemDesc.ICE2;
                 grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileDoneMaterial2;
                 if (isAddScore)
                 {
