@@ -53,8 +53,8 @@ public partial class Board : MonoBehaviour {
                 bombNumObj.GetComponent<UISprite>().spriteName = "shuzi01";
                 bombNumObj.transform.localScale = new Vector3(30.1f, 29.24f, 1f);
             } else {
-                GameObject obj2 = GameObject.Find("BombLabel");
-                obj2.GetComponent<UILabel>().text = Bomb_num + "";
+                GameObject bombLabel = GameObject.Find("BombLabel");
+                bombLabel.GetComponent<UILabel>().text = Bomb_num + "";
                 bombNumObj.GetComponent<UISprite>().spriteName = "shuzi0";
             }
         }
@@ -69,13 +69,13 @@ public partial class Board : MonoBehaviour {
         if (GameObject.Find("ExchangeButton") != null) {
             Exchange_num = PlayerPrefs.GetInt("Exchange_num");
             if (Exchange_num <= 0) {
-                GameObject obj4 = GameObject.Find("ExchangeLabel");
-                obj4.GetComponent<UILabel>().text = " ";
+                GameObject exchLabel = GameObject.Find("ExchangeLabel");
+                exchLabel.GetComponent<UILabel>().text = " ";
                 exchNumObj.GetComponent<UISprite>().spriteName = "shuzi01";
                 exchNumObj.transform.localScale = new Vector3(30.1f, 29.24f, 1f);
             } else {
-                GameObject obj7 = GameObject.Find("ExchangeLabel");
-                obj7.GetComponent<UILabel>().text = Exchange_num + "";
+                GameObject exchLabel = GameObject.Find("ExchangeLabel");
+                exchLabel.GetComponent<UILabel>().text = Exchange_num + "";
                 exchNumObj.GetComponent<UISprite>().spriteName = "shuzi0";
             }
         }
@@ -121,67 +121,65 @@ public partial class Board : MonoBehaviour {
             }
         }
         if (toolArr[1] != 0) {
-            int num5 = Random.Range(0, list.Count);
-            int num6 = list[num5].x;
-            int num7 = list[num5].y;
-            item.x = num6;
-            item.y = num7;
-            if (PlayingPieces[num6, num7] != null) {
-                int type = (int) PlayingPieces[num6, num7].Type;
-                float num9 = PlayingPieces[num6, num7].pieceScript.gameObject.transform.localPosition.x;
-                float num10 = PlayingPieces[num6, num7].pieceScript.gameObject.transform.localPosition.y;
-                destroy_Pieces(num6, num7, true);
-                int num11 = Random.Range(0, 2);
-                if (num11 == 1) {
-                    int num12 = Random.Range(0, 2);
-                    if (num12 == 0) {
-                        PlayingPieces[num6, num7] = new PlayingPiece(Instantiate(piecesToUseSpecialX[type], new Vector3(num9, num10, zPiecePosition), Quaternion.identity) as GameObject, (PieceColour) type);
-                        PlayingPieces[num6, num7].pieceScript.spcl_type = spclType.spTypeXstriped;
+            int index = Random.Range(0, list.Count);
+            int x = list[index].x;
+            int y = list[index].y;
+            item.x = x;
+            item.y = y;
+            if (PlayingPieces[x, y] != null) {
+                int type = (int) PlayingPieces[x, y].Type;
+                float posX = PlayingPieces[x, y].pieceScript.gameObject.transform.localPosition.x;
+                float posY = PlayingPieces[x, y].pieceScript.gameObject.transform.localPosition.y;
+                destroy_Pieces(x, y, true);
+                if (Random.Range(0, 2) == 1) {
+                    if (Random.Range(0, 2) == 0) {
+                        PlayingPieces[x, y] = new PlayingPiece(Instantiate(piecesToUseSpecialX[type], new Vector3(posX, posY, zPiecePosition), Quaternion.identity) as GameObject, (PieceColour) type);
+                        PlayingPieces[x, y].pieceScript.spcl_type = spclType.spTypeXstriped;
                     }
                     else {
-                        PlayingPieces[num6, num7] = new PlayingPiece(Instantiate(piecesToUseSpecialY[type], new Vector3(num9, num10, zPiecePosition), Quaternion.identity) as GameObject, (PieceColour) type);
-                        PlayingPieces[num6, num7].pieceScript.spcl_type = spclType.spTypeYstriped;
+                        PlayingPieces[x, y] = new PlayingPiece(Instantiate(piecesToUseSpecialY[type], new Vector3(posX, posY, zPiecePosition), Quaternion.identity) as GameObject, (PieceColour) type);
+                        PlayingPieces[x, y].pieceScript.spcl_type = spclType.spTypeYstriped;
                     }
                 }
                 else {
-                    PlayingPieces[num6, num7] = new PlayingPiece(Instantiate(piecesToUseSpecialS[type], new Vector3(num9, num10, zPiecePosition), Quaternion.identity) as GameObject, (PieceColour) type);
-                    PlayingPieces[num6, num7].pieceScript.spcl_type = spclType.spTypewrapped;
+                    PlayingPieces[x, y] = new PlayingPiece(Instantiate(piecesToUseSpecialS[type], new Vector3(posX, posY, zPiecePosition), Quaternion.identity) as GameObject, (PieceColour) type);
+                    PlayingPieces[x, y].pieceScript.spcl_type = spclType.spTypewrapped;
                 }
-                PlayingPieces[num6, num7].pieceScript.state = spclSta.spStaNormal;
-                PlayingPieces[num6, num7].Selected = false;
-                PlayingPieces[num6, num7].Piece.transform.localScale = generalScale;
-                PlayingPieces[num6, num7].pieceScript.currentStrenght = (TileType) gdesc[num6, num7];
-                iTween.MoveTo(PlayingPieces[num6, num7].pieceScript.gameObject, iTween.Hash(new object[] { "position", new Vector3(GridPositions.GetVector(num6, num7).x, GridPositions.GetVector(num6, num7).y, zPiecePosition), "time", 0.7f, "delay", 0.6f, "EaseType", iTween.EaseType.easeOutCubic }));
-                PlayingPieces[num6, num7].Piece.transform.localScale = candyScale;
-                PlayingPieces[num6, num7].pieceScript.backflag = BackFlag.ok;
-                int num13 = PlayerPrefs.GetInt("Bottled_num");
-                PlayerPrefs.SetInt("Bottled_num", num13 - 1);
+                PlayingPieces[x, y].pieceScript.state = spclSta.spStaNormal;
+                PlayingPieces[x, y].Selected = false;
+                PlayingPieces[x, y].Piece.transform.localScale = generalScale;
+                PlayingPieces[x, y].pieceScript.currentStrenght = (TileType) gdesc[x, y];
+                iTween.MoveTo(PlayingPieces[x, y].pieceScript.gameObject, iTween.Hash(new object[] { "position", new Vector3(GridPositions.GetVector(x, y).x, GridPositions.GetVector(x, y).y, zPiecePosition), "time", 0.7f, "delay", 0.6f, "EaseType", iTween.EaseType.easeOutCubic }));
+                PlayingPieces[x, y].Piece.transform.localScale = candyScale;
+                PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
+                int bottledNum = PlayerPrefs.GetInt("Bottled_num");
+                PlayerPrefs.SetInt("Bottled_num", bottledNum - 1);
                 list.Remove(item);
             }
         }
         if (toolArr[2] != 0) {
-            int num14 = Random.Range(0, list.Count);
-            int num15 = list[num14].x;
-            int num16 = list[num14].y;
-            item.x = num15;
-            item.y = num16;
-            if (PlayingPieces[num15, num16] != null) {
-                int num17 = (int) PlayingPieces[num15, num16].Type;
-                float num18 = PlayingPieces[num15, num16].pieceScript.gameObject.transform.localPosition.x;
-                float num19 = PlayingPieces[num15, num16].pieceScript.gameObject.transform.localPosition.y;
-                destroy_Pieces(num15, num16, true);
-                PlayingPieces[num15, num16] = new PlayingPiece(Instantiate(piecesToUseKingPieces[num17], new Vector3(num18, num19, zPiecePosition), Quaternion.identity) as GameObject, (PieceColour) num17);
-                PlayingPieces[num15, num16].pieceScript.spcl_type = spclType.spTypeNormal;
-                PlayingPieces[num15, num16].pieceScript.state = spclSta.spStaNormal;
-                PlayingPieces[num15, num16].Selected = false;
-                PlayingPieces[num15, num16].Piece.transform.localScale = generalScale;
-                PlayingPieces[num15, num16].pieceScript.currentStrenght = (TileType) gdesc[num15, num16];
-                iTween.MoveTo(PlayingPieces[num15, num16].pieceScript.gameObject, iTween.Hash(new object[] { "position", new Vector3(GridPositions.GetVector(num15, num16).x, GridPositions.GetVector(num15, num16).y, zPiecePosition), "time", 0.7f, "delay", 0.6f, "EaseType", iTween.EaseType.easeOutCubic }));
-                PlayingPieces[num15, num16].Piece.transform.localScale = candyScale;
-                PlayingPieces[num15, num16].pieceScript.isKing = true;
-                PlayingPieces[num15, num16].pieceScript.backflag = BackFlag.ok;
-                int num20 = PlayerPrefs.GetInt("King_num");
-                PlayerPrefs.SetInt("King_num", num20 - 1);
+            int index = Random.Range(0, list.Count);
+            int x = list[index].x;
+            int y = list[index].y;
+            item.x = x;
+            item.y = y;
+            if (PlayingPieces[x, y] != null) {
+                int type = (int) PlayingPieces[x, y].Type;
+                float posX = PlayingPieces[x, y].pieceScript.gameObject.transform.localPosition.x;
+                float posY = PlayingPieces[x, y].pieceScript.gameObject.transform.localPosition.y;
+                destroy_Pieces(x, y, true);
+                PlayingPieces[x, y] = new PlayingPiece(Instantiate(piecesToUseKingPieces[type], new Vector3(posX, posY, zPiecePosition), Quaternion.identity) as GameObject, (PieceColour) type);
+                PlayingPieces[x, y].pieceScript.spcl_type = spclType.spTypeNormal;
+                PlayingPieces[x, y].pieceScript.state = spclSta.spStaNormal;
+                PlayingPieces[x, y].Selected = false;
+                PlayingPieces[x, y].Piece.transform.localScale = generalScale;
+                PlayingPieces[x, y].pieceScript.currentStrenght = (TileType) gdesc[x, y];
+                iTween.MoveTo(PlayingPieces[x, y].pieceScript.gameObject, iTween.Hash(new object[] { "position", new Vector3(GridPositions.GetVector(x, y).x, GridPositions.GetVector(x, y).y, zPiecePosition), "time", 0.7f, "delay", 0.6f, "EaseType", iTween.EaseType.easeOutCubic }));
+                PlayingPieces[x, y].Piece.transform.localScale = candyScale;
+                PlayingPieces[x, y].pieceScript.isKing = true;
+                PlayingPieces[x, y].pieceScript.backflag = BackFlag.ok;
+                int kingNum = PlayerPrefs.GetInt("King_num");
+                PlayerPrefs.SetInt("King_num", kingNum - 1);
                 list.Remove(item);
             }
         }
@@ -217,9 +215,9 @@ public partial class Board : MonoBehaviour {
                 proper = WormPieces[7];
                 break;
         }
-        GameObject obj2 = Instantiate(proper, new Vector3(GridPositions.GetVector(x, y).x + 40f, GridPositions.GetVector(x, y).y, zTilePosition + 0.01f), Quaternion.identity) as GameObject;
-        obj2.transform.localScale = generalScale;
-        wormObj[x, y] = obj2;
+        GameObject worm = Instantiate(proper, new Vector3(GridPositions.GetVector(x, y).x + 40f, GridPositions.GetVector(x, y).y, zTilePosition + 0.01f), Quaternion.identity) as GameObject;
+        worm.transform.localScale = generalScale;
+        wormObj[x, y] = worm;
     }
     //检查蠕虫植物
     private void CheckWorm(int x, int y) {
@@ -235,47 +233,47 @@ public partial class Board : MonoBehaviour {
         List<List<int[]>> list = new List<List<int[]>>();
         for (int i =0; i < wormList.Count; i++) {
             List<int[]> arr = wormList[i];
-            int num3 = 0;
+            int freeCount = 0;
             for (int j = 0; j < arr.Count; j++) {
                 int x = arr[j][0];
                 int y = arr[j][1];
-                if (gdesc[x, y] != 6 && gdesc[x, y] != 7) {
-                    num3++;
+                if (gdesc[x, y] != GemDesc.ICE && gdesc[x, y] != GemDesc.ICE2) {
+                    freeCount++;
                 }
             }
-            if (num3 == arr.Count) {
+            if (freeCount == arr.Count) {
                 list.Add(arr);
             }
         }
         for (int k =0; k < list.Count; k++) {
-            List<int[]> list3 = list[k];
-            wormList.Remove(list3);
-            WormMove(list3);
+            List<int[]> worm = list[k];
+            wormList.Remove(worm);
+            WormMove(worm);
         }
     }
 
     //蠕虫植物移动
     private void WormMove(List<int[]> arr) {
-        GameObject obj2 = new GameObject();
+        GameObject wormGroup = new GameObject();
         for (int i =0; i < arr.Count; i++) {
             int x = arr[i][0];
             int y = arr[i][1];
-            wormObj[x, y].transform.parent = obj2.transform;
+            wormObj[x, y].transform.parent = wormGroup.transform;
         }
-        Vector3 localPosition = obj2.transform.localPosition;
-        Vector3 localScale = obj2.transform.localScale;
-        float num5 = 0f;
-        float num6 = 10f;
-        if (obj2.transform.childCount > 0) {
-            num5 = (obj2.transform.GetChild(0).localPosition.x >= 0f) ? -2f : 2f;
-            if (obj2.transform.GetChild(0).localPosition.x > 5f) {
-                num6 = 0f;
+        Vector3 localPosition = wormGroup.transform.localPosition;
+        Vector3 localScale = wormGroup.transform.localScale;
+        float offsetX = 0f;
+        float targetX = 10f;
+        if (wormGroup.transform.childCount > 0) {
+            offsetX = (wormGroup.transform.GetChild(0).localPosition.x >= 0f) ? -2f : 2f;
+            if (wormGroup.transform.GetChild(0).localPosition.x > 5f) {
+                targetX = 0f;
             }
         }
-        GSTweenExtends.MoveTo(obj2, new object[] { "position", new Vector3(localPosition.x + num5, localPosition.y, localPosition.z - 2f), "time", 0.5f, "EaseType", iTween.EaseType.linear });
-        GSTweenExtends.ScaleTo(obj2, new object[] { "scale", new Vector3(localScale.x + 0.1f, localScale.y + 0.1f, localScale.z), "time", 0.8f, "EaseType", iTween.EaseType.linear });
-        GSTweenExtends.MoveTo(obj2, new object[] { 
-            "position", new Vector3(num6, 33f, localPosition.z - 2f), "delay", 1f, "time", 1.5f, "oncomplete", "WormMoveOver", "oncompleteparams", obj2, "oncompletetarget", base.gameObject
+        GSTweenExtends.MoveTo(wormGroup, new object[] { "position", new Vector3(localPosition.x + offsetX, localPosition.y, localPosition.z - 2f), "time", 0.5f, "EaseType", iTween.EaseType.linear });
+        GSTweenExtends.ScaleTo(wormGroup, new object[] { "scale", new Vector3(localScale.x + 0.1f, localScale.y + 0.1f, localScale.z), "time", 0.8f, "EaseType", iTween.EaseType.linear });
+        GSTweenExtends.MoveTo(wormGroup, new object[] { 
+            "position", new Vector3(targetX, 33f, localPosition.z - 2f), "delay", 1f, "time", 1.5f, "oncomplete", "WormMoveOver", "oncompleteparams", wormGroup, "oncompletetarget", base.gameObject
          });
     }
 
@@ -296,11 +294,11 @@ public partial class Board : MonoBehaviour {
         TunnelArr.Clear();
         if (levelStyle == LevelType.collectpass) {
             //在地形有障碍的地方生成路障
-            for (int num3 = 0; num3 < columns; num3++) {
-                for (int num4 = 0; num4 < rows; num4++) {
-                    if (grid[num3, num4] != null && mapParam[num3, num4] == 1) {
+            for (int i = 0; i < columns; i++) {
+                for (int j = 0; j < rows; j++) {
+                    if (grid[i, j] != null && mapParam[i, j] == 1) {
                         GameObject blockObj = Instantiate(DownPrefabs2);
-                        blockObj.transform.localPosition = new Vector3(grid[num3, num4].Tile.gameObject.transform.localPosition.x, grid[num3, num4].Tile.gameObject.transform.localPosition.y - 1.2f, grid[num3, num4].Tile.gameObject.transform.localPosition.z - 10f);
+                        blockObj.transform.localPosition = new Vector3(grid[i, j].Tile.gameObject.transform.localPosition.x, grid[i, j].Tile.gameObject.transform.localPosition.y - 1.2f, grid[i, j].Tile.gameObject.transform.localPosition.z - 10f);
                         blockObj.transform.parent = GameObject.Find("GameObject").transform;
                                                       
                         blockObj.transform.localScale = candyScale * 0.4f;
@@ -311,17 +309,17 @@ public partial class Board : MonoBehaviour {
         }
         for (int i = 0; i < columns; i++) {
             for (int j = 0; j < rows; j++) {
-                if (movefrom[i, j].type == 6 || movefrom[i, j].type == 8) {
-                    GameObject obj2 = Instantiate(UpTunnel2);
-                    obj2.transform.localPosition = new Vector3(grid[i, j].Tile.gameObject.transform.localPosition.x, grid[i, j].Tile.gameObject.transform.localPosition.y + generalScale.y / 2f, grid[i, j].Tile.gameObject.transform.localPosition.z - 1.23f);
-                    obj2.transform.localScale = candyScale;
-                    TunnelArr.Add(obj2);
-                    int num7 = movefrom[i, j].x;
-                    int num8 = movefrom[i, j].y;
-                    GameObject obj3 = Instantiate(DownTunnel2);
-                    obj3.transform.localPosition = new Vector3(grid[num7, num8].Tile.gameObject.transform.localPosition.x, grid[num7, num8].Tile.gameObject.transform.localPosition.y - generalScale.y / 1.9f, grid[num7, num8].Tile.gameObject.transform.localPosition.z - 1.23f);
-                    obj3.transform.localScale = candyScale;
-                    TunnelArr.Add(obj3);
+                if (movefrom[i, j].type == (int) MoveType.Appoint || movefrom[i, j].type == (int) MoveType.BeginorAppoint) {
+                    GameObject upTunnel = Instantiate(UpTunnel2);
+                    upTunnel.transform.localPosition = new Vector3(grid[i, j].Tile.gameObject.transform.localPosition.x, grid[i, j].Tile.gameObject.transform.localPosition.y + generalScale.y / 2f, grid[i, j].Tile.gameObject.transform.localPosition.z - 1.23f);
+                    upTunnel.transform.localScale = candyScale;
+                    TunnelArr.Add(upTunnel);
+                    int fromX = movefrom[i, j].x;
+                    int fromY = movefrom[i, j].y;
+                    GameObject downTunnel = Instantiate(DownTunnel2);
+                    downTunnel.transform.localPosition = new Vector3(grid[fromX, fromY].Tile.gameObject.transform.localPosition.x, grid[fromX, fromY].Tile.gameObject.transform.localPosition.y - generalScale.y / 1.9f, grid[fromX, fromY].Tile.gameObject.transform.localPosition.z - 1.23f);
+                    downTunnel.transform.localScale = candyScale;
+                    TunnelArr.Add(downTunnel);
                 }
             }
         }
@@ -453,7 +451,7 @@ public partial class Board : MonoBehaviour {
 
     //3个可消除方块检查
     internal bool CheckTileMatchX(int x1, int y1, int x2, int y2, int checkType) {
-        bool flag = false;
+        bool result = false;
         if ((((x1 < 0) || (x1 > (columns - 1))) || ((y1 < 0) || (y1 > (rows - 1)))) || (((x2 < 0) || (x2 > (columns - 1))) || ((y2 < 0) || (y2 > (rows - 1))))) {
             return false;
         }
@@ -477,7 +475,7 @@ public partial class Board : MonoBehaviour {
                     PlayingPieces[x1, y1].Selected = true;
                     PlayingPieces[x2 + 1, y2].Selected = true;
                     PlayingPieces[x2 + 2, y2].Selected = true;
-                    flag = true;
+                    result = true;
                 }else {
                     if (checkType == 2){
                         if ((((!PlayingPieces[x1, y1].pieceScript.isCage && !PlayingPieces[x2, y2].pieceScript.isCage) && 
@@ -507,7 +505,7 @@ public partial class Board : MonoBehaviour {
                     PlayingPieces[x1, y1].Selected = true;
                     PlayingPieces[x2 + 1, y2].Selected = true;
                     PlayingPieces[x2 - 1, y2].Selected = true;
-                    flag = true;
+                    result = true;
                 }else {
                     if (checkType == 2){
                         if ((((!PlayingPieces[x1, y1].pieceScript.isCage && !PlayingPieces[x2, y2].pieceScript.isCage) && 
@@ -537,7 +535,7 @@ public partial class Board : MonoBehaviour {
                     PlayingPieces[x1, y1].Selected = true;
                     PlayingPieces[x2 - 1, y2].Selected = true;
                     PlayingPieces[x2 - 2, y2].Selected = true;
-                    flag = true;
+                    result = true;
                 }else{
                     if (checkType == 2){
                         if ((((!PlayingPieces[x1, y1].pieceScript.isCage && !PlayingPieces[x2, y2].pieceScript.isCage) && 
@@ -558,6 +556,6 @@ public partial class Board : MonoBehaviour {
                 }
             }
         }
-        return flag;
+        return result;
     }
 }
