@@ -42,7 +42,7 @@ public partial class Board : MonoBehaviour
 				{
 					if (!Board.PlayingPieces[x1, y1].pieceScript.isCage && !Board.PlayingPieces[x2, y2].pieceScript.isCage && Board.PlayingPieces[x1, y1].Type != PieceColour.Chomper && Board.PlayingPieces[x2, y2].Type != PieceColour.Chomper && Board.PlayingPieces[x1, y1].Type != PieceColour.Shale && Board.PlayingPieces[x2, y2].Type != PieceColour.Shale && !this.IsCreamPiece(Board.PlayingPieces[x1, y1].Type) && !this.IsCreamPiece(Board.PlayingPieces[x2, y2].Type))
 					{
-						if ((float)this.hintTimer >= this.hintTime)
+						if (this.hintTimer >= this.hintTime)
 						{
 							this.ActivateHint(x1, y1, x2, y2);
 						}
@@ -73,7 +73,7 @@ public partial class Board : MonoBehaviour
 				{
 					if (!Board.PlayingPieces[x1, y1].pieceScript.isCage && !Board.PlayingPieces[x2, y2].pieceScript.isCage && Board.PlayingPieces[x1, y1].Type != PieceColour.Chomper && Board.PlayingPieces[x2, y2].Type != PieceColour.Chomper && Board.PlayingPieces[x1, y1].Type != PieceColour.Shale && Board.PlayingPieces[x2, y2].Type != PieceColour.Shale && !this.IsCreamPiece(Board.PlayingPieces[x1, y1].Type) && !this.IsCreamPiece(Board.PlayingPieces[x2, y2].Type))
 					{
-						if ((float)this.hintTimer >= this.hintTime)
+						if (this.hintTimer >= this.hintTime)
 						{
 							this.ActivateHint(x1, y1, x2, y2);
 						}
@@ -104,7 +104,7 @@ public partial class Board : MonoBehaviour
 				{
 					if (!Board.PlayingPieces[x1, y1].pieceScript.isCage && !Board.PlayingPieces[x2, y2].pieceScript.isCage && Board.PlayingPieces[x1, y1].Type != PieceColour.Chomper && Board.PlayingPieces[x2, y2].Type != PieceColour.Chomper && Board.PlayingPieces[x1, y1].Type != PieceColour.Shale && Board.PlayingPieces[x2, y2].Type != PieceColour.Shale && !this.IsCreamPiece(Board.PlayingPieces[x1, y1].Type) && !this.IsCreamPiece(Board.PlayingPieces[x2, y2].Type))
 					{
-						if ((float)this.hintTimer >= this.hintTime)
+						if (this.hintTimer >= this.hintTime)
 						{
 							this.ActivateHint(x1, y1, x2, y2);
 						}
@@ -135,7 +135,7 @@ public partial class Board : MonoBehaviour
 				{
 					if (!Board.PlayingPieces[x1, y1].pieceScript.isCage && !Board.PlayingPieces[x2, y2].pieceScript.isCage && Board.PlayingPieces[x1, y1].Type != PieceColour.Chomper && Board.PlayingPieces[x2, y2].Type != PieceColour.Chomper && Board.PlayingPieces[x1, y1].Type != PieceColour.Shale && Board.PlayingPieces[x2, y2].Type != PieceColour.Shale && !this.IsCreamPiece(Board.PlayingPieces[x1, y1].Type) && !this.IsCreamPiece(Board.PlayingPieces[x2, y2].Type))
 					{
-						if ((float)this.hintTimer >= this.hintTime)
+						if (this.hintTimer >= this.hintTime)
 						{
 							this.ActivateHint(x1, y1, x2, y2);
 						}
@@ -194,7 +194,7 @@ public partial class Board : MonoBehaviour
 				{
 					if (!Board.PlayingPieces[x1, y1].pieceScript.isCage && !Board.PlayingPieces[x2, y2].pieceScript.isCage && Board.PlayingPieces[x1, y1].Type != PieceColour.Chomper && Board.PlayingPieces[x2, y2].Type != PieceColour.Chomper && Board.PlayingPieces[x1, y1].Type != PieceColour.Shale && Board.PlayingPieces[x2, y2].Type != PieceColour.Shale && !this.IsCreamPiece(Board.PlayingPieces[x1, y1].Type) && !this.IsCreamPiece(Board.PlayingPieces[x2, y2].Type))
 					{
-						if ((float)this.hintTimer >= this.hintTime)
+						if (this.hintTimer >= this.hintTime)
 						{
 							this.ActivateHint(x1, y1, x2, y2);
 						}
@@ -224,7 +224,7 @@ public partial class Board : MonoBehaviour
 				{
 					if (!Board.PlayingPieces[x1, y1].pieceScript.isCage && !Board.PlayingPieces[x2, y2].pieceScript.isCage && Board.PlayingPieces[x1, y1].Type != PieceColour.Chomper && Board.PlayingPieces[x2, y2].Type != PieceColour.Chomper && Board.PlayingPieces[x1, y1].Type != PieceColour.Shale && Board.PlayingPieces[x2, y2].Type != PieceColour.Shale && !this.IsCreamPiece(Board.PlayingPieces[x1, y1].Type) && !this.IsCreamPiece(Board.PlayingPieces[x2, y2].Type))
 					{
-						if ((float)this.hintTimer >= this.hintTime)
+						if (this.hintTimer >= this.hintTime)
 						{
 							this.ActivateHint(x1, y1, x2, y2);
 						}
@@ -254,7 +254,7 @@ public partial class Board : MonoBehaviour
 				{
 					if (!Board.PlayingPieces[x1, y1].pieceScript.isCage && !Board.PlayingPieces[x2, y2].pieceScript.isCage && Board.PlayingPieces[x1, y1].Type != PieceColour.Chomper && Board.PlayingPieces[x2, y2].Type != PieceColour.Chomper && Board.PlayingPieces[x1, y1].Type != PieceColour.Shale && Board.PlayingPieces[x2, y2].Type != PieceColour.Shale && !this.IsCreamPiece(Board.PlayingPieces[x1, y1].Type) && !this.IsCreamPiece(Board.PlayingPieces[x2, y2].Type))
 					{
-						if ((float)this.hintTimer >= this.hintTime)
+						if (this.hintTimer >= this.hintTime)
 						{
 							this.ActivateHint(x1, y1, x2, y2);
 						}
@@ -306,7 +306,7 @@ public partial class Board : MonoBehaviour
 				{
 					if (!Board.PlayingPieces[x1, y1].pieceScript.isCage && !Board.PlayingPieces[x2, y2].pieceScript.isCage && Board.PlayingPieces[x1, y1].Type != PieceColour.Chomper && Board.PlayingPieces[x2, y2].Type != PieceColour.Chomper && Board.PlayingPieces[x1, y1].Type != PieceColour.Shale && Board.PlayingPieces[x2, y2].Type != PieceColour.Shale && !this.IsCreamPiece(Board.PlayingPieces[x1, y1].Type) && !this.IsCreamPiece(Board.PlayingPieces[x2, y2].Type))
 					{
-						if ((float)this.hintTimer >= this.hintTime)
+						if (this.hintTimer >= this.hintTime)
 						{
 							this.ActivateHint(x1, y1, x2, y2);
 						}
@@ -337,7 +337,7 @@ public partial class Board : MonoBehaviour
 				{
 					if (!Board.PlayingPieces[x1, y1].pieceScript.isCage && !Board.PlayingPieces[x2, y2].pieceScript.isCage && Board.PlayingPieces[x1, y1].Type != PieceColour.Chomper && Board.PlayingPieces[x2, y2].Type != PieceColour.Chomper && Board.PlayingPieces[x1, y1].Type != PieceColour.Shale && Board.PlayingPieces[x2, y2].Type != PieceColour.Shale && !this.IsCreamPiece(Board.PlayingPieces[x1, y1].Type) && !this.IsCreamPiece(Board.PlayingPieces[x2, y2].Type))
 					{
-						if ((float)this.hintTimer >= this.hintTime)
+						if (this.hintTimer >= this.hintTime)
 						{
 							this.ActivateHint(x1, y1, x2, y2);
 						}
@@ -368,7 +368,7 @@ public partial class Board : MonoBehaviour
 				{
 					if (!Board.PlayingPieces[x1, y1].pieceScript.isCage && !Board.PlayingPieces[x2, y2].pieceScript.isCage && Board.PlayingPieces[x1, y1].Type != PieceColour.Chomper && Board.PlayingPieces[x2, y2].Type != PieceColour.Chomper && Board.PlayingPieces[x1, y1].Type != PieceColour.Shale && Board.PlayingPieces[x2, y2].Type != PieceColour.Shale && !this.IsCreamPiece(Board.PlayingPieces[x1, y1].Type) && !this.IsCreamPiece(Board.PlayingPieces[x2, y2].Type))
 					{
-						if ((float)this.hintTimer >= this.hintTime)
+						if (this.hintTimer >= this.hintTime)
 						{
 							this.ActivateHint(x1, y1, x2, y2);
 						}
@@ -399,7 +399,7 @@ public partial class Board : MonoBehaviour
 				{
 					if (!Board.PlayingPieces[x1, y1].pieceScript.isCage && !Board.PlayingPieces[x2, y2].pieceScript.isCage && Board.PlayingPieces[x1, y1].Type != PieceColour.Chomper && Board.PlayingPieces[x2, y2].Type != PieceColour.Chomper && Board.PlayingPieces[x1, y1].Type != PieceColour.Shale && Board.PlayingPieces[x2, y2].Type != PieceColour.Shale && !this.IsCreamPiece(Board.PlayingPieces[x1, y1].Type) && !this.IsCreamPiece(Board.PlayingPieces[x2, y2].Type))
 					{
-						if ((float)this.hintTimer >= this.hintTime)
+						if (this.hintTimer >= this.hintTime)
 						{
 							this.ActivateHint(x1, y1, x2, y2);
 						}
@@ -414,22 +414,22 @@ public partial class Board : MonoBehaviour
 	}
 	private void rotatin()
 	{
-		float num = 0f;
-		float num2 = 0f;
+		float addX = 0f;
+		float addY = 0f;
 		if (myglobal.mUIFactorOriginal > 1f)
 		{
-			num = 0.5f;
-			num2 = 0.8f;
+			addX = 0.5f;
+			addY = 0.8f;
 		}
-		GSTweenExtends.MoveTo(this.body1, "position", new Vector3(-1.2f - num, -37.3f + num2, -13f), "time", 0.7f, "LoopType", "pingPong", "EaseType", iTween.EaseType.linear);
+		GSTweenExtends.MoveTo(this.body1, "position", new Vector3(-1.2f - addX, -37.3f + addY, -13f), "time", 0.7f, "LoopType", "pingPong", "EaseType", iTween.EaseType.linear);
 	}
 	private void rotatin_two()
 	{
-		float num2 = 0f;
+		float addY = 0f;
 		if (myglobal.mUIFactorOriginal > 1f)
 		{
-			num2 = 1.8f;
+			addY = 1.8f;
 		}
-		GSTweenExtends.MoveTo(this.body1, "position", new Vector3(1.5f, -50.3f - num2, -13f), "time", 0.7f, "LoopType", "pingPong", "EaseType", iTween.EaseType.linear);
+		GSTweenExtends.MoveTo(this.body1, "position", new Vector3(1.5f, -50.3f - addY, -13f), "time", 0.7f, "LoopType", "pingPong", "EaseType", iTween.EaseType.linear);
 	}
 }
