@@ -33,7 +33,7 @@ public partial class Board
         hexapod_one_start = Hexapod_one;
         hexapod_twoNum = Hexapod_two;
         hexapod_two_start = Hexapod_two;
-        GameObject temp = GameObject.Find("ToolPanel");
+        GameObject toolPanel = GameObject.Find("ToolPanel");
 
 		#region timepass
 		if (levelStyle == LevelType.timepass)
@@ -43,7 +43,7 @@ public partial class Board
 			timeBarMesh.transform.localPosition = new Vector3(-128.6593f * myglobal.mUIFactor, 413.6943f, 0.0f);
 			timeBarMesh.transform.localScale = new Vector3(0.1341711f, 0.1341711f, 0.1341711f);
 			timeBarMeshUISlider = timeBarMesh.GetComponent<UISlider>();
-			GSTweenExtends.MoveTo(timeBarMesh, "position", new Vector3(-128.6593f * myglobal.mUIFactor, temp.transform.localPosition.y - 52.0f * myglobal.mUIFactor - myglobal.GetIphoneXOffect(1), 0.0f), "time", 0.2f, "delay", 0.8f, "EaseType", iTween.EaseType.linear);
+			GSTweenExtends.MoveTo(timeBarMesh, "position", new Vector3(-128.6593f * myglobal.mUIFactor, toolPanel.transform.localPosition.y - 52.0f * myglobal.mUIFactor - myglobal.GetIphoneXOffect(1), 0.0f), "time", 0.2f, "delay", 0.8f, "EaseType", iTween.EaseType.linear);
 
 			timeBarMesh.transform.localScale = timeBarMesh.transform.localScale * myglobal.mUIFactor;
 			ProgressBar = (GameObject)Instantiate(Resources.Load("Score_Bar1"));
@@ -62,9 +62,9 @@ public partial class Board
 			float b = targetScore[1];
 			float c = targetScore[2];
 			GameObject CopperPanel = GameObject.Find("copperPanel");
-			CopperPanel.transform.localPosition = new Vector3((((float)a / (float)c) * 314.0f) - 12.0f + 2.0f, 28.0f, -31.0f);
+			CopperPanel.transform.localPosition = new Vector3(((a / c) * 314.0f) - 12.0f + 2.0f, 28.0f, -31.0f);
 			GameObject SilverPanel = GameObject.Find("silverPanel");
-			SilverPanel.transform.localPosition = new Vector3((((float)b / (float)c) * 314.0f) - 12.0f + 2.0f, 28.0f, -31.0f);
+			SilverPanel.transform.localPosition = new Vector3(((b / c) * 314.0f) - 12.0f + 2.0f, 28.0f, -31.0f);
 			#endregion
 		}
 		#endregion
@@ -78,7 +78,7 @@ public partial class Board
 			timeBarMesh.transform.localPosition = new Vector3(108.2922f, 443.5f, 0.0f);
 			timeBarMesh.transform.localScale = new Vector3(0.1341711f, 0.1341711f, 0.1341711f);
 			timeBarMeshUISlider = timeBarMesh.GetComponent<UISlider>();
-			GSTweenExtends.MoveTo(timeBarMesh, "position", new Vector3(108.2922f, temp.transform.localPosition.y - 24.0f * myglobal.mUIFactor - myglobal.GetIphoneXOffect(1), 0.0f), "time", 0.2f, "delay", 0.8f, "EaseType", iTween.EaseType.linear);
+			GSTweenExtends.MoveTo(timeBarMesh, "position", new Vector3(108.2922f, toolPanel.transform.localPosition.y - 24.0f * myglobal.mUIFactor - myglobal.GetIphoneXOffect(1), 0.0f), "time", 0.2f, "delay", 0.8f, "EaseType", iTween.EaseType.linear);
 
 			timeBarMesh.transform.localScale = timeBarMesh.transform.localScale * myglobal.mUIFactor;
 			GameObject Move_Target_Label = GameObject.Find("Move_Target_Label");
@@ -99,9 +99,9 @@ public partial class Board
 			float b = targetScore[1];
 			float c = targetScore[2];
 			GameObject CopperPanel = GameObject.Find("copperPanel");
-			CopperPanel.transform.localPosition = new Vector3((((float)a / (float)c) * 552.0f) + 10.0f + 2.0f, -21.0f, -50.0f);
+			CopperPanel.transform.localPosition = new Vector3(((a / c) * 552.0f) + 10.0f + 2.0f, -21.0f, -50.0f);
 			GameObject SilverPanel = GameObject.Find("silverPanel");
-			SilverPanel.transform.localPosition = new Vector3((((float)b / (float)c) * 552.0f) + 10.0f + 2.0f, -21.0f, -50.0f);
+			SilverPanel.transform.localPosition = new Vector3(((b / c) * 552.0f) + 10.0f + 2.0f, -21.0f, -50.0f);
 			#endregion
 
 			#region 气泡关不需要涂色
@@ -110,7 +110,7 @@ public partial class Board
 				for (int i = 0; i < columns; i++)
 				{
 
-					if (gdesc[i, j] == 6 || gdesc[i, j] == 7 || gdesc[i, j] == 8)
+					if (gdesc[i, j] == GemDesc.ICE || gdesc[i, j] == GemDesc.ICE2 || gdesc[i, j] == GemDesc.ICE3)
                     {
 						IceNum++;
                     }
@@ -128,7 +128,7 @@ public partial class Board
 			TopBar.transform.parent = MainPanel;
 			TopBar.transform.localPosition = new Vector3(89.0f, 442.0f, 0.0f);
 			TopBar.transform.localScale = new Vector3(0.759355f, 0.759355f, 0.759355f);
-			GSTweenExtends.MoveTo(TopBar, "position", new Vector3(88.92109f, temp.transform.localPosition.y - 25f * myglobal.mUIFactor - myglobal.GetIphoneXOffect(1), 0.0f), "time", 0.2f, "delay", 0.8f, "EaseType", iTween.EaseType.linear);
+			GSTweenExtends.MoveTo(TopBar, "position", new Vector3(88.92109f, toolPanel.transform.localPosition.y - 25f * myglobal.mUIFactor - myglobal.GetIphoneXOffect(1), 0.0f), "time", 0.2f, "delay", 0.8f, "EaseType", iTween.EaseType.linear);
 
 			TopBar.transform.localScale = TopBar.transform.localScale * myglobal.mUIFactor;
 
@@ -149,9 +149,9 @@ public partial class Board
 			float b = targetScore[1];
 			float c = targetScore[2];
 			GameObject CopperPanel = GameObject.Find("copperPanel");
-			CopperPanel.transform.localPosition = new Vector3((((float)a / (float)c) * 552.0f) + 10.0f + 2.0f, -21.0f, -50.0f);
+			CopperPanel.transform.localPosition = new Vector3(((a / c) * 552.0f) + 10.0f + 2.0f, -21.0f, -50.0f);
 			GameObject SilverPanel = GameObject.Find("silverPanel");
-			SilverPanel.transform.localPosition = new Vector3((((float)b / (float)c) * 552.0f) + 10.0f + 2.0f, -21.0f, -50.0f);
+			SilverPanel.transform.localPosition = new Vector3(((b / c) * 552.0f) + 10.0f + 2.0f, -21.0f, -50.0f);
 			#endregion
 
 			hexapod_oneLabel = GameObject.Find("HexOneLabel");
@@ -178,9 +178,9 @@ public partial class Board
 
 		#region other
 
-		GameObject temp1 = GameObject.Find("ToolPanel2");
-		Vector3 temp2_v3 = new Vector3(temp1.transform.localPosition.x, -myglobal.GetIphoneXOffect(2), 0f);
-		GSTweenExtends.MoveTo(temp1, "position", temp2_v3, "time", 0.2f, "delay", 0.8f, "EaseType", iTween.EaseType.linear);
+		GameObject toolPanel2 = GameObject.Find("ToolPanel2");
+		Vector3 toolPanel2Pos = new Vector3(toolPanel2.transform.localPosition.x, -myglobal.GetIphoneXOffect(2), 0f);
+		GSTweenExtends.MoveTo(toolPanel2, "position", toolPanel2Pos, "time", 0.2f, "delay", 0.8f, "EaseType", iTween.EaseType.linear);
 
 
 		PlayingPieces = new PlayingPiece[columns, rows];
