@@ -9,22 +9,22 @@ public partial class Board : MonoBehaviour
 		g.transform.localPosition = new Vector3(0, -10.75941f, -18.62307f);
 		g.transform.localScale = new Vector3(10f, 10f, 10f);
 		King_arr.Add(g);
-		GameObject bg = GameObject.Find("sound_kingBg");
-		GameObject gb = GameObject.Find("sound_Gamebg");
-		GameObject gb2 = GameObject.Find("sound_Gamebg2");
+		GameObject kingBg = GameObject.Find("sound_kingBg");
+		GameObject gameBg = GameObject.Find("sound_Gamebg");
+		GameObject gameBg2 = GameObject.Find("sound_Gamebg2");
 
 		if (isking_tool)
 		{
-			iTween.AudioTo(bg, iTween.Hash("volume", 0.0f, "pitch", 1, "time", 0.5f, "EaseType", iTween.EaseType.easeOutCubic));
-			if (gb != null)
+			iTween.AudioTo(kingBg, iTween.Hash("volume", 0.0f, "pitch", 1, "time", 0.5f, "EaseType", iTween.EaseType.easeOutCubic));
+			if (gameBg != null)
 			{
-				iTween.AudioTo(gb, iTween.Hash("volume", 1.0f, "pitch", 1, "time", 1.0f, "EaseType", iTween.EaseType.easeOutCubic));
-				gb.GetComponent<sound_delay>().stop = false;
+				iTween.AudioTo(gameBg, iTween.Hash("volume", 1.0f, "pitch", 1, "time", 1.0f, "EaseType", iTween.EaseType.easeOutCubic));
+				gameBg.GetComponent<sound_delay>().stop = false;
 			}
-			else if (gb2 != null)
+			else if (gameBg2 != null)
 			{
-				iTween.AudioTo(gb2, iTween.Hash("volume", 1.0f, "pitch", 1, "time", 1.0f, "EaseType", iTween.EaseType.easeOutCubic));
-				gb2.GetComponent<sound_delay>().stop = false;
+				iTween.AudioTo(gameBg2, iTween.Hash("volume", 1.0f, "pitch", 1, "time", 1.0f, "EaseType", iTween.EaseType.easeOutCubic));
+				gameBg2.GetComponent<sound_delay>().stop = false;
 			}
 		}
 	}

@@ -484,7 +484,7 @@ public partial class Board : MonoBehaviour
         openEffect = true;
 
         board_true();
-        int strenth = -2;
+        int wrappedColour = -2;
         int allscore = 0;
         float[] _pos_temp = new float[] { GridPositions.GetVector(x, y).x, GridPositions.GetVector(x, y).y };
         bool scoreShown = false;
@@ -505,7 +505,7 @@ public partial class Board : MonoBehaviour
                 gameTimer -= 5f;
                 addTimeLabel(x, y, PlayingPieces[x, y].Type);
             }
-            strenth =(int)PlayingPieces[x, y].Type;
+            wrappedColour =(int)PlayingPieces[x, y].Type;
             int score_cheese = checkgdesc(x, y, true);
             allscore = allscore + score_cheese;
             if (cnt == 3)
@@ -556,7 +556,7 @@ public partial class Board : MonoBehaviour
                                 allscore = allscore + score_chesses + score_cheese1;
                                 if (j == cnt - 1 && i == cnt - 1)//最后一个球加爆球的分数
                                 {
-                                    if (!isaddWrapped || strenth == -2)
+                                    if (!isaddWrapped || wrappedColour == -2)
                                     {
                                         ScoresManager.AddPoints(allscore);
                                         effect_showScore(tempX, tempY, allscore);
@@ -590,9 +590,9 @@ public partial class Board : MonoBehaviour
         }
 
         //create wrapped XXX
-        if (isaddWrapped && strenth != -2)
+        if (isaddWrapped && wrappedColour != -2)
         {
-            NewSpecialPieces(x, y, spclSta.spStawrapped, strenth);
+            NewSpecialPieces(x, y, spclSta.spStawrapped, wrappedColour);
             PlayingPieces[x, y].pieceScript.isWrapped = true;
             PlayingPieces[x, y].pieceScript.isWrapped_range = cnt;
             GSTweenExtends.ScaleTo(PlayingPieces[x, y].pieceScript.gameObject, new object[] { "scale", new Vector3(generalScale.x + 0.5f, generalScale.y + 0.5f, generalScale.z + 0.5f), "time", 0.6f, "EaseType", iTween.EaseType.linear });

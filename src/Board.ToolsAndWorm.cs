@@ -391,17 +391,17 @@ public partial class Board : MonoBehaviour {
         piecesToUseSpecialY.Clear();
         piecesToUseSpecialS.Clear();
         for (int i = 0; i < maxPieces; i++) {
-            bool flag;
-            int num2;
+            bool retry;
+            int roll;
             do {
-                flag = true;
-                num2 = Random.Range(0, PiecesNormal.Count);
+                retry = true;
+                roll = Random.Range(0, PiecesNormal.Count);
                 GameObject item = PiecesNormal[i];
                 if (!piecesToUseNormal.Contains(item)) {
                     piecesToUseNormal.Add(item);
-                    flag = false;
+                    retry = false;
                 }
-            } while (flag);
+            } while (retry);
             if (i < PiecesStrong.Count) {
                 piecesToUseStrong.Add(PiecesStrong[i]);
             }

@@ -19,10 +19,10 @@ internal class PlayingPiece
 
 	private PieceScript ps;
 
-	internal PlayingPiece (GameObject obj, PieceColour planet)
+	internal PlayingPiece (GameObject obj, PieceColour type)
 	{
 		Piece = obj;
-		this.Type = planet;
+		this.Type = type;
 	}
 
 	internal GameObject Piece {
