@@ -380,7 +380,7 @@ public partial class Board : MonoBehaviour
                                 PlayingPieces[x, y].Selected = false;
                                 PlayingPieces[x, y].Piece.transform.localScale = candyScale;
                                 ScoreLabelShake._Shake();
-                                gdesc[x, y] = 1;
+                                gdesc[x, y] = (int)TileType.TodoNormal;
                                 grid[x, y].Type = TileType.TodoNormal;
                                 if (_addScore)
                                 {
@@ -398,7 +398,7 @@ public partial class Board : MonoBehaviour
                                 PlayingPieces[x, y].Selected = false;
                                 PlayingPieces[x, y].Piece.transform.localScale = candyScale;
                                 ScoreLabelShake._Shake();
-                                gdesc[x, y] = 2;
+                                gdesc[x, y] = (int)TileType.TodoStrong;
                                 grid[x, y].Type = TileType.TodoStrong;
                                 if (_addScore)
                                 {
@@ -416,7 +416,7 @@ public partial class Board : MonoBehaviour
                                 PlayingPieces[x, y].Selected = false;
                                 PlayingPieces[x, y].Piece.transform.localScale = candyScale;
                                 ScoreLabelShake._Shake();
-                                gdesc[x, y] = 3;
+                                gdesc[x, y] = (int)TileType.TodoExtraStrong;
                                 grid[x, y].Type = TileType.TodoExtraStrong;
                                 if (_addScore)
                                 {
@@ -451,7 +451,7 @@ public partial class Board : MonoBehaviour
         switch (gdesc[x, y])
         {
             case GemDesc.ICE:
-                gdesc[x, y] = 1;
+                gdesc[x, y] = (int)TileType.TodoNormal;
                 grid[x, y].Tile.GetComponent<UnityEngine.Renderer>().material = this.tileTodoNormalMaterial;
                 {
                     UnityEngine.GameObject iceEffect = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(this.IceDestroyedEffect, new UnityEngine.Vector3(grid[x, y].Tile.transform.position.x, grid[x, y].Tile.transform.position.y, -10f), UnityEngine.Quaternion.identity);

@@ -269,15 +269,15 @@ public partial class Board
 					{
 						InstantiateWorm(x, y);
 					}
-					if (gdesc[x, y] == 8)
+					if (gdesc[x, y] == (int)TileType.Stone)
 					{
 						grid[x, y].Tile.GetComponent<Renderer>().material = tileStoneMaterial;
 					}
-					else if (gdesc[x, y] == 6)
+					else if (gdesc[x, y] == (int)TileType.Ice)
 					{
 						grid[x, y].Tile.GetComponent<Renderer>().material = tileDoneMaterial;
 					}
-					else if (gdesc[x, y] == 7)
+					else if (gdesc[x, y] == (int)TileType.Ice2)
 					{
 						grid[x, y].Tile.GetComponent<Renderer>().material = tileDoneMaterial2;
 					}
