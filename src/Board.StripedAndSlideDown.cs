@@ -103,7 +103,7 @@ public partial class Board : MonoBehaviour
 			
 			int _score = checkgdesc(x,y,true);
 			ScoresManager.AddPoints(PointsNormal*3 + _score);
-			effect_showScore(x,y,(PointsNormal*3 + _score));
+			effect_showScore(x,y,PointsNormal*3 + _score);
 			destroy_Pieces(x,y,true);
 		}
 		if (showEffect) {
@@ -136,7 +136,7 @@ public partial class Board : MonoBehaviour
 				
 				ScoresManager.AddPoints(PointsNormal*3+_Pointchg + _Score);
 				
-				effect_showScore(point_arr[0],point_arr[1],(PointsNormal*3+_Pointchg + _Score));
+				effect_showScore(point_arr[0],point_arr[1],PointsNormal*3+_Pointchg + _Score);
 				
 				checkScore(point_arr[0],point_arr[1],false,true,false);
 				
@@ -170,7 +170,7 @@ public partial class Board : MonoBehaviour
 				
 				ScoresManager.AddPoints(PointsNormal*3+_Pointchg + _Score);
 				
-				effect_showScore(point_arr[0],point_arr[1],(PointsNormal*3+_Pointchg + _Score));
+				effect_showScore(point_arr[0],point_arr[1],PointsNormal*3+_Pointchg + _Score);
 				
 				checkScore(point_arr[0],point_arr[1],false,true,false);
 			}
