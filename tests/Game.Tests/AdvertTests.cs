@@ -6,7 +6,7 @@ public class AdvertTests
 	[Fact]
 	public void ALevelsEndAsksTheServerThenLoadsShowsAndClosesAnInterstitial()
 	{
-		MapTests.ToMap(() => { PlayerPrefs.SetInt("LevelOK", 2); PlayerPrefs.SetInt("player_now", 2); PlayerPrefs.SetInt("player_cur", 2); });
+		MapTests.ToMap(() => MapTests.Reach(2));
 		Play.Run("click " + MapTests.ButtonOf(2), "wait 2", "click Continue", "wait 3", "click BarPanel", "wait 2");
 		EndTests.LastMove(1000);
 		Assert.NotNull(GameObject.Find("result_Panel"));

@@ -90,7 +90,7 @@ public class EndTests
 	[Fact]
 	public void NextLevelGoesBackToTheMapAndOpensTheNewLevelsPanel()
 	{
-		MapTests.ToMap(() => { PlayerPrefs.SetInt("LevelOK", 2); PlayerPrefs.SetInt("player_now", 2); PlayerPrefs.SetInt("player_cur", 2); });
+		MapTests.ToMap(() => MapTests.Reach(2));
 		Play.Run("click " + MapTests.ButtonOf(2), "wait 2", "click Continue", "wait 3", "click BarPanel", "wait 2");
 		Assert.Equal(2, Engine.loadedLevel);
 		LastMove(1000, 2);

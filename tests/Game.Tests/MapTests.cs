@@ -14,6 +14,12 @@ public class MapTests
 		Assert.Equal(1, Engine.loadedLevel);
 	}
 
+	/// The save has reached LEVEL: it is unlocked and the plane stands on it.
+	internal static void Reach(int level)
+	{
+		PlayerPrefs.SetInt("LevelOK", level); PlayerPrefs.SetInt("player_now", level); PlayerPrefs.SetInt("player_cur", level);
+	}
+
 	/// The pooled button that shows level N.
 	internal static string ButtonOf(int level)
 	{
@@ -53,7 +59,7 @@ public class MapTests
 	[Fact]
 	public void TappingAnOpenLevelShowsItsPanelWithGoalAndScore()
 	{
-		ToMap(() => { PlayerPrefs.SetInt("LevelOK", 5); PlayerPrefs.SetInt("player_now", 5); PlayerPrefs.SetInt("player_cur", 5); PlayerPrefs.SetInt("5", 7000); });
+		ToMap(() => { Reach(5); PlayerPrefs.SetInt("5", 7000); });
 		Play.Run("click " + ButtonOf(5), "wait 2");
 		Assert.Equal("5", Play.Text("LevelNumLabel"));
 		Assert.Equal("7000", Play.Text("Score_Label"));
@@ -98,7 +104,7 @@ public class MapTests
 	{
 		ToMap(() =>
 		{
-			PlayerPrefs.SetInt("LevelOK", 2); PlayerPrefs.SetInt("player_now", 2); PlayerPrefs.SetInt("player_cur", 2);
+			Reach(2);
 			System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "server.json"),
 				"{\"player\":{\"gold\":350,\"props\":{\"2101701\":1},\"lastSign\":\"\",\"scores\":{}}}");
 		});
@@ -128,7 +134,7 @@ public class MapTests
 	[Fact]
 	public void ContinueSpendsThePickedBoostersAndALifeThenLoadsTheLevel()
 	{
-		ToMap(() => { PlayerPrefs.SetInt("LevelOK", 2); PlayerPrefs.SetInt("player_now", 2); PlayerPrefs.SetInt("player_cur", 2); });
+		ToMap(() => Reach(2));
 		Play.Run("click " + ButtonOf(2), "wait 2", "click KingButton", "click Continue", "frames 2");
 		Assert.Equal(new[] { 0, 0, 1 }, myglobal.Tool_arr);
 		Assert.Equal(2, myglobal.loadBoardNum);

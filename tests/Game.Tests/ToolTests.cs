@@ -28,7 +28,7 @@ public class ToolTests
 	{
 		MapTests.ToMap(() =>
 		{
-			PlayerPrefs.SetInt("LevelOK", 2); PlayerPrefs.SetInt("player_now", 2); PlayerPrefs.SetInt("player_cur", 2);
+			MapTests.Reach(2);
 			System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "server.json"),
 				"{\"player\":{\"gold\":0,\"props\":{\"2101703\":2,\"2101707\":1},\"lastSign\":\"\",\"scores\":{}}}");
 		});
@@ -147,7 +147,7 @@ public class ToolTests
 	[Fact]
 	public void TheQuitPanelHoldsTheBoardAndOnEachLevelOfARunItAndTheToolButtonsReachThatLevel()
 	{
-		MapTests.ToMap(() => { PlayerPrefs.SetInt("LevelOK", 2); PlayerPrefs.SetInt("player_now", 2); PlayerPrefs.SetInt("player_cur", 2); });
+		MapTests.ToMap(() => MapTests.Reach(2));
 		PlayerPrefs.SetInt("Bomb_num", 2);
 		for (int visit = 0; visit < 2; visit++)
 		{
